@@ -1,0 +1,6 @@
+using Microsoft.AspNetCore.Components;
+
+namespace RaldaTor.AuthPages.Components.CssOverride;
+public partial class GlobalCSS
+{
+}

@@ -1,0 +1,8 @@
+using Microsoft.AspNetCore.Components;
+
+namespace RaldaTor.AuthPages.Components.CssOverride
+{
+    public partial class POSCSS
+    {
+    }
+}
