@@ -52,8 +52,8 @@ namespace RaldaTor.AuthPages.Components
             // Slides advance every 5000 ms, which is 5 seconds, and arrows are hidden, so bullets
             // and swipe are the only manual controls.
             builder.AddComponentParameter(6, "AutoCycle", true);
-            // Interval is passed as a string here, not a TimeSpan.
-            builder.AddComponentParameter(7, "Interval", "5000");
+            // AutoCycleTime is a TimeSpan: 5000 ms.
+            builder.AddComponentParameter(7, "AutoCycleTime", TimeSpan.FromMilliseconds(5000));
             builder.AddComponentParameter(8, "BulletsClass", "p-1");
             builder.AddAttribute(9, "ChildContent", (RenderFragment)(slides =>
             {

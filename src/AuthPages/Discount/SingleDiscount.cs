@@ -209,7 +209,7 @@ namespace RaldaTor.AuthPages.Discount
             }
             // ValueExpression tells validation which model property this field belongs to, so
             // DataAnnotations messages appear under the right input.
-            builder.AddComponentParameter(4, "ValueExpression", valueExpression);
+            builder.AddComponentParameter(4, "For", valueExpression);
             builder.AddComponentParameter(5, "InputType", inputType);
             builder.AddComponentParameter(6, "Variant", Variant.Outlined);
             builder.AddComponentParameter(7, "Margin", Margin.Dense);

@@ -400,7 +400,7 @@ namespace RaldaTor.AuthPages.PurchaseOrder
         private static void AddChip(RenderTreeBuilder builder, int sequence, Color color, string label)
         {
             builder.OpenRegion(sequence);
-            builder.OpenComponent<MudChip>(0);
+            builder.OpenComponent<MudChip<string>>(0);
             builder.AddComponentParameter(1, "Variant", Variant.Text);
             builder.AddComponentParameter(2, "Size", Size.Small);
             builder.AddComponentParameter(3, "Color", color);

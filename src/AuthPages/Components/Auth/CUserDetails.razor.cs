@@ -51,7 +51,7 @@ namespace RaldaTor.AuthPages.Components.Auth
             __builder.OpenComponent<global::MudBlazor.MudTextField<string>>(16);
             // ValueExpression names the bound property so validation messages inside an EditForm
             // can be matched to this field.
-            __builder.AddComponentParameter(17, "ValueExpression", (global::System.Linq.Expressions.Expression<global::System.Func<global::System.String>>)(() => registerDTO.UserFirstName));
+            __builder.AddComponentParameter(17, "For", (global::System.Linq.Expressions.Expression<global::System.Func<global::System.String>>)(() => registerDTO.UserFirstName));
             __builder.AddComponentParameter(18, "Placeholder", "Juan");
             __builder.AddComponentParameter(19, "Label", "First Name");
             // Required marks the field for MudBlazor validation; it does not stop a null value
@@ -71,7 +71,7 @@ namespace RaldaTor.AuthPages.Components.Auth
             __builder.AddAttribute(28, "class", "pt-4 pr-sm-10 pl-sm-0 pr-5 pl-5 w-100");
             __builder.OpenComponent<global::MudBlazor.MudTextField<string>>(29);
             __builder.AddComponentParameter(30, "Placeholder", "Dela Cruz");
-            __builder.AddComponentParameter(31, "ValueExpression", (global::System.Linq.Expressions.Expression<global::System.Func<global::System.String>>)(() => registerDTO.UserLastName));
+            __builder.AddComponentParameter(31, "For", (global::System.Linq.Expressions.Expression<global::System.Func<global::System.String>>)(() => registerDTO.UserLastName));
             __builder.AddComponentParameter(32, "Label", "Last Name");
             __builder.AddComponentParameter(33, "Required", true);
             __builder.AddComponentParameter(34, "Margin", global::MudBlazor.Margin.Dense);
@@ -91,7 +91,7 @@ namespace RaldaTor.AuthPages.Components.Auth
             // The placeholder ends in an invisible left-to-right mark, which shows as nothing but
             // is part of the string.
             __builder.AddComponentParameter(45, "Placeholder", "Sample Street\u200E");
-            __builder.AddComponentParameter(46, "ValueExpression", (global::System.Linq.Expressions.Expression<global::System.Func<global::System.String>>)(() => registerDTO.UserAddress));
+            __builder.AddComponentParameter(46, "For", (global::System.Linq.Expressions.Expression<global::System.Func<global::System.String>>)(() => registerDTO.UserAddress));
             __builder.AddComponentParameter(47, "Label", "Address");
             __builder.AddComponentParameter(48, "Required", true);
             __builder.AddComponentParameter(49, "Margin", global::MudBlazor.Margin.Dense);
@@ -106,7 +106,7 @@ namespace RaldaTor.AuthPages.Components.Auth
             __builder.AddAttribute(56, "class", "pt-4 pr-sm-10 pl-sm-0 pr-5 pl-5 w-100");
             __builder.OpenComponent<global::MudBlazor.MudTextField<string>>(57);
             __builder.AddComponentParameter(58, "Placeholder", "Quezon City");
-            __builder.AddComponentParameter(59, "ValueExpression", (global::System.Linq.Expressions.Expression<global::System.Func<global::System.String>>)(() => registerDTO.UserCity));
+            __builder.AddComponentParameter(59, "For", (global::System.Linq.Expressions.Expression<global::System.Func<global::System.String>>)(() => registerDTO.UserCity));
             __builder.AddComponentParameter(60, "Label", "City");
             __builder.AddComponentParameter(61, "Required", true);
             __builder.AddComponentParameter(62, "Margin", global::MudBlazor.Margin.Dense);
@@ -124,7 +124,7 @@ namespace RaldaTor.AuthPages.Components.Auth
             __builder.AddAttribute(71, "class", "pt-4 pl-sm-10 pr-sm-0 pr-5 pl-5 w-100");
             __builder.OpenComponent<global::MudBlazor.MudTextField<string>>(72);
             __builder.AddComponentParameter(73, "Placeholder", "Luzon");
-            __builder.AddComponentParameter(74, "ValueExpression", (global::System.Linq.Expressions.Expression<global::System.Func<global::System.String>>)(() => registerDTO.UserRegion));
+            __builder.AddComponentParameter(74, "For", (global::System.Linq.Expressions.Expression<global::System.Func<global::System.String>>)(() => registerDTO.UserRegion));
             __builder.AddComponentParameter(75, "Label", "Region");
             // Region is the only field with a start adornment; no icon is set, so only the
             // reserved adornment position differs from the other fields.
@@ -144,7 +144,7 @@ namespace RaldaTor.AuthPages.Components.Auth
             // The phone field uses plain text input, so nothing here restricts the format to
             // digits or a leading plus.
             __builder.AddComponentParameter(87, "Placeholder", "+63912345678");
-            __builder.AddComponentParameter(88, "ValueExpression", (global::System.Linq.Expressions.Expression<global::System.Func<global::System.String>>)(() => registerDTO.UserPhone));
+            __builder.AddComponentParameter(88, "For", (global::System.Linq.Expressions.Expression<global::System.Func<global::System.String>>)(() => registerDTO.UserPhone));
             __builder.AddComponentParameter(89, "Label", "Phone No.");
             __builder.AddComponentParameter(90, "Required", true);
             __builder.AddComponentParameter(91, "Margin", global::MudBlazor.Margin.Dense);

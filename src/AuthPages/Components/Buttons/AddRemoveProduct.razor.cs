@@ -40,7 +40,7 @@ namespace RaldaTor.AuthPages.Components.Buttons
                 edit.AddComponentParameter(10, "Variant", Variant.Filled);
                 edit.AddComponentParameter(11, "Color", Color.Success);
                 edit.AddComponentParameter(12, "Size", Size.Medium);
-                edit.AddComponentParameter(13, "DisableElevation", true);
+                edit.AddComponentParameter(13, "DropShadow", false);
                 // Clicks are forwarded without the mouse event arguments. If no Edit callback is
                 // set, the click does nothing.
                 edit.AddComponentParameter(14, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, () => Edit.InvokeAsync()));
@@ -60,7 +60,7 @@ namespace RaldaTor.AuthPages.Components.Buttons
                 remove.AddComponentParameter(23, "Variant", Variant.Filled);
                 remove.AddComponentParameter(24, "Color", Color.Error);
                 remove.AddComponentParameter(25, "Size", Size.Medium);
-                remove.AddComponentParameter(26, "DisableElevation", true);
+                remove.AddComponentParameter(26, "DropShadow", false);
                 // Works the same way as Edit: with no Remove callback bound, the button renders
                 // but does nothing.
                 remove.AddComponentParameter(27, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, () => Remove.InvokeAsync()));

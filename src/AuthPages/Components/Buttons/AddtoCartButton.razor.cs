@@ -34,7 +34,7 @@ namespace RaldaTor.AuthPages.Components.Buttons
             // Disabling the button while loading blocks repeat clicks until the parent clears
             // isLoading.
             builder.AddComponentParameter(8, "Disabled", isLoading);
-            builder.AddComponentParameter(9, "DisableElevation", true);
+            builder.AddComponentParameter(9, "DropShadow", false);
             // The content is rebuilt on each render, so a change to isLoading switches between
             // label and spinner.
             builder.AddAttribute(10, "ChildContent", (RenderFragment)RenderContent);

@@ -30,7 +30,7 @@ namespace RaldaTor.AuthPages.Components.Buttons
             builder.AddComponentParameter(5, "Size", Size.Large);
             builder.AddComponentParameter(6, "Style", css);
             builder.AddComponentParameter(7, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, () => OnClick.InvokeAsync()));
-            builder.AddComponentParameter(8, "DisableElevation", true);
+            builder.AddComponentParameter(8, "DropShadow", false);
             builder.AddAttribute(9, "ChildContent", (RenderFragment)RenderContent);
             builder.CloseComponent();
         }

@@ -34,7 +34,7 @@ namespace RaldaTor.AuthPages.Components.Buttons
             builder.AddComponentParameter(7, "StartIcon", AddIcon);
             builder.AddComponentParameter(8, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, () => OnClick.InvokeAsync()));
             builder.AddComponentParameter(9, "Style", css);
-            builder.AddComponentParameter(10, "DisableElevation", true);
+            builder.AddComponentParameter(10, "DropShadow", false);
             // button_name is added as text content, so any markup in it is shown literally and
             // never parsed.
             builder.AddAttribute(11, "ChildContent", (RenderFragment)(content => content.AddContent(12, button_name)));

@@ -30,7 +30,7 @@ namespace RaldaTor.AuthPages.Components.Buttons
             // style.
             builder.AddComponentParameter(9, "Color", Color.Info);
             builder.AddComponentParameter(10, "Size", Size.Medium);
-            builder.AddComponentParameter(11, "DisableElevation", true);
+            builder.AddComponentParameter(11, "DropShadow", false);
             // The label is markup content, and the surrounding whitespace inside the button has no
             // visible effect.
             builder.AddAttribute(12, "ChildContent", (RenderFragment)(content => content.AddMarkupContent(13, "\n        EXPORT\n    ")));

@@ -41,7 +41,7 @@ namespace RaldaTor.AuthPages.Components.Buttons
             // Disabling while loading blocks repeat clicks until the parent sets isLoading back to
             // false.
             __builder.AddComponentParameter(8, "Disabled", (object)isLoading);
-            __builder.AddComponentParameter(9, "DisableElevation", (object)true);
+            __builder.AddComponentParameter(9, "DropShadow", (object)false);
             __builder.AddAttribute(10, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) => {
                 {
                     // Both branches use the same text style so the button keeps the same look when

@@ -44,7 +44,7 @@ namespace RaldaTor.AuthPages.Components.Buttons
             __builder.AddComponentParameter(7, "Disabled", (object)isLoadingTimeInOut);
             __builder.AddComponentParameter(8, "Color", (object)MudBlazor.Color.Info);
             __builder.AddComponentParameter(9, "Size", (object)MudBlazor.Size.Medium);
-            __builder.AddComponentParameter(10, "DisableElevation", (object)true);
+            __builder.AddComponentParameter(10, "DropShadow", (object)false);
             // Must equal the InputFile id below; changing one without the other stops the button
             // from opening the picker.
             __builder.AddComponentParameter(11, "for", (object)"time_in_id");

@@ -61,17 +61,15 @@ namespace RaldaTor.AuthPages.Components.Buttons
             __builder.AddAttribute(1, "class", CSS_ + " d-flex align-center");
 
             __builder.OpenComponent<MudBlazor.MudFileUpload<IReadOnlyList<IBrowserFile>>>(2);
-            // The button is a label tied to MudFileUpload's own input through context.Id, so
-            // clicking it opens that input's picker.
-            global::Microsoft.AspNetCore.Components.RenderFragment<global::MudBlazor.FileUploadButtonTemplateContext<IReadOnlyList<IBrowserFile>>> statement__ButtonTemplate4 = (context) => (__builder2) =>
+            // The button sits in MudFileUpload's ActivatorContent, so clicking it opens the
+            // upload's own file picker.
+            global::Microsoft.AspNetCore.Components.RenderFragment statement__ButtonTemplate4 = (__builder2) =>
             {
                 __builder2.OpenComponent<MudBlazor.MudButton>(5);
-                __builder2.AddComponentParameter(6, "HtmlTag", (object)"label");
                 __builder2.AddComponentParameter(7, "Variant", (object)(MudBlazor.Variant.Filled));
                 __builder2.AddComponentParameter(8, "Class", (object)("submit-btn"));
                 // An inline SVG path is passed as the icon markup.
                 __builder2.AddComponentParameter(9, "StartIcon", (object)("<path d=\"M0 0h24v24H0z\" fill=\"none\"/><path d=\"M18 17H6v-2h12v2zm0-4H6v-2h12v2zm0-4H6V7h12v2zM3 22l1.5-1.5L6 22l1.5-1.5L9 22l1.5-1.5L12 22l1.5-1.5L15 22l1.5-1.5L18 22l1.5-1.5L21 22V2l-1.5 1.5L18 2l-1.5 1.5L15 2l-1.5 1.5L12 2l-1.5 1.5L9 2 7.5 3.5 6 2 4.5 3.5 3 2v20z\"/>"));
-                __builder2.AddComponentParameter(10, "for", (object)(context.Id));
                 __builder2.AddAttribute(11, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder3) => {
                     __builder3.AddMarkupContent(12, "\n                Upload Receipt\n            ");
                 }
@@ -79,7 +77,7 @@ namespace RaldaTor.AuthPages.Components.Buttons
                 __builder2.CloseComponent();
             }
             ;
-            __builder.AddComponentParameter(3, "ButtonTemplate", (object)statement__ButtonTemplate4);
+            __builder.AddComponentParameter(3, "ActivatorContent", (object)statement__ButtonTemplate4);
             global::Microsoft.AspNetCore.Components.EventCallback<IReadOnlyList<IBrowserFile>> statement__FilesChanged4 = EventCallback.Factory.Create<IReadOnlyList<IBrowserFile>>(this, UploadFiles);
             __builder.AddComponentParameter(4, "FilesChanged", (object)statement__FilesChanged4);
             __builder.CloseComponent();
@@ -87,9 +85,9 @@ namespace RaldaTor.AuthPages.Components.Buttons
             {
                 // The count row is always shown, reading 0 before any file is picked or after a
                 // clear.
-                __builder.OpenComponent<MudBlazor.MudList>(14);
+                __builder.OpenComponent<MudBlazor.MudList<string>>(14);
                 __builder.AddAttribute(15, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) => {
-                    __builder2.OpenComponent<MudBlazor.MudListItem>(16);
+                    __builder2.OpenComponent<MudBlazor.MudListItem<string>>(16);
                     __builder2.AddAttribute(17, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder3) => {
                         __builder3.AddMarkupContent(18, "\n                Total File: ");
                         __builder3.OpenElement(19, "strong");

@@ -71,7 +71,7 @@ namespace RaldaTor.AuthPages.Components.CardContainer
                 content.AddComponentParameter(1, "Typo", Typo.subtitle1);
                 content.AddComponentParameter(2, "Align", Align.Center);
                 content.AddComponentParameter(3, "Class", "fw-bold text-truncate");
-                content.AddComponentParameter(4, "Style", "color: " + Colors.BlueGrey.Darken1 + ";");
+                content.AddComponentParameter(4, "Style", "color: " + Colors.BlueGray.Darken1 + ";");
                 // text-truncate on the surrounding MudText cuts long names to a single line rather
                 // than wrapping them.
                 content.AddAttribute(5, "ChildContent", (RenderFragment)(text => text.AddContent(0, BizDetails.BusinessName)));

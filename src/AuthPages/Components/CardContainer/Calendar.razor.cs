@@ -112,7 +112,7 @@ namespace RaldaTor.AuthPages.Components.CardContainer
             // cancelled.
             var resp = await dialog.Show<SlotDialog>("", parameters).Result;
 
-            if (!resp.Cancelled)
+            if (!resp.Canceled)
             {
                 // If the dialog returns something other than GetSlotsDTO, the cast gives null and
                 // that null is stored.

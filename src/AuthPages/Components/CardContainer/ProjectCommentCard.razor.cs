@@ -116,7 +116,7 @@ namespace RaldaTor.AuthPages.Components.CardContainer
             builder.AddComponentParameter(33, "Placeholder", "Write a message...");
             builder.AddComponentParameter(34, "Variant", Variant.Text);
             builder.AddComponentParameter(35, "Immediate", true);
-            builder.AddComponentParameter(36, "DisableUnderLine", true);
+            builder.AddComponentParameter(36, "Underline", false);
             builder.AddComponentParameter(37, "FullWidth", true);
             builder.AddComponentParameter(38, "Style", "color: #101642; border: 1px solid #101642;margin: 0; padding: 15px; border-radius: 15px;");
             builder.AddComponentParameter(39, "Adornment", Adornment.End);

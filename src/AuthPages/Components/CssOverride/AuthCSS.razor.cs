@@ -2,7 +2,7 @@ using Microsoft.AspNetCore.Components.Rendering;
 
 namespace RaldaTor.AuthPages.Components.CssOverride
 {
-    public partial class AuthCSS
+    public partial class AuthCSS : Microsoft.AspNetCore.Components.ComponentBase
     {
         /// <summary>
         /// Styles are global rather than component-scoped, so they restyle every matching MudBlazor

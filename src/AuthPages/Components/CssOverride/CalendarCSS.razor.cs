@@ -2,7 +2,7 @@ using Microsoft.AspNetCore.Components.Rendering;
 
 namespace RaldaTor.AuthPages.Components.CssOverride
 {
-    public partial class CalendarCSS
+    public partial class CalendarCSS : Microsoft.AspNetCore.Components.ComponentBase
     {
         /// <summary>
         /// Global rules; the class names must match the calendar markup exactly, since nothing

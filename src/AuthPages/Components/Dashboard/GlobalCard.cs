@@ -165,7 +165,7 @@ namespace RaldaTor.AuthPages.Components.Dashboard
             builder.AddComponentParameter(19, "Typo", Typo.subtitle2);
             // Colors.BlueGrey.Darken1 is a MudBlazor palette hex string. The inline font-size
             // overrides the 13px set by the subtitle2 rule only in specificity, not in value.
-            builder.AddComponentParameter(20, "Style", "color:" + Colors.BlueGrey.Darken1 + "; font-size: 13px !important;");
+            builder.AddComponentParameter(20, "Style", "color:" + Colors.BlueGray.Darken1 + "; font-size: 13px !important;");
             builder.AddAttribute(21, "ChildContent", (RenderFragment)(content =>
             {
                 content.AddContent(0, Date);

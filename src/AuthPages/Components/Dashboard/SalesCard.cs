@@ -151,7 +151,7 @@ namespace RaldaTor.AuthPages.Components.Dashboard
             builder.AddAttribute(11, "class", "d-block");
             builder.OpenComponent<MudText>(12);
             builder.AddComponentParameter(13, "Typo", Typo.subtitle2);
-            builder.AddComponentParameter(14, "Style", "color:" + Colors.BlueGrey.Darken1 + "; font-size: 13px !important;");
+            builder.AddComponentParameter(14, "Style", "color:" + Colors.BlueGray.Darken1 + "; font-size: 13px !important;");
             builder.AddAttribute(15, "ChildContent", (RenderFragment)(content =>
             {
                 content.AddContent(0, Date);

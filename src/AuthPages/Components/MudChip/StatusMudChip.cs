@@ -29,7 +29,7 @@ namespace RaldaTor.AuthPages.Components.MudChip
 
         protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
-            builder.OpenComponent<MudBlazor.MudChip>(0);
+            builder.OpenComponent<MudBlazor.MudChip<string>>(0);
             builder.AddAttribute(1, "Variant", Variant);
             builder.AddAttribute(2, "Color", chipColor);
             builder.AddAttribute(3, "Size", Size.Small);

@@ -108,7 +108,7 @@ public class BranchForm : ComponentBase
         builder.AddComponentParameter(29, "StartIcon", AddIcon);
         builder.AddComponentParameter(30, "Variant", Variant.Outlined);
         builder.AddComponentParameter(31, "Color", Color.Default);
-        builder.AddComponentParameter(32, "Style", $"border: 1px solid {Colors.Grey.Darken1}; color: {Colors.Grey.Darken1};");
+        builder.AddComponentParameter(32, "Style", $"border: 1px solid {Colors.Gray.Darken1}; color: {Colors.Gray.Darken1};");
         builder.AddComponentParameter(33, "Class", "py-3 px-4 rounded-lg");
         builder.AddComponentParameter(34, "FullWidth", true);
         builder.AddAttribute(35, "ChildContent", (RenderFragment)(content => content.AddContent(0, "Add Branch")));

@@ -145,7 +145,7 @@ namespace RaldaTor.AuthPages.Components.ServiceForm
 			builder.AddComponentParameter(66, "StartIcon", "<path d=\"M0 0h24v24H0z\" fill=\"none\"/><path d=\"M19 13h-6v6h-2v-6H5v-2h6V5h2v6h6v2z\"/>");
 			builder.AddComponentParameter(67, "Variant", Variant.Outlined);
 			builder.AddComponentParameter(68, "Color", Color.Default);
-			builder.AddComponentParameter(69, "Style", $"border: 1px solid {Colors.Grey.Darken1}; color: {Colors.Grey.Darken1};");
+			builder.AddComponentParameter(69, "Style", $"border: 1px solid {Colors.Gray.Darken1}; color: {Colors.Gray.Darken1};");
 			builder.AddComponentParameter(70, "Class", "py-3 px-4 rounded-lg");
 			builder.AddComponentParameter(71, "FullWidth", true);
 			builder.AddAttribute(72, "ChildContent", (RenderFragment)(content => content.AddContent(73, "Add Product or Service")));

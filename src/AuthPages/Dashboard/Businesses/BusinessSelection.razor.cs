@@ -143,7 +143,7 @@ namespace RaldaTor.AuthPages.Dashboard.Businesses
             // Nothing is sent until SELECT is pressed; changing the dropdown only stores the
             // chosen value in selectedBizId.
             builder.AddComponentParameter(60, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, HandleSubmit));
-            builder.AddComponentParameter(61, "DisableElevation", true);
+            builder.AddComponentParameter(61, "DropShadow", false);
             builder.AddAttribute(62, "ChildContent", (RenderFragment)(label =>
             {
                 label.AddMarkupContent(63, "\n                                   SELECT\n                        ");

@@ -20,7 +20,6 @@ using RaldaTor.Shared.DTOs.ZALRIVOPaymentDTO;
 using RaldaTor.Shared.DTOs.ZALRIVOServiceDTO.CompanyProfileDTO;
 using RaldaTor.Shared.DTOs.ZALRIVOServiceDTO;
 using RaldaTor.Shared.Enum;
-using static MudBlazor.CategoryTypes;
 using Microsoft.AspNetCore.Components.Routing;
 using Microsoft.AspNetCore.Components;
 

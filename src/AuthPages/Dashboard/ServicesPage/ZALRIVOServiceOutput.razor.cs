@@ -386,7 +386,7 @@ namespace RaldaTor.AuthPages.Dashboard.ServicesPage
                 tip.OpenComponent<MudIconButton>(76);
                 tip.AddComponentParameter(77, "Variant", Variant.Filled);
                 tip.AddComponentParameter(78, "Color", Color.Success);
-                tip.AddComponentParameter(79, "DisableElevation", true);
+                tip.AddComponentParameter(79, "DropShadow", false);
                 // The Pay flag is set by UpdateButtonStates and, after that, cleared again by
                 // OnInitializedAsync when the recorded payment was rejected.
                 tip.AddComponentParameter(80, "Disabled", PaymentBtn);
@@ -406,7 +406,7 @@ namespace RaldaTor.AuthPages.Dashboard.ServicesPage
                 tip.AddComponentParameter(89, "Variant", Variant.Filled);
                 tip.AddComponentParameter(90, "Icon", ApproveIcon);
                 tip.AddComponentParameter(91, "Disabled", ApproveBtn);
-                tip.AddComponentParameter(92, "DisableElevation", true);
+                tip.AddComponentParameter(92, "DropShadow", false);
                 tip.AddComponentParameter(93, "Color", Color.Success);
                 tip.AddComponentParameter(94, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, () => UpdateStatus(DocumentServiceStatus.APPROVED)));
                 tip.AddComponentParameter(95, "Size", Size.Large);
@@ -423,7 +423,7 @@ namespace RaldaTor.AuthPages.Dashboard.ServicesPage
                 tip.AddComponentParameter(101, "Variant", Variant.Filled);
                 tip.AddComponentParameter(102, "Style", "background-color: " + Colors.Amber.Darken1);
                 tip.AddComponentParameter(103, "Disabled", RejectBtn);
-                tip.AddComponentParameter(104, "DisableElevation", true);
+                tip.AddComponentParameter(104, "DropShadow", false);
                 tip.AddComponentParameter(105, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, () => UpdateStatus(DocumentServiceStatus.FOR_REVISION)));
                 tip.AddComponentParameter(106, "Color", Color.Error);
                 tip.AddComponentParameter(107, "Size", Size.Large);
@@ -443,7 +443,7 @@ namespace RaldaTor.AuthPages.Dashboard.ServicesPage
                 // The Href always holds the link of the selected document, so a download opens
                 // that file in a new tab and needs no click handler.
                 tip.AddComponentParameter(116, "Target", "_blank");
-                tip.AddComponentParameter(117, "DisableElevation", true);
+                tip.AddComponentParameter(117, "DropShadow", false);
                 tip.AddComponentParameter(118, "Size", Size.Large);
                 tip.AddComponentParameter(119, "Href", DocFileUrl);
                 tip.AddComponentParameter(120, "Style", "background-color: #101642;");

@@ -313,7 +313,7 @@ namespace RaldaTor.AuthPages.Dashboard.ZALRIVOTable
         {
             // DisableBackdropClick stops the user from dismissing the overlay while the download
             // runs.
-            var options = new DialogOptions { CloseButton = false, DisableBackdropClick = true, };
+            var options = new DialogOptions { CloseButton = false, BackdropClick = false, };
             DialogParameters parameters = new();
             parameters.Add("ContentText", "Downloading...");
             IDialogReference dialog = DialogService.Show<LoadingAnimation>("", parameters, options);

@@ -128,7 +128,7 @@ public partial class AvailedServices
     {
         // No backdrop click and no close button, so the user cannot dismiss it; only CloseLoading
         // closes it.
-        DialogOptions maxWidth = new() { DisableBackdropClick = true, CloseButton = false };
+        DialogOptions maxWidth = new() { BackdropClick = false, CloseButton = false };
         DialogParameters parameters = new DialogParameters();
         parameters.Add("ContentText", "Downloading...");
         loadingDialog =  DialogService.Show<LoadingAnimation>("", parameters, maxWidth);

@@ -9,7 +9,7 @@ using RaldaTor.Shared.Response;
 
 namespace RaldaTor.AuthPages.Components.Dashboard.CardContainer
 {
-    public partial class ExpenseContainer
+    public partial class ExpenseContainer : ComponentBase
     {
         private string selectedBranch = string.Empty;
 

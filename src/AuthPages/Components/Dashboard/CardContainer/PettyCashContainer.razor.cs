@@ -8,7 +8,7 @@ using RaldaTor.Shared.Response;
 
 namespace RaldaTor.AuthPages.Components.Dashboard.CardContainer
 {
-    public partial class PettyCashContainer
+    public partial class PettyCashContainer : ComponentBase
     {
         private string selectedBranch = string.Empty;
 

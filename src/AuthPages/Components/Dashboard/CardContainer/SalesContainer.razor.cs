@@ -9,7 +9,7 @@ using RaldaTor.Shared.Enum;
 
 namespace RaldaTor.AuthPages.Components.Dashboard.CardContainer
 {
-    public partial class SalesContainer
+    public partial class SalesContainer : ComponentBase
     {
         private string selectedBranch = string.Empty;
 

@@ -10,7 +10,7 @@ using RaldaTor.Shared.Response;
 
 namespace RaldaTor.AuthPages.Components.Dashboard.Sales
 {
-    public partial class SalesReport
+    public partial class SalesReport : ComponentBase
     {
         /// <summary>
         /// Emitted as raw markup on every render, before the loading check, so the style is present

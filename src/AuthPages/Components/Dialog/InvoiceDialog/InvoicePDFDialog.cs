@@ -263,7 +263,6 @@ namespace RaldaTor.AuthPages.Components.Dialog.InvoiceDialog
             builder.AddComponentParameter(5, "Class", "tbl-parent1 appointment-table mt-2 px-3");
             builder.AddComponentParameter(6, "Hover", true);
             builder.AddComponentParameter(7, "Breakpoint", Breakpoint.None);
-            builder.AddComponentParameter(8, "Color", Color.Info);
             builder.AddComponentParameter(9, "Elevation", 0);
             builder.AddComponentParameter(10, "HeaderContent", (RenderFragment)BuildTableHeader);
             builder.AddComponentParameter(11, "RowTemplate", (RenderFragment<GetZALRIVOInvoiceItemDTO>)BuildTableRow);

@@ -59,7 +59,7 @@ namespace RaldaTor.AuthPages.Components.Dialog.PaymentDialog
                 actions.OpenComponent<MudButton>(4);
                 actions.AddComponentParameter(5, "Variant", Variant.Filled);
                 actions.AddComponentParameter(6, "Class", "btn-submit submit-btn");
-                actions.AddComponentParameter(7, "DisableElevation", true);
+                actions.AddComponentParameter(7, "DropShadow", false);
                 actions.AddComponentParameter(8, "Color", Color.Primary);
                 actions.AddComponentParameter(9, "Size", Size.Medium);
                 // Close returns an ordinary dialog result, so a caller awaiting the dialog sees a

@@ -45,7 +45,7 @@ namespace RaldaTor.AuthPages.Components.Dialog.ServiceDialog
                     // to keep it within 0 to 100.
                     container.AddComponentParameter(8, "Value", (double)Progress);
                     container.AddComponentParameter(9, "Color", Color.Primary);
-                    container.AddAttribute(10, "ChildContent", (RenderFragment)(progress =>
+                    RenderFragment progressText = progress =>
                     {
                         progress.OpenComponent<MudText>(11);
                         progress.AddComponentParameter(12, "Typo", Typo.subtitle1);
@@ -58,8 +58,9 @@ namespace RaldaTor.AuthPages.Components.Dialog.ServiceDialog
                             text.CloseElement();
                         }));
                         progress.CloseComponent();
-                    }));
+                    };
                     container.CloseComponent();
+                    container.AddContent(10, progressText);
                     container.AddMarkupContent(17, "\n            ");
                     container.OpenComponent<MudButton>(18);
                     container.AddComponentParameter(19, "Disabled", isDisable);

@@ -581,7 +581,7 @@ public class InvoicePage : ComponentBase
     private void ShowLoading()
     {
         // The overlay cannot be dismissed by the user. It stays until CloseLoading runs.
-        var options = new DialogOptions { CloseButton = false, DisableBackdropClick = true };
+        var options = new DialogOptions { CloseButton = false, BackdropClick = false };
 
         var dialogParameters = new DialogParameters
         {

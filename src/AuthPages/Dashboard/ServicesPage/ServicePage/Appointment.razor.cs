@@ -116,7 +116,7 @@ public class Appointment : ComponentBase
         builder.OpenComponent<MudDrawer>(15);
         builder.AddAttribute(16, "Anchor", Anchor.End);
         builder.AddAttribute(17, "Elevation", 20);
-        builder.AddAttribute(18, "DisableOverlay", true);
+        builder.AddAttribute(18, "Overlay", false);
         builder.AddAttribute(19, "Class", "appointment-tab");
         builder.AddAttribute(20, "Width", "400px");
         builder.AddAttribute(21, "Variant", DrawerVariant.Temporary);
@@ -417,8 +417,7 @@ public class Appointment : ComponentBase
 
     private void RenderLegendChip(RenderTreeBuilder builder, string delay, string style, string label)
     {
-        builder.OpenComponent<MudChip>(177);
-        builder.AddAttribute(178, "T", "string");
+        builder.OpenComponent<MudChip<string>>(177);
         builder.AddAttribute(179, "Label", true);
         builder.AddAttribute(180, "data-aos", "fade-up");
         builder.AddAttribute(181, "data-aos-delay", delay);
