@@ -77,16 +77,15 @@ public class AllAttendance : ComponentBase
         builder.CloseComponent();
 
         builder.OpenComponent<PaginatedTable<GetAttendanceDTO>>(11);
-        builder.AddComponentParameter(12, "OnRowsPerPageChanged", EventCallback.Factory.Create<TableStates>(this, HandleRowsPerPageChangedInRazor));
-        builder.AddComponentParameter(13, "OnSearchTextValue", EventCallback.Factory.Create<string>(this, HandleSearchTextValue));
-        builder.AddComponentParameter(14, "OnPaginatedBtn", EventCallback.Factory.Create<TableStates>(this, HandlePaginatedBtn));
+        builder.AddComponentParameter(12, "RowsPerPageChanged", EventCallback.Factory.Create<TableStates>(this, HandleRowsPerPageChangedInRazor));
+        builder.AddComponentParameter(13, "SearchBar", EventCallback.Factory.Create<string>(this, HandleSearchTextValue));
+        builder.AddComponentParameter(14, "Paginated", EventCallback.Factory.Create<TableStates>(this, HandlePaginatedBtn));
         builder.AddComponentParameter(15, "TotalItems", TotalItems);
-        builder.AddComponentParameter(16, "Loading", tableLoading);
-        builder.AddComponentParameter(17, "ColumnCount", 7);
+        builder.AddComponentParameter(16, "tableLoading", tableLoading);
+        builder.AddComponentParameter(17, "THCount", 7);
         builder.AddComponentParameter(18, "Title", "ALL ATTENDANCE");
         builder.AddComponentParameter(19, "Items", Attendances);
-        builder.AddComponentParameter(20, "Class", "table");
-        builder.AddComponentParameter(21, "HeaderContent", (RenderFragment)(header =>
+        builder.AddComponentParameter(21, "TableHeader", (RenderFragment)(header =>
         {
             header.AddMarkupContent(22, "<th class=\"text-center\">Date</th>");
             header.AddMarkupContent(23, "<th class=\"text-center\">FullName</th>");

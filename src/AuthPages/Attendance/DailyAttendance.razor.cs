@@ -82,16 +82,15 @@ namespace RaldaTor.AuthPages.Attendance
 
             builder.OpenComponent<PaginatedTable<GetAttendanceDTO>>(10);
             builder.AddComponentParameter(11, "RowsPerPageChanged", EventCallback.Factory.Create<TableStates>(this, HandleRowsPerPageChangedInRazor));
-            builder.AddComponentParameter(12, "SearchTextValue", EventCallback.Factory.Create<string>(this, HandleSearchTextValue));
-            builder.AddComponentParameter(13, "PaginatedBtn", EventCallback.Factory.Create<TableStates>(this, HandlePaginatedBtn));
+            builder.AddComponentParameter(12, "SearchBar", EventCallback.Factory.Create<string>(this, HandleSearchTextValue));
+            builder.AddComponentParameter(13, "Paginated", EventCallback.Factory.Create<TableStates>(this, HandlePaginatedBtn));
             builder.AddComponentParameter(14, "TotalItems", TotalItems);
-            builder.AddComponentParameter(15, "Loading", tableLoading);
+            builder.AddComponentParameter(15, "tableLoading", tableLoading);
             // This must equal the seven header cells and the seven td cells per row.
-            builder.AddComponentParameter(16, "ColumnCount", 7);
+            builder.AddComponentParameter(16, "THCount", 7);
             builder.AddComponentParameter(17, "Title", "DAILY ATTENDANCE");
             builder.AddComponentParameter(18, "Items", Attendances);
-            builder.AddComponentParameter(19, "TableClass", "table");
-            builder.AddComponentParameter(20, "HeaderContent", (RenderFragment)(headerBuilder =>
+            builder.AddComponentParameter(20, "TableHeader", (RenderFragment)(headerBuilder =>
             {
                 headerBuilder.AddMarkupContent(21, "<th class=\"text-center\">Date</th>");
                 headerBuilder.AddMarkupContent(22, "<th class=\"text-center\">FullName</th>");

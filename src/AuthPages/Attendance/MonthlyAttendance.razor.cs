@@ -94,17 +94,16 @@ namespace RaldaTor.AuthPages.Attendance
 
             builder.OpenComponent<PaginatedTable<GetAttendanceDTO>>(14);
             builder.AddComponentParameter(15, "RowsPerPageChanged", EventCallback.Factory.Create<TableStates>(this, HandleRowsPerPageChangedInRazor));
-            builder.AddComponentParameter(16, "SearchTextValue", EventCallback.Factory.Create<string>(this, HandleSearchTextValue));
-            builder.AddComponentParameter(17, "PaginatedBtn", EventCallback.Factory.Create<TableStates>(this, HandlePaginatedBtn));
+            builder.AddComponentParameter(16, "SearchBar", EventCallback.Factory.Create<string>(this, HandleSearchTextValue));
+            builder.AddComponentParameter(17, "Paginated", EventCallback.Factory.Create<TableStates>(this, HandlePaginatedBtn));
             builder.AddComponentParameter(18, "TotalItems", TotalItems);
-            builder.AddComponentParameter(19, "Loading", tableLoading);
+            builder.AddComponentParameter(19, "tableLoading", tableLoading);
             // This must match the seven header cells below and the seven cells emitted per row in
             // RenderAttendanceRow.
-            builder.AddComponentParameter(20, "ColumnCount", 7);
+            builder.AddComponentParameter(20, "THCount", 7);
             builder.AddComponentParameter(21, "Title", "MONTHLY ATTENDANCE");
             builder.AddComponentParameter(22, "Items", Attendances);
-            builder.AddComponentParameter(23, "TableClass", "table");
-            builder.AddComponentParameter(24, "HeaderContent", (RenderFragment)(header =>
+            builder.AddComponentParameter(24, "TableHeader", (RenderFragment)(header =>
             {
                 header.AddMarkupContent(25, "<th class=\"text-center\">Date</th>");
                 header.AddMarkupContent(26, "<th class=\"text-center\">FullName</th>");

@@ -76,17 +76,16 @@ namespace RaldaTor.AuthPages.Attendance
             builder.CloseElement();
 
             builder.OpenComponent<PaginatedTable<GetAttendanceDTO>>(11);
-            builder.AddComponentParameter(12, "OnRowsPerPageChanged", EventCallback.Factory.Create<TableStates>(this, HandleRowsPerPageChangedInRazor));
-            builder.AddComponentParameter(13, "OnSearchTextValue", EventCallback.Factory.Create<string>(this, HandleSearchTextValue));
-            builder.AddComponentParameter(14, "OnPaginatedBtn", EventCallback.Factory.Create<TableStates>(this, HandlePaginatedBtn));
+            builder.AddComponentParameter(12, "RowsPerPageChanged", EventCallback.Factory.Create<TableStates>(this, HandleRowsPerPageChangedInRazor));
+            builder.AddComponentParameter(13, "SearchBar", EventCallback.Factory.Create<string>(this, HandleSearchTextValue));
+            builder.AddComponentParameter(14, "Paginated", EventCallback.Factory.Create<TableStates>(this, HandlePaginatedBtn));
             builder.AddComponentParameter(15, "TotalItems", TotalItems);
-            builder.AddComponentParameter(16, "Loading", tableLoading);
+            builder.AddComponentParameter(16, "tableLoading", tableLoading);
             // Seven columns, to match the seven header cells and the seven td cells in each row.
-            builder.AddComponentParameter(17, "ColSpan", 7);
+            builder.AddComponentParameter(17, "THCount", 7);
             builder.AddComponentParameter(18, "Title", "WEEKLY ATTENDANCE");
             builder.AddComponentParameter(19, "Items", Attendances);
-            builder.AddComponentParameter(20, "Class", "table");
-            builder.AddComponentParameter(21, "HeaderContent", (RenderFragment)(header => header.AddMarkupContent(0,
+            builder.AddComponentParameter(21, "TableHeader", (RenderFragment)(header => header.AddMarkupContent(0,
                 "<th class=\"text-center\">Date</th>" +
                 "<th class=\"text-center\">FullName</th>" +
                 "<th class=\"text-center\">Time In</th>" +

@@ -83,16 +83,15 @@ namespace RaldaTor.AuthPages.Clients
             __builder.AddMarkupContent(10, "\n\n        ");
             __builder.OpenComponent<PaginatedTable<GetUsersDTO>>(11);
             __builder.AddComponentParameter(12, "RowsPerPageChanged", EventCallback.Factory.Create<TableStates>(this, HandleRowsPerPageChangedInRazor));
-            __builder.AddComponentParameter(13, "SearchTextValue", EventCallback.Factory.Create<string>(this, HandleSearchTextValue));
-            __builder.AddComponentParameter(14, "PaginatedBtn", EventCallback.Factory.Create<TableStates>(this, HandlePaginatedBtn));
+            __builder.AddComponentParameter(13, "SearchBar", EventCallback.Factory.Create<string>(this, HandleSearchTextValue));
+            __builder.AddComponentParameter(14, "Paginated", EventCallback.Factory.Create<TableStates>(this, HandlePaginatedBtn));
             // Column span of 4 matches the four header cells below.
-            __builder.AddComponentParameter(15, "ColSpan", 4);
+            __builder.AddComponentParameter(15, "THCount", 4);
             __builder.AddComponentParameter(16, "TotalItems", TotalItems);
-            __builder.AddComponentParameter(17, "Loading", tableLoading);
+            __builder.AddComponentParameter(17, "tableLoading", tableLoading);
             __builder.AddComponentParameter(18, "Title", "CLIENTS");
             __builder.AddComponentParameter(19, "Items", GetUsersDTO);
-            __builder.AddComponentParameter(20, "Class", "table");
-            __builder.AddComponentParameter(21, "HeaderContent", (RenderFragment)((__builder2) =>
+            __builder.AddComponentParameter(21, "TableHeader", (RenderFragment)((__builder2) =>
             {
                 // Header order must match the cell order in RowTemplate.
                 __builder2.AddMarkupContent(22, "<th class=\"text-center\">Name</th>\n                ");

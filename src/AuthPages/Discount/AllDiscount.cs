@@ -197,19 +197,18 @@ namespace RaldaTor.AuthPages.Discount
             };
 
             builder.OpenComponent<PaginatedTable<GetDiscountDTO>>(16);
-            builder.AddComponentParameter(17, "OnRowsPerPageChanged", EventCallback.Factory.Create<TableStates>(this, HandleRowsPerPageChangedInRazor));
-            builder.AddComponentParameter(18, "OnSearchTextChanged", EventCallback.Factory.Create<string>(this, HandleSearchTextValue));
-            builder.AddComponentParameter(19, "OnPageChanged", EventCallback.Factory.Create<TableStates>(this, HandlePaginatedBtn));
+            builder.AddComponentParameter(17, "RowsPerPageChanged", EventCallback.Factory.Create<TableStates>(this, HandleRowsPerPageChangedInRazor));
+            builder.AddComponentParameter(18, "SearchBar", EventCallback.Factory.Create<string>(this, HandleSearchTextValue));
+            builder.AddComponentParameter(19, "Paginated", EventCallback.Factory.Create<TableStates>(this, HandlePaginatedBtn));
             // This must equal the number of header cells above.
-            builder.AddComponentParameter(20, "ColumnCount", 9);
+            builder.AddComponentParameter(20, "THCount", 9);
             // TotalItems is the full record count from the service, not the size of the current
             // page. The table uses it to work out how many pages exist.
             builder.AddComponentParameter(21, "TotalItems", TotalItems);
-            builder.AddComponentParameter(22, "Loading", tableLoading);
+            builder.AddComponentParameter(22, "tableLoading", tableLoading);
             builder.AddComponentParameter(23, "Title", "DISCOUNT");
             builder.AddComponentParameter(24, "Items", GetDiscountDTO);
-            builder.AddComponentParameter(25, "Class", "table");
-            builder.AddComponentParameter(26, "HeaderContent", headerContent);
+            builder.AddComponentParameter(26, "TableHeader", headerContent);
             builder.AddComponentParameter(34, "RowTemplate", rowContent);
             builder.CloseComponent();
 

@@ -6,6 +6,7 @@ using RaldaTor.AuthPages.Components.Buttons;
 using RaldaTor.AuthPages.Components.Dialog;
 using RaldaTor.AuthPages.Components.Pages;
 using RaldaTor.AuthPages.Components.Skeleton;
+using RaldaTor.AuthPages.Components.Table;
 using RaldaTor.Client.Response;
 using RaldaTor.Services.ClientNest.ClientMasterExpenseService;
 using RaldaTor.Shared.DTOs.MasterExpenseDTO;
@@ -68,18 +69,24 @@ public class AllMasterExpenseApproval : ComponentBase
             __builder.AddAttribute(9, "Class", "ml-n2 mb-n5");
             __builder.CloseComponent();
             __builder.AddMarkupContent(10, "\n\n        ");
-            __Blazor.RaldaTor.AuthPages.MasterExpense.AllMasterExpenseApproval.TypeInference.CreatePaginatedTable_0(__builder, 11, 12,
-                Microsoft.AspNetCore.Components.EventCallback.Factory.Create<TableStates>(this, HandleRowsPerPageChangedInRazor), 13,
-                Microsoft.AspNetCore.Components.EventCallback.Factory.Create<string>(this, HandleSearchTextValue), 14,
-                Microsoft.AspNetCore.Components.EventCallback.Factory.Create<TableStates>(this, HandlePaginatedBtn), 15, 7, 16, TotalItems, 17, tableLoading, 18, "EXPENSE", 19, MasterExpenses, 20,
-                "table", 21, (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) =>
+            __builder.OpenComponent<PaginatedTable<GetMasterExpenseDTO>>(11);
+            __builder.AddComponentParameter(12, "RowsPerPageChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<TableStates>(this, HandleRowsPerPageChangedInRazor));
+            __builder.AddComponentParameter(13, "SearchBar", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<string>(this, HandleSearchTextValue));
+            __builder.AddComponentParameter(14, "Paginated", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<TableStates>(this, HandlePaginatedBtn));
+            __builder.AddComponentParameter(15, "THCount", 7);
+            __builder.AddComponentParameter(16, "TotalItems", TotalItems);
+            __builder.AddComponentParameter(17, "tableLoading", tableLoading);
+            __builder.AddComponentParameter(18, "Title", "EXPENSE");
+            __builder.AddComponentParameter(19, "Items", MasterExpenses);
+            __builder.AddComponentParameter(21, "TableHeader", (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) =>
                 {
                     __builder2.AddMarkupContent(22, "<th class=\"text-center\">Id</th>\n                ");
                     __builder2.AddMarkupContent(23, "<th class=\"text-center\">Expense Date</th>\n                ");
                     __builder2.AddMarkupContent(24, "<th class=\"text-center\">Category</th>\n                ");
                     __builder2.AddMarkupContent(25, "<th class=\"text-center\">Paid Company</th>\n                ");
                     __builder2.AddMarkupContent(26, "<th class=\"text-center\">Amount</th>\n                <th></th>");
-                }), 27, ((Microsoft.AspNetCore.Components.RenderFragment<GetMasterExpenseDTO>)((expense) => (__builder2) =>
+                }));
+            __builder.AddComponentParameter(27, "RowTemplate", (Microsoft.AspNetCore.Components.RenderFragment<GetMasterExpenseDTO>)((expense) => (__builder2) =>
                 {
                     __builder2.OpenElement(28, "td");
                     __builder2.AddAttribute(29, "data-title", "ID");
@@ -141,7 +148,8 @@ public class AllMasterExpenseApproval : ComponentBase
                     __builder2.AddAttribute(72, "tooltip", "Reject Expense");
                     __builder2.CloseComponent();
                     __builder2.CloseElement();
-                })));
+                }));
+            __builder.CloseComponent();
             __builder.CloseElement();
         }
     }

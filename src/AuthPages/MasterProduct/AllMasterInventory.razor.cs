@@ -147,17 +147,16 @@ namespace RaldaTor.AuthPages.MasterProduct
             };
 
             builder.OpenComponent<PaginatedTable<GetMasterProduct>>(10);
-            builder.AddAttribute(11, "OnRowsPerPageChanged", EventCallback.Factory.Create<TableStates>(this, HandleRowsPerPageChangedInRazor));
-            builder.AddAttribute(12, "OnSearchTextChanged", EventCallback.Factory.Create<string>(this, HandleSearchTextValue));
-            builder.AddAttribute(13, "OnPageChanged", EventCallback.Factory.Create<TableStates>(this, HandlePaginatedBtn));
+            builder.AddAttribute(11, "RowsPerPageChanged", EventCallback.Factory.Create<TableStates>(this, HandleRowsPerPageChangedInRazor));
+            builder.AddAttribute(12, "SearchBar", EventCallback.Factory.Create<string>(this, HandleSearchTextValue));
+            builder.AddAttribute(13, "Paginated", EventCallback.Factory.Create<TableStates>(this, HandlePaginatedBtn));
             builder.AddAttribute(14, "TotalItems", TotalItems);
-            builder.AddAttribute(15, "Loading", tableLoading);
+            builder.AddAttribute(15, "tableLoading", tableLoading);
             // Must equal the column count in the header, nine.
-            builder.AddAttribute(16, "ColSpan", 9);
+            builder.AddAttribute(16, "THCount", 9);
             builder.AddAttribute(17, "Title", "INVENTORY");
             builder.AddAttribute(18, "Items", GetMasterProducts);
-            builder.AddAttribute(19, "Class", "table");
-            builder.AddAttribute(20, "HeaderContent", header);
+            builder.AddAttribute(20, "TableHeader", header);
             builder.AddAttribute(21, "RowTemplate", rowTemplate);
             builder.CloseComponent();
 

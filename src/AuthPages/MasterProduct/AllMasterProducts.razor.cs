@@ -47,7 +47,14 @@ namespace RaldaTor.AuthPages.MasterProduct
                 // The table starts at 10 rows per page, which matches the initial RowsPerPage. The
                 // rows and the total come from the fields that every handler replaces after a
                 // fetch.
-                __Blazor.RaldaTor.AuthPages.MasterProduct.AllMasterProducts.TypeInference.CreatePaginatedTable_0(__builder, 16, 17, Microsoft.AspNetCore.Components.EventCallback.Factory.Create<RaldaTor.Client.Response.TableStates>(this, HandleRowsPerPageChangedInRazor), 18, Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.String>(this, HandleSearchTextValue), 19, Microsoft.AspNetCore.Components.EventCallback.Factory.Create<RaldaTor.Client.Response.TableStates>(this, HandlePaginatedBtn), 20, TotalItems, 21, tableLoading, 22, 10, 23, "PRODUCT", 24, GetMasterProducts, 25, "table", 26, (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) => {
+                __builder.OpenComponent<RaldaTor.AuthPages.Components.Table.PaginatedTable<RaldaTor.Shared.DTOs.MasterProductDTO.GetMasterProduct>>(16);
+                __builder.AddComponentParameter(17, "RowsPerPageChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<RaldaTor.Client.Response.TableStates>(this, HandleRowsPerPageChangedInRazor));
+                __builder.AddComponentParameter(18, "SearchBar", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.String>(this, HandleSearchTextValue));
+                __builder.AddComponentParameter(19, "Paginated", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<RaldaTor.Client.Response.TableStates>(this, HandlePaginatedBtn));
+                __builder.AddComponentParameter(20, "TotalItems", TotalItems);
+                __builder.AddComponentParameter(21, "tableLoading", tableLoading);
+                __builder.AddComponentParameter(24, "Items", GetMasterProducts);
+                __builder.AddComponentParameter(26, "TableHeader", (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) => {
                     __builder2.AddMarkupContent(27, "<th class=\"text-center\"></th>\n                 ");
                     __builder2.AddMarkupContent(28, "<th class=\"text-center\">Product Name</th>\n                 ");
                     __builder2.AddMarkupContent(29, "<th class=\"text-center\">Category</th>\n                 ");
@@ -57,7 +64,8 @@ namespace RaldaTor.AuthPages.MasterProduct
                     __builder2.AddMarkupContent(33, "<th class=\"text-center\">Packaging Qty</th>\n                 ");
                     __builder2.AddMarkupContent(34, "<th class=\"text-center\">Packaging Cost</th>\n                 <th></th>\n                 <th></th>");
                 }
-                ), 35, (Microsoft.AspNetCore.Components.RenderFragment<RaldaTor.Shared.DTOs.MasterProductDTO.GetMasterProduct>)((product) => (__builder2) => {
+                ));
+                __builder.AddComponentParameter(35, "RowTemplate", (Microsoft.AspNetCore.Components.RenderFragment<RaldaTor.Shared.DTOs.MasterProductDTO.GetMasterProduct>)((product) => (__builder2) => {
                     __builder2.OpenElement(36, "td");
                     __builder2.AddAttribute(37, "class", "text-end text-sm-center");
                     __builder2.OpenComponent<MudBlazor.MudAvatar>(38);
@@ -158,6 +166,7 @@ namespace RaldaTor.AuthPages.MasterProduct
                     __builder2.CloseElement();
                 }
                 ));
+                __builder.CloseComponent();
                 __builder.CloseElement();
             }
         }
@@ -484,33 +493,4 @@ namespace RaldaTor.AuthPages.MasterProduct
 }
 
 
-namespace __Blazor.RaldaTor.AuthPages.MasterProduct.AllMasterProducts
-{
-    internal static class TypeInference
-    {
-        /// <summary>
-        /// TItem is inferred from the list passed as Items, which ties the header and row template
-        /// to the same item type. Each value goes in with its own sequence number, so the argument
-        /// pairs must stay in this order.
-        /// </summary>
-        public static void CreatePaginatedTable_0<TItem>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, global::Microsoft.AspNetCore.Components.EventCallback<global::RaldaTor.Client.Response.TableStates> __arg0, int __seq1, global::Microsoft.AspNetCore.Components.EventCallback<global::System.String> __arg1, int __seq2, global::Microsoft.AspNetCore.Components.EventCallback<global::RaldaTor.Client.Response.TableStates> __arg2, int __seq3, global::System.Int32 __arg3, int __seq4, global::System.Boolean __arg4, int __seq5, global::System.Int32 __arg5, int __seq6, global::System.String __arg6, int __seq7, global::System.Collections.Generic.List<TItem> __arg7, int __seq8, global::System.String __arg8, int __seq9, global::Microsoft.AspNetCore.Components.RenderFragment __arg9, int __seq10, global::Microsoft.AspNetCore.Components.RenderFragment<TItem> __arg10)
-        {
-            // The table raises row-size, search and page events back to this page, which refetches
-            // the data and passes the new rows in through Items.
-            __builder.OpenComponent<global::RaldaTor.AuthPages.Components.Tables.PaginatedTable<TItem>>(seq);
-            __builder.AddComponentParameter(__seq0, "HandleRowsPerPageChanged", __arg0);
-            __builder.AddComponentParameter(__seq1, "HandleSearchText", __arg1);
-            __builder.AddComponentParameter(__seq2, "HandlePageChanged", __arg2);
-            __builder.AddComponentParameter(__seq3, "TotalItems", __arg3);
-            __builder.AddComponentParameter(__seq4, "Loading", __arg4);
-            __builder.AddComponentParameter(__seq5, "RowsPerPage", __arg5);
-            __builder.AddComponentParameter(__seq6, "SearchBoxMessage", __arg6);
-            __builder.AddComponentParameter(__seq7, "Items", __arg7);
-            __builder.AddComponentParameter(__seq8, "ClassName", __arg8);
-            __builder.AddComponentParameter(__seq9, "HeaderContent", __arg9);
-            __builder.AddComponentParameter(__seq10, "RowTemplate", __arg10);
-            __builder.CloseComponent();
-        }
-    }
-}
 #pragma warning restore 1591

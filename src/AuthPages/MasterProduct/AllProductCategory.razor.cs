@@ -4,6 +4,7 @@ using Microsoft.JSInterop;
 using MudBlazor;
 using RaldaTor.AuthPages.Components.Buttons;
 using RaldaTor.AuthPages.Components.Skeleton;
+using RaldaTor.AuthPages.Components.Table;
 using RaldaTor.Client.Response;
 using RaldaTor.Services.ClientNest.ClientProductCategoryService;
 using RaldaTor.Shared.DTOs.MasterProductDTO;
@@ -126,18 +127,17 @@ namespace RaldaTor.AuthPages.MasterProduct
 
             // The three callbacks are Action delegates on async void methods, so the EventCallback
             // cannot await them. Each handler calls StateHasChanged itself once its data arrives.
-            builder.OpenComponent<CreatePaginatedTable<ProductCategory>>(16);
-            builder.AddComponentParameter(17, "OnRowsPerPageChanged", EventCallback.Factory.Create<TableStates>(this, HandleRowsPerPageChangedInRazor));
-            builder.AddComponentParameter(18, "OnSearchTextValue", EventCallback.Factory.Create<string>(this, HandleSearchTextValue));
-            builder.AddComponentParameter(19, "OnPaginatedBtn", EventCallback.Factory.Create<TableStates>(this, HandlePaginatedBtn));
+            builder.OpenComponent<PaginatedTable<ProductCategory>>(16);
+            builder.AddComponentParameter(17, "RowsPerPageChanged", EventCallback.Factory.Create<TableStates>(this, HandleRowsPerPageChangedInRazor));
+            builder.AddComponentParameter(18, "SearchBar", EventCallback.Factory.Create<string>(this, HandleSearchTextValue));
+            builder.AddComponentParameter(19, "Paginated", EventCallback.Factory.Create<TableStates>(this, HandlePaginatedBtn));
             builder.AddComponentParameter(20, "TotalItems", TotalItems);
-            builder.AddComponentParameter(21, "Loading", tableLoading);
-            builder.AddComponentParameter(22, "ColumnCount", 3);
-            builder.AddComponentParameter(23, "TableName", "CATEGORY");
+            builder.AddComponentParameter(21, "tableLoading", tableLoading);
+            builder.AddComponentParameter(22, "THCount", 3);
+            builder.AddComponentParameter(23, "Title", "CATEGORY");
             builder.AddComponentParameter(24, "Items", ProductCategories);
-            builder.AddComponentParameter(25, "className", "table");
-            builder.AddComponentParameter(26, "HeaderContent", headerContent);
-            builder.AddComponentParameter(29, "RowContent", rowContent);
+            builder.AddComponentParameter(26, "TableHeader", headerContent);
+            builder.AddComponentParameter(29, "RowTemplate", rowContent);
             builder.CloseComponent();
 
             builder.CloseElement();

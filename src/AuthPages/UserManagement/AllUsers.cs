@@ -53,7 +53,16 @@ namespace RaldaTor.AuthPages.UserManagement
                 __builder.AddMarkupContent(15, "\n\n        ");
                 // The table gets three callbacks: page-size change, search text and page button.
                 // Each one re-queries the service and replaces GetUsersDTO and TotalItems.
-                global::__Blazor.RaldaTor.AuthPages.UserManagement.AllUsers.TypeInference.CreatePaginatedTable_0<global::RaldaTor.Shared.DTOs.UserManagementDTO.GetUsersDTO>(__builder, 16, 17, global::Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::RaldaTor.Client.Response.TableStates>(this, global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::System.Action<global::RaldaTor.Client.Response.TableStates>>(HandleRowsPerPageChangedInRazor)), 18, global::Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::System.String>(this, global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::System.Action<global::System.String>>(HandleSearchTextValue)), 19, global::Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::RaldaTor.Client.Response.TableStates>(this, global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::System.Action<global::RaldaTor.Client.Response.TableStates>>(HandlePaginatedBtn)), 20, 6, 21, TotalItems, 22, tableLoading, 23, "USER", 24, GetUsersDTO, 25, "table", 26, (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder2) =>
+                __builder.OpenComponent<global::RaldaTor.AuthPages.Components.Table.PaginatedTable<global::RaldaTor.Shared.DTOs.UserManagementDTO.GetUsersDTO>>(16);
+                __builder.AddComponentParameter(17, "RowsPerPageChanged", global::Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::RaldaTor.Client.Response.TableStates>(this, global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::System.Action<global::RaldaTor.Client.Response.TableStates>>(HandleRowsPerPageChangedInRazor)));
+                __builder.AddComponentParameter(18, "SearchBar", global::Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::System.String>(this, global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::System.Action<global::System.String>>(HandleSearchTextValue)));
+                __builder.AddComponentParameter(19, "Paginated", global::Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::RaldaTor.Client.Response.TableStates>(this, global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::System.Action<global::RaldaTor.Client.Response.TableStates>>(HandlePaginatedBtn)));
+                __builder.AddComponentParameter(20, "THCount", 6);
+                __builder.AddComponentParameter(21, "TotalItems", TotalItems);
+                __builder.AddComponentParameter(22, "tableLoading", tableLoading);
+                __builder.AddComponentParameter(23, "Title", "USER");
+                __builder.AddComponentParameter(24, "Items", GetUsersDTO);
+                __builder.AddComponentParameter(26, "TableHeader", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder2) =>
                 {
                     __builder2.AddMarkupContent(27, "<th class=\"text-center\">Name</th>\n                ");
                     __builder2.AddMarkupContent(28, "<th class=\"text-center\">Address</th>\n                ");
@@ -61,7 +70,8 @@ namespace RaldaTor.AuthPages.UserManagement
                     __builder2.AddMarkupContent(30, "<th class=\"text-center\">Email</th>\n                ");
                     __builder2.AddMarkupContent(31, "<th class=\"text-center\">Role</th>\n                <th></th>");
                 }
-                ), 32, (global::Microsoft.AspNetCore.Components.RenderFragment<global::RaldaTor.Shared.DTOs.UserManagementDTO.GetUsersDTO>)((global::RaldaTor.Shared.DTOs.UserManagementDTO.GetUsersDTO users) => (__builder2) =>
+                ));
+                __builder.AddComponentParameter(32, "RowTemplate", (global::Microsoft.AspNetCore.Components.RenderFragment<global::RaldaTor.Shared.DTOs.UserManagementDTO.GetUsersDTO>)((global::RaldaTor.Shared.DTOs.UserManagementDTO.GetUsersDTO users) => (__builder2) =>
                 {
                     __builder2.OpenElement(33, "td");
                     __builder2.AddAttribute(34, "data-title", "Name");
@@ -121,6 +131,7 @@ namespace RaldaTor.AuthPages.UserManagement
                     __builder2.CloseElement();
                 }
                 ));
+                __builder.CloseComponent();
                 __builder.CloseElement();
             }
         }
@@ -309,31 +320,6 @@ namespace RaldaTor.AuthPages.UserManagement
             new BreadcrumbItem("Petty Cash", "#", true, null),
             new BreadcrumbItem("Manage", "/all-petty-cash", false, null)
         };
-    }
-}
-namespace __Blazor.RaldaTor.AuthPages.UserManagement.AllUsers
-{
-    #line hidden
-    internal static class TypeInference
-    {
-        /// <summary>
-        /// Passes each value to PaginatedTable&lt;TItem&gt; under its parameter name. TItem is
-        /// inferred from the caller, which here is GetUsersDTO.
-        /// </summary>
-        public static void CreatePaginatedTable_0<TItem>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, global::System.Object __arg0, int __seq1, global::System.Object __arg1, int __seq2, global::System.Object __arg2, int __seq3, global::System.Object __arg3, int __seq4, global::System.Object __arg4, int __seq5, global::System.Object __arg5, int __seq6, global::System.Object __arg6, int __seq7, global::System.Object __arg7, int __seq8, global::System.Object __arg8, int __seq9, global::System.Object __arg9, int __seq10, global::System.Object __arg10) => __builder.CreateComponent<global::RaldaTor.AuthPages.Components.Table.PaginatedTable<TItem>>(seq, (__builder2) => {
-            __builder2.AddAttribute(__seq0, "RowsPerPageChanged", __arg0);
-            __builder2.AddAttribute(__seq1, "SearchTextValue", __arg1);
-            __builder2.AddAttribute(__seq2, "PaginatedBtn", __arg2);
-            __builder2.AddAttribute(__seq3, "TotalItems", __arg3);
-            __builder2.AddAttribute(__seq4, "Loading", __arg4);
-            __builder2.AddAttribute(__seq5, "Entity", __arg5);
-            __builder2.AddAttribute(__seq6, "Items", __arg6);
-            __builder2.AddAttribute(__seq7, "Class", __arg7);
-            __builder2.AddAttribute(__seq8, "headerTemplate", __arg8);
-            __builder2.AddAttribute(__seq9, "ChildContent", __arg9);
-            __builder2.AddAttribute(__seq10, "rowTemplate", __arg10);
-            }
-        );
     }
 }
 #pragma warning restore 1591

@@ -72,16 +72,13 @@ public class AllWarehouse : ComponentBase
 
         builder.OpenComponent<PaginatedTable<GetUsersDTO>>(11);
         builder.AddComponentParameter(12, "RowsPerPageChanged", EventCallback.Factory.Create<TableStates>(this, HandleRowsPerPageChangedInRazor));
-        builder.AddComponentParameter(13, "SearchTextChanged", EventCallback.Factory.Create<string>(this, HandleSearchTextValue));
-        builder.AddComponentParameter(14, "PageChanged", EventCallback.Factory.Create<TableStates>(this, HandlePaginatedBtn));
-        // The initial page size passed to the table.
-        builder.AddComponentParameter(15, "RowsPerPage", 5);
+        builder.AddComponentParameter(13, "SearchBar", EventCallback.Factory.Create<string>(this, HandleSearchTextValue));
+        builder.AddComponentParameter(14, "Paginated", EventCallback.Factory.Create<TableStates>(this, HandlePaginatedBtn));
         builder.AddComponentParameter(16, "TotalItems", TotalItems);
-        builder.AddComponentParameter(17, "Loading", tableLoading);
+        builder.AddComponentParameter(17, "tableLoading", tableLoading);
         builder.AddComponentParameter(18, "Title", "USER");
         builder.AddComponentParameter(19, "Items", GetUsersDTO);
-        builder.AddComponentParameter(20, "TableClass", "table");
-        builder.AddComponentParameter(21, "HeaderContent", (RenderFragment)(header =>
+        builder.AddComponentParameter(21, "TableHeader", (RenderFragment)(header =>
         {
             header.AddMarkupContent(22, "<th class=\"text-center\">Name</th>\n                ");
             header.AddMarkupContent(23, "<th class=\"text-center\">Address</th>\n                ");

@@ -117,17 +117,16 @@ namespace RaldaTor.AuthPages.Dashboard.ZALRIVOTable
             // Sequence number 11 is skipped. Blazor only needs sequence numbers to stay fixed and
             // increasing per source position for diffing.
             builder.OpenComponent<PaginatedTable<GetAppointmentDTO>>(12);
-            builder.AddComponentParameter(13, "OnRowsPerPageChanged", EventCallback.Factory.Create<TableStates>(this, HandleRowsPerPageChangedInRazor));
-            builder.AddComponentParameter(14, "OnSearchTextChanged", EventCallback.Factory.Create<string>(this, HandleSearchTextValue));
-            builder.AddComponentParameter(15, "OnPaginatedBtn", EventCallback.Factory.Create<TableStates>(this, HandlePaginatedBtn));
+            builder.AddComponentParameter(13, "RowsPerPageChanged", EventCallback.Factory.Create<TableStates>(this, HandleRowsPerPageChangedInRazor));
+            builder.AddComponentParameter(14, "SearchBar", EventCallback.Factory.Create<string>(this, HandleSearchTextValue));
+            builder.AddComponentParameter(15, "Paginated", EventCallback.Factory.Create<TableStates>(this, HandlePaginatedBtn));
             // ColSpan 9 matches the eight titled header cells plus the empty actions column.
-            builder.AddComponentParameter(16, "ColSpan", 9);
+            builder.AddComponentParameter(16, "THCount", 9);
             builder.AddComponentParameter(17, "TotalItems", TotalItems);
-            builder.AddComponentParameter(18, "TableLoading", tableLoading);
+            builder.AddComponentParameter(18, "tableLoading", tableLoading);
             builder.AddComponentParameter(19, "Title", "APPOINTMENTS");
             builder.AddComponentParameter(20, "Items", currentAppointments);
-            builder.AddComponentParameter(21, "Class", "table");
-            builder.AddComponentParameter(22, "HeaderContent", (RenderFragment)BuildHeader);
+            builder.AddComponentParameter(22, "TableHeader", (RenderFragment)BuildHeader);
             // Row sequence numbers start at 32, above those used by the header, because both
             // fragments are written against the same numbering.
             builder.AddComponentParameter(31, "RowTemplate", (RenderFragment<GetAppointmentDTO>)(appointment => rowBuilder => BuildRow(rowBuilder, appointment)));

@@ -89,15 +89,14 @@ public class InvoiceTable : ComponentBase
         builder.CloseComponent();
 
         builder.OpenComponent<PaginatedTable<GetAllZALRIVOInvoiceDTO>>(12);
-        builder.AddComponentParameter(13, "OnRowsPerPageChanged", EventCallback.Factory.Create<TableStates>(this, HandleRowsPerPageChangedInRazor));
-        builder.AddComponentParameter(14, "OnSearchTextValue", EventCallback.Factory.Create<string>(this, HandleSearchTextValue));
-        builder.AddComponentParameter(15, "OnPaginatedBtn", EventCallback.Factory.Create<TableStates>(this, HandlePaginatedBtn));
-        builder.AddComponentParameter(16, "ColSpan", 9);
+        builder.AddComponentParameter(13, "RowsPerPageChanged", EventCallback.Factory.Create<TableStates>(this, HandleRowsPerPageChangedInRazor));
+        builder.AddComponentParameter(14, "SearchBar", EventCallback.Factory.Create<string>(this, HandleSearchTextValue));
+        builder.AddComponentParameter(15, "Paginated", EventCallback.Factory.Create<TableStates>(this, HandlePaginatedBtn));
+        builder.AddComponentParameter(16, "THCount", 9);
         builder.AddComponentParameter(17, "TotalItems", TotalItems);
-        builder.AddComponentParameter(18, "Loading", tableLoading);
-        builder.AddComponentParameter(19, "TableName", "INVOICE");
+        builder.AddComponentParameter(18, "tableLoading", tableLoading);
+        builder.AddComponentParameter(19, "Title", "INVOICE");
         builder.AddComponentParameter(20, "Items", currentInvoices);
-        builder.AddComponentParameter(21, "Class", "table");
         builder.AddComponentParameter(22, "TableHeader", (RenderFragment)RenderInvoiceHeader);
         builder.AddComponentParameter(27, "RowTemplate", new RenderFragment<GetAllZALRIVOInvoiceDTO>(RenderInvoiceRow));
         builder.CloseComponent();
