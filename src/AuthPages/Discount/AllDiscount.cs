@@ -8,7 +8,6 @@ using RaldaTor.AuthPages.Components;
 using RaldaTor.AuthPages.Components.Buttons;
 using RaldaTor.AuthPages.Components.Dialog;
 using RaldaTor.AuthPages.Components.Skeleton;
-using RaldaTor.AuthPages.Discount.Components;
 using RaldaTor.Client.Response;
 using RaldaTor.Services.ClientNest.ClientDiscountService;
 using RaldaTor.Shared.DTOs.DiscountDTO;

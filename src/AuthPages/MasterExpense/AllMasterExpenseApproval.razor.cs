@@ -4,7 +4,6 @@ using Microsoft.JSInterop;
 using MudBlazor;
 using RaldaTor.AuthPages.Components.Buttons;
 using RaldaTor.AuthPages.Components.Dialog;
-using RaldaTor.AuthPages.Components.Pages;
 using RaldaTor.AuthPages.Components.Skeleton;
 using RaldaTor.Client.Response;
 using RaldaTor.Services.ClientNest.ClientMasterExpenseService;

@@ -7,7 +7,6 @@ using RaldaTor.Client.Response;
 using RaldaTor.Services.ClientNest.ClientMasterProductService;
 using RaldaTor.Services.ClientNest.ClientMasterSettingService;
 using RaldaTor.Shared.DTOs.MasterProductDTO;
-using RaldaTor.Shared.DTOs.MasterSetting;
 using RaldaTor.Shared.Response;
 using System.Collections.Generic;
 using System.Threading.Tasks;

@@ -497,7 +497,7 @@ namespace __Blazor.RaldaTor.AuthPages.MasterProduct.AllMasterProducts
         {
             // The table raises row-size, search and page events back to this page, which refetches
             // the data and passes the new rows in through Items.
-            __builder.OpenComponent<global::RaldaTor.AuthPages.Components.Tables.PaginatedTable<TItem>>(seq);
+            __builder.OpenComponent<global::RaldaTor.AuthPages.Components.Table.PaginatedTable<TItem>>(seq);
             __builder.AddComponentParameter(__seq0, "HandleRowsPerPageChanged", __arg0);
             __builder.AddComponentParameter(__seq1, "HandleSearchText", __arg1);
             __builder.AddComponentParameter(__seq2, "HandlePageChanged", __arg2);

@@ -1,7 +1,6 @@
 namespace RaldaTor.AuthPages.POPayment
 {
     using Client.Response;
-    using Completed.Card;
     using global::RaldaTor.Shared.DTOs.PaymentCycleDTO.POPaymentDTO;
     using Microsoft.AspNetCore.Components;
     using Microsoft.AspNetCore.SignalR.Client;

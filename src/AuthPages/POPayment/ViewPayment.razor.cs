@@ -1,19 +1,11 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.SignalR.Client;
 using MudBlazor;
-using RaldaTor.AuthPages.Components.ErrorHandling;
 using RaldaTor.AuthPages.Components.Header;
-using RaldaTor.AuthPages.Components.ProofOfDelivery;
 using RaldaTor.AuthPages.Components.Skeleton;
-using RaldaTor.AuthPages.Delivery;
-using RaldaTor.AuthPages.Supplier;
 using RaldaTor.Layout;
-using RaldaTor.Pages.Suppliers.Components;
 using RaldaTor.Services.ClientNest.ClientPOPaymentService;
 using RaldaTor.Shared.DTOs.PaymentCycleDTO.POPaymentDTO;
-using RaldaTor.Shared.DTOs.PayTo.PaytoDTO;
-using RaldaTor.Shared.DTOs.Payto.PayToDTO;
-using RaldaTor.Shared.DTOs.PayTo.PaytoExcelDTOs;
 using RaldaTor.Shared.Enum;
 
 namespace RaldaTor.AuthPages.POPayment;

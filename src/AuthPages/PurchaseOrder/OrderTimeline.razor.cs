@@ -3,7 +3,6 @@ using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.JSInterop;
 using MudBlazor;
-using RaldaTor.Shared;
 using RaldaTor.Shared.DTOs.PaymentCycleDTO.PurchaseOrderDTO;
 using RaldaTor.Shared.Enum;
 

@@ -9,10 +9,8 @@ using Microsoft.JSInterop;
 using RaldaTor.Client.Response;
 using RaldaTor.AuthPages.Components.Dialog;
 using RaldaTor.AuthPages.Components.Skeleton;
-using RaldaTor.Components.Shared;
 using RaldaTor.Shared.Enum;
 using Task = System.Threading.Tasks.Task;
-using RaldaTor.Shared.Mapping;
 
 namespace RaldaTor.AuthPages.UserManagement;
 

@@ -1,4 +1,4 @@
-using RaldaTor.Services.ClientNest.ClientEventsService;
+using RaldaTor.Services.ClientEventsService;
 using RaldaTor.Shared.DTOs.EventsDTO;
 using System.Net;
 using System.Net.Http.Json;

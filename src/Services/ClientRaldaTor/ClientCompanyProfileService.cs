@@ -1,5 +1,4 @@
 using MudBlazor;
-using RaldaTor.Shared;
 using RaldaTor.Shared.DTOs.ZALRIVOServiceDTO;
 using RaldaTor.Shared.DTOs.ZALRIVOServiceDTO.CompanyProfileDTO;
 using System.Net.Http.Json;

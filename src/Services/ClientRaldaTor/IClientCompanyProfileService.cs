@@ -1,7 +1,5 @@
-using RaldaTor.Client.Services.ClientRequestService;
 using RaldaTor.Shared.DTOs.ZALRIVOServiceDTO;
 using RaldaTor.Shared.DTOs.ZALRIVOServiceDTO.CompanyProfileDTO;
-using RaldaTor.Shared.Models.Enum;
 using RaldaTor.Shared.Response;
 using System.Net.Http.Json;
 

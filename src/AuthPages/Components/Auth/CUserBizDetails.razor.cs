@@ -4,7 +4,6 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using MudBlazor;
 using RaldaTor.Shared.DTOs.ZALRIVOServiceDTO.CompanyProfileDTO;
-using RaldaTor.Shared.Entities;
 
 namespace RaldaTor.AuthPages.Components.Auth;
 

@@ -3,7 +3,6 @@ using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using MudBlazor;
 using RaldaTor.Services.ClientRaldaTor;
-using RaldaTor.Shared.DTOs;
 using RaldaTor.Shared.DTOs.BizDTO;
 
 namespace RaldaTor.AuthPages.Components.CardContainer

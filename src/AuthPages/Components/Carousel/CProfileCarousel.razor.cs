@@ -8,7 +8,7 @@ using RaldaTor.AuthPages.Components.Dialog;
 using RaldaTor.Services.ClientRaldaTor;
 using RaldaTor.Shared.DTOs.ZALRIVOServiceDTO;
 using RaldaTor.Shared.DTOs.ZALRIVOServiceDTO.CompanyProfileDTO;
-using RaldaTor.Shared.DTOs.ZALRIVOServiceDTO.ZALRIVOServiceDTO;
+using static RaldaTor.Shared.DTOs.ZALRIVOServiceDTO.ZALRIVOServiceDTO;
 using RaldaTor.Shared.Enum;
 using System;
 using System.Net.Http;

@@ -2,7 +2,6 @@ using Blazored.LocalStorage;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.JSInterop;
-using RaldaTor.AuthPages.Pages.Companies;
 using RaldaTor.Response;
 using RaldaTor.Services.ClientBusinessService;
 using RaldaTor.Services.ClientNest.ClientBlobStorageService;

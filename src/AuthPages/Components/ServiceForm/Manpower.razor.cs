@@ -8,7 +8,6 @@ using RaldaTor.Services.ClientNest.ClientBlobStorageService;
 using RaldaTor.Shared.DTOs.BizDTO;
 using RaldaTor.Shared.DTOs.ZALRIVOServiceDTO.CompanyProfileDTO;
 using RaldaTor.Shared.DTOs.ZALRIVOServiceDTO.ZALRIVOCoreDTO;
-using RaldaTor.Shared.DTOs.TransferDTO;
 
 namespace RaldaTor.AuthPages.Components.ServiceForm
 {

@@ -7,13 +7,9 @@ using Microsoft.AspNetCore.Components.Web;
 using MudBlazor;
 using RaldaTor.AuthPages.Components.Dialog.ServiceDialog;
 using RaldaTor.Layout;
-using RaldaTor.Models.Client;
-using RaldaTor.Service;
 using RaldaTor.Services.ClientAuthService;
 using RaldaTor.Services.ClientBusinessService;
 using RaldaTor.Shared.DTOs.BizDTO;
-using RaldaTor.Shared.DTOs.Client;
-using RaldaTor.Shared.DTOs.ClientUsers;
 using RaldaTor.Utilities;
 
 namespace RaldaTor.AuthPages.Dashboard.Businesses

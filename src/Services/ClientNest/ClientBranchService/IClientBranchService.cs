@@ -1,10 +1,8 @@
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.SignalR.Client;
-using RaldaTor.Services.ClientNest.ClientAttendanceSessionService;
 using RaldaTor.Services.ClientRaldaTor.ClientZALRIVOAppointmentSevices;
 using RaldaTor.Shared.DTOs.AuthDTO;
 using RaldaTor.Shared.DTOs.BranchDTO;
-using RaldaTor.Shared.DTOs.CompanyDetailsDTO;
 using RaldaTor.Shared.Response;
 using System;
 using System.Threading.Tasks;

@@ -1,7 +1,6 @@
 using Microsoft.JSInterop;
 using RaldaTor.Shared.DTOs.AuthDTO;
 using RaldaTor.Shared.DTOs.BranchSessionDTO;
-using RaldaTor.Shared.DTOs.CompanyDetailsDTO;
 using RaldaTor.Shared.Response;
 using System.Net.Http.Json;
 using System.Threading.Tasks;

@@ -1,4 +1,3 @@
-using RaldaTor.Shared.DTOs.CompanyDetailsDTO;
 using RaldaTor.Shared.DTOs.DiscountDTO;
 using RaldaTor.Shared.Response;
 using System.Threading.Tasks;

@@ -2,7 +2,6 @@ using RaldaTor.Shared.DTOs.MasterExpenseDTO;
 using RaldaTor.Shared.Enum;
 using RaldaTor.Shared.Response;
 using RaldaTor.Utilities;
-using Toolbelt.Blazor.PWA.Updater.Service;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;
 using System.Security.Claims;

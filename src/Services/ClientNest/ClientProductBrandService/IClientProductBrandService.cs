@@ -1,5 +1,4 @@
 using RaldaTor.Shared.DTOs.BranchDTO;
-using RaldaTor.Shared.DTOs.ExpenseDTO;
 using RaldaTor.Shared.DTOs.MasterProductDTO;
 using RaldaTor.Shared.Models.Products;
 using RaldaTor.Shared.Response;

@@ -1,6 +1,6 @@
 using Blazored.LocalStorage;
 using RaldaTor.Shared.DTOs.ZALRIVOServiceDTO;
-using RaldaTor.Shared.DTOs.ZALRIVOServiceDTO.ZALRIVOServiceDTO;
+using static RaldaTor.Shared.DTOs.ZALRIVOServiceDTO.ZALRIVOServiceDTO;
 using RaldaTor.Shared.Response;
 using System.Net.Http.Json;
 

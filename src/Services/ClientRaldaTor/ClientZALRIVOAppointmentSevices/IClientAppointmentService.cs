@@ -1,13 +1,9 @@
-using RaldaTor.Client.Request.Authorization;
 using RaldaTor.Client.Response;
-using RaldaTor.Client.Services.ClientRequestService;
 using RaldaTor.Response;
 using RaldaTor.Shared.DTOs.AppoinmentDTO;
 using RaldaTor.Shared.DTOs.AuthDTO;
-using RaldaTor.Shared.DTOs.ExpenseDTO;
 using RaldaTor.Shared.DTOs.ZALRIVOServiceDTO;
 using RaldaTor.Shared.DTOs.ZALRIVOServiceDTO.CompanyProfileDTO;
-using RaldaTor.Shared.Models.Enum;
 using RaldaTor.Shared.Response;
 using System.Net.Http.Json;
 using static System.Net.WebRequestMethods;

@@ -1,6 +1,5 @@
 using Blazored.LocalStorage;
 using MudBlazor;
-using RaldaTor.Services.ClientAccountServices;
 using RaldaTor.Shared.DTOs.ZALRIVOServiceDTO.ZALRIVOCoreDTO;
 using RaldaTor.Utilities;
 using System.Net.Http.Json;

@@ -2,7 +2,6 @@ using Blazored.LocalStorage;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using MudBlazor;
-using RaldaTor.AuthPages.Services.ClientNest.Claims;
 using RaldaTor.Services.ClientNest.ClientDashboardService;
 using RaldaTor.Shared.Response;
 

@@ -3,7 +3,6 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using MudBlazor;
 using RaldaTor.AuthPages.Components.Dashboard.Sales;
-using RaldaTor.AuthPages.Services.ClientNest.Claims;
 using RaldaTor.Services.ClientNest.ClientDashboardService;
 using RaldaTor.Shared.Enum;
 

@@ -1,6 +1,5 @@
 using MudBlazor;
 using Microsoft.AspNetCore.Components;
-using RaldaTor.Extentions.DialogServices;
 using RaldaTor.Shared.DTOs.ZALRIVOServiceDTO.CompanyProfileDTO;
 using RaldaTor.Services.ClientRaldaTor;
 using RaldaTor.Services.ClientBusinessService;

@@ -1,13 +1,9 @@
 using Microsoft.AspNetCore.Components;
 using MudBlazor;
 using System.Net.Http.Json;
-using RaldaTor.Models.ZALRIVOModels;
 using System.Security.Claims;
 using Microsoft.AspNetCore.Components.Forms;
-using RaldaTor.Services.DataServices;
-using RaldaTor.Services.SeedOfRegistration;
 using RaldaTor.Services.ClientRaldaTor;
-using RaldaTor.Models.ViewModel;
 
 namespace RaldaTor.AuthPages.Components.Dialog.ServiceDialog;
 

@@ -6,7 +6,6 @@ namespace RaldaTor.AuthPages.Components.Dialog.ServiceDialog
     using MudBlazor;
     using RaldaTor.AuthPages.Components.ServiceForm;
     using RaldaTor.Response;
-    using RaldaTor.Services.BusinessService;
     using RaldaTor.Services.ClientBusinessService;
     using RaldaTor.Services.ClientRaldaTor.ClientZALRIVOCoreServices;
     using RaldaTor.Shared.DTOs.BizDTO;

@@ -8,11 +8,9 @@ using RaldaTor.AuthPages.Components.Skeleton;
 using MudBlazor;
 using RaldaTor.Services.ClientRaldaTor.ClientZALRIVOPaymentServices;
 using RaldaTor.Services.ClientRaldaTor.ClientZALRIVOInvoiceServices;
-using RaldaTor.Shared.DTOs.ZALRIVOAvailingServiceDTO;
 using RaldaTor.Shared.Enum;
 using RaldaTor.Shared.DTOs.ZALRIVOInvoiceDTO;
 using RaldaTor.Shared.DTOs.ZALRIVOPaymentDTO;
-using RaldaTor.Shared.DTOs.ZALRIVOUserDTO;
 namespace RaldaTor.AuthPages.Dashboard.ServicesPage.InvoicePages;
 [Route("/invoice/{InvoiceId:int}")]
 public class InvoicePage : ComponentBase

@@ -25,8 +25,8 @@ public class Appointment : ComponentBase
     [Inject] private ISnackbar snackbar { get; set; }
     [Inject] private IDialogService dialog { get; set; }
     [Inject] private ILocalStorageService localStorageService { get; set; }
-    [Inject] private Services.ClientEventsService.IClientZALRIVOEventsService eventsService { get; set; }
-    [Inject] private Services.ClientRaldaTor.ClientZALRIVOAppointmentSevices.IClientAppointmentService appointmentService { get; set; }
+    [Inject] private global::RaldaTor.Services.ClientEventsService.IClientZALRIVOEventsService eventsService { get; set; }
+    [Inject] private global::RaldaTor.Services.ClientRaldaTor.ClientZALRIVOAppointmentSevices.IClientAppointmentService appointmentService { get; set; }
     
     [Inject] private NavigationManager navigationManager {  get; set; }
     

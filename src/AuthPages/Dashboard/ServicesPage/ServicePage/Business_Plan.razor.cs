@@ -4,7 +4,6 @@ using MudBlazor;
 using RaldaTor.AuthPages.Components.Buttons;
 using RaldaTor.AuthPages.Components.Skeleton;
 using RaldaTor.Services.ClientRaldaTor;
-using RaldaTor.Shared.DTOs.ZALRIVOServiceDTO.BusinessPlanDTO;
 
 namespace RaldaTor.AuthPages.Dashboard.ServicesPage.ServicePage
 {

@@ -1,0 +1,8 @@
+namespace RaldaTor.Shared.DTOs.BuilderDTO.TimelineDTO;
+
+public class TimelineItemDTO
+{
+    public string Description { get; set; } = string.Empty;
+    public int Id { get; set; }
+    public string Title { get; set; } = string.Empty;
+}

@@ -1,0 +1,5 @@
+namespace RaldaTor.Shared.DTOs.NotifSubscriptionDTO;
+
+public class NotifSubscriptionDTO
+{
+}
