@@ -11,9 +11,9 @@ public class DashboardCardResponse
 
 public class GetPaginatedDTO
 {
-    public ApprovalStatus ApprovalStatus { get; set; }
-    public string AttendanceDateEnd { get; set; } = string.Empty;
-    public string AttendanceDateStart { get; set; } = string.Empty;
+    public ApprovalStatus? ApprovalStatus { get; set; }
+    public DateTime? AttendanceDateEnd { get; set; }
+    public DateTime? AttendanceDateStart { get; set; }
     public DeliveryStatus DeliveryStatus { get; set; }
     public string EmployeeName { get; set; } = string.Empty;
     public string SearchValue { get; set; } = string.Empty;

@@ -7,14 +7,15 @@ namespace RaldaTor.Shared.DTOs.AppoinmentDTO;
 
 public class AppointmentRegistrationDTO
 {
+    public string Email { get; set; } = string.Empty;
 }
 
 public class CreateAppointmentDTO
 {
     public string BizConcern { get; set; } = string.Empty;
     public int BizId { get; set; }
-    public RegisterBizDTO RegisterBizDTO { get; set; } = new();
-    public DateTime SelectedDate { get; set; }
+    public CreateAppointmentBizDTO RegisterBizDTO { get; set; } = new();
+    public DateTime? SelectedDate { get; set; }
     public AppointmentRegistrationDTO UserDetails { get; set; } = new();
     public GetSlotsDTO ZALRIVOAppointmentSlot { get; set; } = new();
     public AppointmentType appointmentType { get; set; }
@@ -27,6 +28,7 @@ public class GetAppointmentDTO
     public AppointmentType AppointmentType { get; set; }
     public ApprovalStatus ApprovalStatus { get; set; }
     public bool? Attendance { get; set; }
+    public string BizConcern { get; set; } = string.Empty;
     public DateTime Date { get; set; }
     public TimeSpan? End { get; set; }
     public int Id { get; set; }

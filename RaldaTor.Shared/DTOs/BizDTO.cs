@@ -18,13 +18,13 @@ public class CreateAppointmentBizDTO
 
 public class CreateBizOperationDTO
 {
-    public string BizPermit { get; set; } = string.Empty;
+    public List<string> BizPermit { get; set; } = new();
     public int Id { get; set; }
     public string InventoryProcess { get; set; } = string.Empty;
     public List<CreateManpowerDTO> Manpowers { get; set; } = new();
-    public string OrganizationalChart { get; set; } = string.Empty;
+    public List<string> OrganizationalChart { get; set; } = new();
     public string PricingStrategy { get; set; } = string.Empty;
-    public string ProductMenu { get; set; } = string.Empty;
+    public List<string> ProductMenu { get; set; } = new();
     public string Promotion { get; set; } = string.Empty;
     public string SalesStrategy { get; set; } = string.Empty;
 }
@@ -33,7 +33,7 @@ public class CreateCompanyAwardsDTO
 {
     public string AwardPhoto { get; set; } = string.Empty;
     public string Details { get; set; } = string.Empty;
-    public int Id { get; set; }
+    public int? Id { get; set; }
     public string Title { get; set; } = string.Empty;
 }
 
@@ -48,10 +48,10 @@ public class CreateCompanyBranchDTO
 public class CreateCompanyProductOrServiceDTO
 {
     public string Description { get; set; } = string.Empty;
-    public int Id { get; set; }
+    public int? Id { get; set; }
     public string ImgUrl { get; set; } = string.Empty;
     public string ProductOrServiceName { get; set; } = string.Empty;
-    public decimal Rates { get; set; }
+    public float Rates { get; set; }
 }
 
 public class CreateFinancialDTO
@@ -69,7 +69,7 @@ public class CreateFinancialDTO
 public class CreateFranchiseDevelopmentDTO
 {
     public decimal DownPayment { get; set; }
-    public decimal FranchiseFee { get; set; }
+    public string FranchiseFee { get; set; } = string.Empty;
     public string FranchiseInclusions { get; set; } = string.Empty;
     public int Id { get; set; }
     public decimal RenewalFee { get; set; }
@@ -83,14 +83,14 @@ public class CreateManpowerDTO
 {
     public string AnnualAnd13thMonth { get; set; } = string.Empty;
     public int Id { get; set; }
-    public decimal MontlySalary { get; set; }
-    public string NumberOfEmployees { get; set; } = string.Empty;
+    public float? MontlySalary { get; set; }
+    public int? NumberOfEmployees { get; set; }
     public string Position { get; set; } = string.Empty;
 }
 
 public class CreateTeamMemberDTO
 {
-    public int Id { get; set; }
+    public int? Id { get; set; }
     public string ImgUrl { get; set; } = string.Empty;
     public string MemberProfile { get; set; } = string.Empty;
     public string Name { get; set; } = string.Empty;
@@ -177,13 +177,13 @@ public class GetBizForBinding
 
 public class GetBizOptDTO
 {
-    public string BusinessPermits { get; set; } = string.Empty;
+    public List<string> BusinessPermits { get; set; } = new();
     public int Id { get; set; }
     public string InventoryProcess { get; set; } = string.Empty;
     public List<GetManpowerDTO> Manpowers { get; set; } = new();
-    public string OrganizationalChart { get; set; } = string.Empty;
+    public List<string> OrganizationalChart { get; set; } = new();
     public string PricingStrategy { get; set; } = string.Empty;
-    public string ProductMenu { get; set; } = string.Empty;
+    public List<string> ProductMenu { get; set; } = new();
     public string Promotion { get; set; } = string.Empty;
     public string SalesStrategy { get; set; } = string.Empty;
 }
@@ -211,7 +211,7 @@ public class GetFinancialDTO
 public class GetFranchiseDevDTO
 {
     public decimal DownPayment { get; set; }
-    public decimal FranchiseFee { get; set; }
+    public string FranchiseFee { get; set; } = string.Empty;
     public string FranchiseInclusions { get; set; } = string.Empty;
     public int Id { get; set; }
     public decimal RenewalFee { get; set; }
@@ -225,8 +225,8 @@ public class GetManpowerDTO
 {
     public string AnnualAnd13thMonth { get; set; } = string.Empty;
     public int Id { get; set; }
-    public decimal MontlySalary { get; set; }
-    public string NumberOfEmployees { get; set; } = string.Empty;
+    public float? MontlySalary { get; set; }
+    public int? NumberOfEmployees { get; set; }
     public string Position { get; set; } = string.Empty;
 }
 
@@ -236,7 +236,7 @@ public class GetProductOrServiceDTO
     public int Id { get; set; }
     public string ImgUrl { get; set; } = string.Empty;
     public string ProductOrServiceName { get; set; } = string.Empty;
-    public decimal Rates { get; set; }
+    public float Rates { get; set; }
 }
 
 public class GetTeamMemberDTO

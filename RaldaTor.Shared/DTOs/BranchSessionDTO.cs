@@ -8,7 +8,7 @@ public class GetBranchSessionDTO
     public decimal GrossTotal { get; set; }
     public decimal NetTotal { get; set; }
     public List<GetSessionOrderDTO> OrderItems { get; set; } = new();
-    public decimal PurchaseCountTotal { get; set; }
+    public int PurchaseCountTotal { get; set; }
 }
 
 public class GetSessionOrderDTO

@@ -2,7 +2,7 @@ namespace RaldaTor.Shared.DTOs.CommentDTO;
 
 public class GetCommentDTO
 {
-    public DateTime DateCreated { get; set; }
+    public DateTime? DateCreated { get; set; }
     public string Message { get; set; } = string.Empty;
     public Guid SenderId { get; set; }
     public int UserAvailedServiceId { get; set; }

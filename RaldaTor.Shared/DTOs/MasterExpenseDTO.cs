@@ -1,10 +1,12 @@
+using RaldaTor.Shared.Enum;
+
 namespace RaldaTor.Shared.DTOs.MasterExpenseDTO;
 
 public class CreateMasterExpenseDTO
 {
     public decimal Amount { get; set; }
     public string Description { get; set; } = string.Empty;
-    public string ExpenseCategory { get; set; } = string.Empty;
+    public ExpenseCategory ExpenseCategory { get; set; }
     public DateTime? ExpenseDate { get; set; }
     public string PaidCompany { get; set; } = string.Empty;
     public string ReceiptImage { get; set; } = string.Empty;
@@ -15,7 +17,7 @@ public class GetMasterExpenseDTO
 {
     public decimal Amount { get; set; }
     public string Description { get; set; } = string.Empty;
-    public string ExpenseCategory { get; set; } = string.Empty;
+    public ExpenseCategory ExpenseCategory { get; set; }
     public DateTime? ExpenseDate { get; set; }
     public int Id { get; set; }
     public string PaidCompany { get; set; } = string.Empty;

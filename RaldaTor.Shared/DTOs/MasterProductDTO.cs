@@ -61,4 +61,6 @@ public class UpdateMasterProduct
 
 public class GetProductImageDTO
 {
+    public int MasterProductId { get; set; }
+    public string ProductImageURL { get; set; } = string.Empty;
 }

@@ -1,4 +1,7 @@
+using RaldaTor.Shared.DTOs.AppoinmentDTO;
 using RaldaTor.Shared.DTOs.ZALRIVOPaymentDTO;
+using RaldaTor.Shared.DTOs.ZALRIVOServiceDTO;
+using RaldaTor.Shared.Enum;
 
 namespace RaldaTor.Shared.DTOs.ZALRIVOInvoiceDTO;
 
@@ -6,7 +9,7 @@ public class GetAllZALRIVOInvoiceDTO
 {
     public DateTime DateCreated { get; set; }
     public int Id { get; set; }
-    public string PaymentApproval { get; set; } = string.Empty;
+    public ApprovalStatus PaymentApproval { get; set; }
     public decimal TotalAmount { get; set; }
 }
 
@@ -24,13 +27,15 @@ public class GetZALRIVOInvoiceDTO
     public int Id { get; set; }
     public List<GetZALRIVOInvoiceItemDTO> InvoiceItems { get; set; } = new();
     public GetPaymentDTO? Payment { get; set; }
-    public DateTime PaymentDate { get; set; }
+    public DateTime? PaymentDate { get; set; }
     public float TotalAmount { get; set; }
     public string UserEmail { get; set; } = string.Empty;
 }
 
 public class GetZALRIVOInvoiceItemDTO
 {
+    public GetAppointmentDTO? AppointmentDTO { get; set; }
+    public GetAvailedServicesDTO? AvailedServicesDTO { get; set; }
     public string Description { get; set; } = string.Empty;
     public int Quantity { get; set; }
     public decimal TotalPrice { get; set; }

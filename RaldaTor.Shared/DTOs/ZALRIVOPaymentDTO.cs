@@ -9,10 +9,10 @@ public class CreatePaymentDTO
     public float Amount { get; set; }
     public int AppointmentId { get; set; }
     public int AvailedServiceId { get; set; }
-    public string BankType { get; set; } = string.Empty;
-    public int Id { get; set; }
+    public BankType BankType { get; set; }
+    public int? Id { get; set; }
     public int InvoiceId { get; set; }
-    public List<string> PaymentCarousel { get; set; } = new();
+    public List<CreateZALRIVOPaymentCarouselDTO> PaymentCarousel { get; set; } = new();
     public List<string> PaymentImgs { get; set; } = new();
     public string RefNo { get; set; } = string.Empty;
 }
@@ -46,11 +46,13 @@ public class GetPaymentCarouselDTO
 public class GetPaymentDTO
 {
     public float Amount { get; set; }
+    public int AppointmentId { get; set; }
     public int AvailedServiceId { get; set; }
-    public string BankType { get; set; } = string.Empty;
+    public BankType BankType { get; set; }
     public int Id { get; set; }
     public List<GetPaymentCarouselDTO> PaymentCarousel { get; set; } = new();
     public List<string> PaymentImgs { get; set; } = new();
+    public ApprovalStatus PaymentStatus { get; set; }
     public string RefNo { get; set; } = string.Empty;
 }
 
@@ -59,9 +61,9 @@ public class UpdatePaymentDTO
     public float Amount { get; set; }
     public int AppointmentId { get; set; }
     public int AvailedServiceId { get; set; }
-    public string BankType { get; set; } = string.Empty;
+    public BankType BankType { get; set; }
     public int Id { get; set; }
-    public List<string> PaymentCarousel { get; set; } = new();
+    public List<CreateZALRIVOPaymentCarouselDTO> PaymentCarousel { get; set; } = new();
     public List<string> PaymentImgs { get; set; } = new();
     public string RefNo { get; set; } = string.Empty;
 }

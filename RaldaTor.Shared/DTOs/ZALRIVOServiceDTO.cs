@@ -1,4 +1,5 @@
 using RaldaTor.Shared.DTOs.ZALRIVOInvoiceDTO;
+using RaldaTor.Shared.DTOs.ZALRIVOPaymentDTO;
 using RaldaTor.Shared.Enum;
 
 namespace RaldaTor.Shared.DTOs.ZALRIVOServiceDTO;
@@ -11,6 +12,7 @@ public class GetAvailedServicesDTO
     public string FullName { get; set; } = string.Empty;
     public int Id { get; set; }
     public GetZALRIVOInvoiceDTO? Invoice { get; set; }
+    public GetPaymentDTO? Payment { get; set; }
     public float Price { get; set; }
     public string ProjectStatusTitle { get; set; } = string.Empty;
     public ServiceType ServiceType { get; set; }
@@ -19,7 +21,7 @@ public class GetAvailedServicesDTO
 
 public class GetZALRIVOPaginatedDTO
 {
-    public string ApprovalStatus { get; set; } = string.Empty;
+    public ApprovalStatus? ApprovalStatus { get; set; }
     public int BizId { get; set; }
     public string SearchValue { get; set; } = string.Empty;
     public int Skip { get; set; }

@@ -14,7 +14,7 @@ public class CompanyProductOrServices
     public int Id { get; set; }
     public string ImgUrl { get; set; } = string.Empty;
     public string ProductOrServiceName { get; set; } = string.Empty;
-    public decimal Rates { get; set; }
+    public float Rates { get; set; }
 }
 
 public class TeamMember

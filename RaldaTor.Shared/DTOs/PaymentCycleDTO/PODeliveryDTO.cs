@@ -16,4 +16,5 @@ public class SetDeliveryDTO
 
 public class GetPODeliveryCarouselDTO
 {
+    public string ImageURL { get; set; } = string.Empty;
 }

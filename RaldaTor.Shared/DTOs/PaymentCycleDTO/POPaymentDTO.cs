@@ -19,4 +19,5 @@ public class GetPOPaymentDTO
 
 public class GetPOPaymentCarouselDTO
 {
+    public string ImageURL { get; set; } = string.Empty;
 }

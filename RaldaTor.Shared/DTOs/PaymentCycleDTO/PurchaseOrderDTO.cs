@@ -15,7 +15,7 @@ public class GetOrderDTO
     public string DeliveryNotes { get; set; } = string.Empty;
     public DeliveryStatus DeliveryStatus { get; set; }
     public string Deliveryaddress { get; set; } = string.Empty;
-    public DateTime ETA { get; set; }
+    public DateTime? ETA { get; set; }
     public string Email { get; set; } = string.Empty;
     public string FullName { get; set; } = string.Empty;
     public DateTime InvoiceLastUpdate { get; set; }

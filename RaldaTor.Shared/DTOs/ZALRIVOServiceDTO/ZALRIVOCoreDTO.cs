@@ -1,4 +1,5 @@
 using RaldaTor.Shared.DTOs.BizDTO;
+using RaldaTor.Shared.DTOs.BuilderDTO.TimelineDTO;
 using RaldaTor.Shared.DTOs.CommentDTO;
 using RaldaTor.Shared.Enum;
 
@@ -26,7 +27,7 @@ public class GetProjectAvailedDTO
     public string ClientName { get; set; } = string.Empty;
     public string ClientNatureOfBusiness { get; set; } = string.Empty;
     public List<GetCommentsDTO> Comments { get; set; } = new();
-    public string DateAvailed { get; set; } = string.Empty;
+    public DateTime DateAvailed { get; set; }
     public int Id { get; set; }
     public DateTime LastUpdateDate { get; set; }
     public string ProjectStatusTitle { get; set; } = string.Empty;
@@ -53,15 +54,25 @@ public class ZALRIVOCoreDTO
 {
     public class StatusDetails
     {
-        public DateTime DateOfStatus { get; set; }
+        public DateTime? DateOfStatus { get; set; }
         public string StatusMessage { get; set; } = string.Empty;
     }
 }
 
 public class GetTimelineDTO
 {
+    public List<TimelineItemDTO> TimelineItems { get; set; } = new();
 }
 
 public class GetZALRIVOProjectDTO
 {
+    public List<string> ProjectLinks { get; set; } = new();
+    public List<GetZALRIVOProjectStatusItemDTO> ZALRIVOProjectStatusItems { get; set; } = new();
+}
+
+public class GetZALRIVOProjectStatusItemDTO
+{
+    public DateTime? DateCompletion { get; set; }
+    public int Id { get; set; }
+    public int TimelineItemId { get; set; }
 }
