@@ -2,23 +2,23 @@ namespace RaldaTor.Shared.Enum;
 
 public enum AppointmentType
 {
-    BusinessConsultation,
+    ZALRIVO,
     Concern,
+    BusinessConsultation,
     Free,
     Paid,
-    ZALRIVO,
 }
 
 public enum ApprovalStatus
 {
-    Accepted,
-    Approved,
-    Canceled,
-    Cancelled,
     Pending,
-    Processing,
-    Rejected,
     Waiting,
+    Processing,
+    Approved,
+    Accepted,
+    Rejected,
+    Cancelled,
+    Canceled,
 }
 
 public enum AttendanceState
@@ -29,49 +29,49 @@ public enum AttendanceState
 
 public enum BankType
 {
-    NA,
     None,
+    NA,
 }
 
 public enum CardStatus
 {
-    Decrease,
     Equal,
     Increase,
+    Decrease,
 }
 
 public enum DateStatus
 {
-    Monthly,
     Today,
     Weekly,
+    Monthly,
     Yearly,
 }
 
 public enum DeliveryStatus
 {
-    Arrived,
-    InTransit,
     Pending,
-    PrepShipment,
     Preparing,
+    PrepShipment,
     ReadyForPickup,
+    InTransit,
+    Arrived,
 }
 
 public enum DocumentAction
 {
-    Enhance,
-    Generate,
     None,
+    Generate,
+    Enhance,
 }
 
 public enum DocumentServiceStatus
 {
+    Pending,
+    FOR_REVISION,
     APPROVED,
     Accepted,
-    FOR_REVISION,
     PAID,
-    Pending,
 }
 
 public enum EventRecurrenceType
@@ -86,14 +86,14 @@ public enum ExpenseCategory
 
 public enum ProjectStatus
 {
-    Cancelled,
-    Completed,
-    GatheringRequirements,
     MeetingScheduled,
-    SystemDeployment,
+    GatheringRequirements,
     SystemDesign,
     SystemImplementation,
     SystemTesting,
+    SystemDeployment,
+    Completed,
+    Cancelled,
 }
 
 public enum ReceiveStatus
@@ -104,14 +104,14 @@ public enum ReceiveStatus
 
 public enum ServiceType
 {
-    Retainers,
     SBCPLUS,
+    Retainers,
 }
 
 public enum UserRole
 {
     Admin,
-    BranchAccountant,
     Client,
+    BranchAccountant,
     WareHouseSupervisor,
 }

@@ -14,9 +14,9 @@ public class GetPaginatedDTO
     public ApprovalStatus? ApprovalStatus { get; set; }
     public DateTime? AttendanceDateEnd { get; set; }
     public DateTime? AttendanceDateStart { get; set; }
-    public DeliveryStatus DeliveryStatus { get; set; }
+    public DeliveryStatus? DeliveryStatus { get; set; }
     public string EmployeeName { get; set; } = string.Empty;
-    public string SearchValue { get; set; } = string.Empty;
+    public string? SearchValue { get; set; }
     public int Skip { get; set; }
     public string Status { get; set; } = string.Empty;
     public int Take { get; set; }

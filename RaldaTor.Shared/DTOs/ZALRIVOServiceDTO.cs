@@ -62,16 +62,16 @@ public class ZALRIVOServiceDTO
     public class GetZALRIVOServiceOutput
     {
         public GetAvailedServicesDTO? AvailedServicesDTO { get; set; }
-        public string BizOpsFranchiseeLink { get; set; } = string.Empty;
+        public string? BizOpsFranchiseeLink { get; set; }
         public string BizOpsFranchiseeUrl { get; set; } = string.Empty;
-        public string BizOpsInternalLink { get; set; } = string.Empty;
+        public string? BizOpsInternalLink { get; set; }
         public string BizOpsInternalUrl { get; set; } = string.Empty;
-        public string BizPlanFileLink { get; set; } = string.Empty;
+        public string? BizPlanFileLink { get; set; }
         public string BizPlanFileUrl { get; set; } = string.Empty;
         public string BusinessName { get; set; } = string.Empty;
-        public string FranchiseAgreementLink { get; set; } = string.Empty;
+        public string? FranchiseAgreementLink { get; set; }
         public string FranchiseAgreementUrl { get; set; } = string.Empty;
-        public string FranchiseProposalLink { get; set; } = string.Empty;
+        public string? FranchiseProposalLink { get; set; }
         public string FranchiseProposalUrl { get; set; } = string.Empty;
         public int RevisionCount { get; set; }
     }

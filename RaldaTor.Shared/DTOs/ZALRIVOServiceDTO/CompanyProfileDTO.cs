@@ -22,7 +22,7 @@ public class GetCProfileDTO
     public List<CreateCompanyAwardsDTO> Awards { get; set; } = new();
     public string Background { get; set; } = string.Empty;
     public string CPFileUrl { get; set; } = string.Empty;
-    public string CPLink { get; set; } = string.Empty;
+    public string? CPLink { get; set; }
     public GetBizDTO? GetBizDTO { get; set; }
     public string Introduction { get; set; } = string.Empty;
     public string Mission { get; set; } = string.Empty;

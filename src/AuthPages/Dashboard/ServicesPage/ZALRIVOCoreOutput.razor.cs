@@ -8,6 +8,7 @@ using RaldaTor.AuthPages.Components.MudChip;
 using RaldaTor.AuthPages.Components.Skeleton;
 using RaldaTor.Shared.DTOs.CommentDTO;
 using RaldaTor.Shared.DTOs.ZALRIVOServiceDTO.ZALRIVOCoreDTO;
+using static RaldaTor.Shared.DTOs.ZALRIVOServiceDTO.ZALRIVOCoreDTO.ZALRIVOCoreDTO;
 using RaldaTor.Shared.Enum;
 using RaldaTor.Services.ClientRaldaTor.ClientZALRIVOCoreServices;
 using RaldaTor.Utilities;
