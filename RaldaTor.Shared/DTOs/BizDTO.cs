@@ -98,10 +98,10 @@ public class CreateTeamMemberDTO
 
 public class GetAwardsDTO
 {
-    public string AwardPhoto { get; set; } = string.Empty;
-    public string Details { get; set; } = string.Empty;
+    public string? AwardPhoto { get; set; }
+    public string? Details { get; set; }
     public int Id { get; set; }
-    public string Title { get; set; } = string.Empty;
+    public string? Title { get; set; }
 }
 
 public class GetBizDTO
@@ -109,15 +109,15 @@ public class GetBizDTO
     public string Address { get; set; } = string.Empty;
     public List<GetAwardsDTO> Awards { get; set; } = new();
     public string Background { get; set; } = string.Empty;
-    public string BusinessName { get; set; } = string.Empty;
+    public string? BusinessName { get; set; }
     public string CSR { get; set; } = string.Empty;
     public string City { get; set; } = string.Empty;
     public string CompanyEmail { get; set; } = string.Empty;
-    public string CompanyImage { get; set; } = string.Empty;
+    public string? CompanyImage { get; set; }
     public string Facebook { get; set; } = string.Empty;
     public int Id { get; set; }
     public string Instagram { get; set; } = string.Empty;
-    public string Mission { get; set; } = string.Empty;
+    public string? Mission { get; set; }
     public string NatureOfBusiness { get; set; } = string.Empty;
     public string OtherContactInfo { get; set; } = string.Empty;
     public string Phone { get; set; } = string.Empty;
@@ -126,7 +126,7 @@ public class GetBizDTO
     public List<GetTeamMemberDTO> TeamMember { get; set; } = new();
     public string Tiktok { get; set; } = string.Empty;
     public string USP { get; set; } = string.Empty;
-    public string Vision { get; set; } = string.Empty;
+    public string? Vision { get; set; }
     public string Website { get; set; } = string.Empty;
 }
 
@@ -232,19 +232,19 @@ public class GetManpowerDTO
 
 public class GetProductOrServiceDTO
 {
-    public string Description { get; set; } = string.Empty;
+    public string? Description { get; set; }
     public int Id { get; set; }
-    public string ImgUrl { get; set; } = string.Empty;
-    public string ProductOrServiceName { get; set; } = string.Empty;
+    public string? ImgUrl { get; set; }
+    public string? ProductOrServiceName { get; set; }
     public float Rates { get; set; }
 }
 
 public class GetTeamMemberDTO
 {
     public int Id { get; set; }
-    public string ImgUrl { get; set; } = string.Empty;
-    public string MemberProfile { get; set; } = string.Empty;
-    public string Name { get; set; } = string.Empty;
+    public string? ImgUrl { get; set; }
+    public string? MemberProfile { get; set; }
+    public string? Name { get; set; }
 }
 
 public class ImageUpdateDTO<T>

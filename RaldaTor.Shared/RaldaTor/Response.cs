@@ -6,5 +6,5 @@ public class AppointmentResponse
 {
     public string AccessToken { get; set; } = string.Empty;
     public GetBizDTO? BizResponse { get; set; }
-    public string Status { get; set; } = string.Empty;
+    public string? Status { get; set; }
 }

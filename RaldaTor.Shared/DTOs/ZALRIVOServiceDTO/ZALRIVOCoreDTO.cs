@@ -43,7 +43,7 @@ public class GetZALRIVOCoreDTO
     public CurrentCommitment? CurrentCommitment { get; set; }
     public DateTime DateOfCompletion { get; set; }
     public DateTime FirstDraft { get; set; }
-    public string ProjectLink { get; set; } = string.Empty;
+    public string? ProjectLink { get; set; }
     public ProjectStatus ProjectStatus { get; set; }
     public DateTime SecondPresentation { get; set; }
     public List<ZALRIVOCoreDTO.StatusDetails> StatusDetails { get; set; } = new();
