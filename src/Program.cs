@@ -6,17 +6,21 @@ using MudBlazor.Services;
 using RaldaTor.Services.ClientAuthService;
 using RaldaTor.Services.ClientBusinessService;
 using RaldaTor.Services.ClientEventsService;
+using RaldaTor.Services.ClientNest.ClientAttendanceService;
 using RaldaTor.Services.ClientNest.ClientBlobStorageService;
 using RaldaTor.Services.ClientNest.ClientBranchService;
 using RaldaTor.Services.ClientNest.ClientBranchSessionService;
 using RaldaTor.Services.ClientNest.ClientDashboardService;
 using RaldaTor.Services.ClientNest.ClientDiscountService;
 using RaldaTor.Services.ClientNest.ClientMasterExpenseService;
+using RaldaTor.Services.ClientNest.ClientMasterProductService;
+using RaldaTor.Services.ClientNest.ClientMasterSettingService;
 using RaldaTor.Services.ClientNest.ClientNotificationSubservice;
 using RaldaTor.Services.ClientNest.ClientPODeliveryService;
 using RaldaTor.Services.ClientNest.ClientPOPaymentService;
 using RaldaTor.Services.ClientNest.ClientPettyCashService;
 using RaldaTor.Services.ClientNest.ClientProductBrandService;
+using RaldaTor.Services.ClientNest.ClientProductCategoryService;
 using RaldaTor.Services.ClientNest.ClientPurchaseOrderService;
 using RaldaTor.Services.ClientRaldaTor;
 using RaldaTor.Services.ClientRaldaTor.ClientAvailedServiceServices;
@@ -79,5 +83,9 @@ public class Program
         services.AddScoped<IClientPettyCashService, ClientPettyCashService>();
         services.AddScoped<IClientProductBrandService, ClientProductBrandService>();
         services.AddScoped<IClientPurchaseOrderService, ClientPurchaseOrderService>();
+        services.AddScoped<IClientAttendanceService, ClientAttendanceService>();
+        services.AddScoped<IClientMasterProductService, ClientMasterProductService>();
+        services.AddScoped<IClientProductCategoryService, ClientProductCategoryService>();
+        services.AddScoped<IClientMasterSettingService, ClientMasterSettingService>();
     }
 }

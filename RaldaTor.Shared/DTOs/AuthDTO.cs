@@ -33,6 +33,8 @@ public class ForgotPasswordDTO
 
 public class RegisterDTO
 {
+    public string Email { get; set; } = string.Empty;
+    public string Password { get; set; } = string.Empty;
     public string UserAddress { get; set; } = string.Empty;
     public string UserCity { get; set; } = string.Empty;
     public string UserFirstName { get; set; } = string.Empty;

@@ -1,13 +1,15 @@
 using Blazored.LocalStorage;
 using Bunit;
 using Microsoft.AspNetCore.Mvc.Testing;
+using Microsoft.AspNetCore.Authorization;
 using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.DependencyInjection.Extensions;
 using RaldaTor.Services.ClientAuthService;
 
 namespace RaldaTor.Tests;
 
 /// <summary>The stub API, hosted in-process for one test.</summary>
-public class StubFactory : WebApplicationFactory<Program>
+public class StubFactory : WebApplicationFactory<global::Program>
 {
     public T Data<T>() where T : notnull => Services.GetRequiredService<T>();
 }
@@ -26,6 +28,10 @@ public class ClientContext : BunitContext
         Services.AddSingleton(Stub.CreateClient(new WebApplicationFactoryClientOptions { BaseAddress = new Uri("http://localhost/") }));
         RaldaTor.Program.AddClientServices(Services);
         Services.AddSingleton<ILocalStorageService, MemoryLocalStorage>();
+        // bunit puts placeholders in for authorization; the app's own are used instead.
+        Services.RemoveAll<IAuthorizationService>();
+        Services.RemoveAll<IAuthorizationPolicyProvider>();
+        Services.AddAuthorizationCore();
     }
 
     public T Service<T>() where T : notnull => Services.GetRequiredService<T>();
@@ -33,9 +39,9 @@ public class ClientContext : BunitContext
     public async Task SignIn(string email, string password)
         => Assert.Equal("success", await Service<IClientAuthService>().Login(email, password));
 
-    protected override void Dispose(bool disposing)
+    protected override async ValueTask DisposeAsyncCore()
     {
-        base.Dispose(disposing);
-        if (disposing) Stub.Dispose();
+        await base.DisposeAsyncCore();
+        await Stub.DisposeAsync();
     }
 }

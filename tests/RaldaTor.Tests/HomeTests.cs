@@ -6,9 +6,9 @@ namespace RaldaTor.Tests;
 public class HomeTests
 {
     [Fact]
-    public void HomeShowsItsSectionsAndOnlyThisWeeksEvents()
+    public async Task HomeShowsItsSectionsAndOnlyThisWeeksEvents()
     {
-        using var ctx = new ClientContext();
+        await using var ctx = new ClientContext();
         var app = ctx.Render<App>();
         app.WaitForAssertion(() => Assert.Contains("Weekly Business Clinic", app.Markup));
         Assert.DoesNotContain("Franchising 101 Webinar", app.Markup);
@@ -17,9 +17,9 @@ public class HomeTests
     }
 
     [Fact]
-    public void EventAndCheckUpButtonsOpenTheirLinks()
+    public async Task EventAndCheckUpButtonsOpenTheirLinks()
     {
-        using var ctx = new ClientContext();
+        await using var ctx = new ClientContext();
         var app = ctx.Render<App>();
         app.WaitForAssertion(() => Assert.Contains("Join Event", app.Markup));
         app.FindAll("button").First(b => b.TextContent.Contains("Join Event")).Click();
@@ -29,9 +29,9 @@ public class HomeTests
     }
 
     [Fact]
-    public void TopBarLinksReachSectionsAndSignInPages()
+    public async Task TopBarLinksReachSectionsAndSignInPages()
     {
-        using var ctx = new ClientContext();
+        await using var ctx = new ClientContext();
         var app = ctx.Render<App>();
         app.WaitForAssertion(() => Assert.Contains("Testimonial", app.Markup));
         var hrefs = app.FindAll("a").Select(a => a.GetAttribute("href")).ToList();
@@ -43,19 +43,19 @@ public class HomeTests
     }
 
     [Fact]
-    public void UnknownAddressSaysSo()
+    public async Task UnknownAddressSaysSo()
     {
-        using var ctx = new ClientContext();
-        ctx.Services.GetRequiredService<NavigationManager>().NavigateTo("/no-such-page");
+        await using var ctx = new ClientContext();
+        ctx.Service<NavigationManager>().NavigateTo("/no-such-page");
         var app = ctx.Render<App>();
         app.WaitForAssertion(() => Assert.Contains("Sorry, there's nothing at this address.", app.Markup));
     }
 
     [Fact]
-    public void SignedOutVisitorIsNotShownTheDashboard()
+    public async Task SignedOutVisitorIsNotShownTheDashboard()
     {
-        using var ctx = new ClientContext();
-        ctx.Services.GetRequiredService<NavigationManager>().NavigateTo("/dashboard");
+        await using var ctx = new ClientContext();
+        ctx.Service<NavigationManager>().NavigateTo("/dashboard");
         var app = ctx.Render<App>();
         app.WaitForAssertion(() => Assert.Contains("mud-layout", app.Markup));
         Assert.DoesNotContain("Welcome", app.Markup);

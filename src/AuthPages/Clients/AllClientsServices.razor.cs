@@ -1,3 +1,4 @@
+using RaldaTor.AuthPages.Components.Table;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;
 using Microsoft.JSInterop;

@@ -13,7 +13,7 @@ using System.Threading.Tasks;
 
 namespace RaldaTor.AuthPages.MasterProduct
 {
-    public partial class AllMasterProduct
+    public partial class AllMasterProduct : ComponentBase
     {
         /// <summary>
         /// Page size used when the search box is cleared; it is kept in step with the table's page

@@ -1,3 +1,4 @@
+using RaldaTor.AuthPages.Components.Table;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Authorization;

@@ -8,7 +8,7 @@ using System.Security.Claims;
 using System.Security.Cryptography;
 using System.Text;
 
-namespace RaldaTor.Api.Endpoints;
+namespace RaldaTor.Api;
 
 public record LoginRequest(string Email, string Password);
 

@@ -2,7 +2,7 @@
 // the URL the upload returns.
 using System.Collections.Concurrent;
 
-namespace RaldaTor.Api.Endpoints;
+namespace RaldaTor.Api;
 
 public record StoredFile(byte[] Content, string ContentType);
 

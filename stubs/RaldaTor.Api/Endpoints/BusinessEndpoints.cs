@@ -6,7 +6,7 @@ using System.Security.Claims;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 
-namespace RaldaTor.Api.Endpoints;
+namespace RaldaTor.Api;
 
 public class StoredBusiness
 {

@@ -2,7 +2,7 @@
 using RaldaTor.Shared.DTOs.EventsDTO;
 using RaldaTor.Shared.Enum;
 
-namespace RaldaTor.Api.Endpoints;
+namespace RaldaTor.Api;
 
 public static class EventsEndpoints
 {
