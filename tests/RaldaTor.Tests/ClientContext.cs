@@ -1,5 +1,9 @@
 using Blazored.LocalStorage;
 using Bunit;
+using Bunit.Rendering;
+using Microsoft.AspNetCore.Components;
+using MudBlazor;
+using RaldaTor.Api;
 using Microsoft.AspNetCore.Mvc.Testing;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.Extensions.DependencyInjection;
@@ -38,6 +42,32 @@ public class ClientContext : BunitContext
 
     public async Task SignIn(string email, string password)
         => Assert.Equal("success", await Service<IClientAuthService>().Login(email, password));
+
+    /// <summary>Puts a client account in the stub, as registering would, and signs in with it.</summary>
+    public async Task<StubUser> SignInAsClient(string email = "client@raldator.test")
+    {
+        var data = Stub.Data<StubData>();
+        var user = new StubUser { Email = email, FirstName = "Cleo", LastName = "Client" };
+        user.PasswordHash = data.Hasher.HashPassword(user, "Client#2026");
+        data.Users.Add(user);
+        await SignIn(email, "Client#2026");
+        return user;
+    }
+
+    /// <summary>Renders under MudBlazor's providers, as the layouts do, so dialogs, popovers and snackbars show.</summary>
+    public IRenderedComponent<ContainerFragment> RenderWithProviders(RenderFragment content) => Render(builder =>
+    {
+        builder.OpenComponent<MudPopoverProvider>(0);
+        builder.CloseComponent();
+        builder.OpenComponent<MudDialogProvider>(1);
+        builder.CloseComponent();
+        builder.OpenComponent<MudSnackbarProvider>(2);
+        builder.CloseComponent();
+        builder.AddContent(3, content);
+    });
+
+    public IRenderedComponent<ContainerFragment> RenderWithProviders<T>() where T : IComponent
+        => RenderWithProviders(builder => { builder.OpenComponent<T>(0); builder.CloseComponent(); });
 
     protected override async ValueTask DisposeAsyncCore()
     {
