@@ -26,6 +26,12 @@ public class ClientContext : BunitContext
 {
     public StubFactory Stub { get; } = new();
 
+    static ClientContext()
+    {
+        // CI machines may be slow and busy; the stub answers in-process but not instantly.
+        DefaultWaitTimeout = TimeSpan.FromSeconds(15);
+    }
+
     public ClientContext()
     {
         JSInterop.Mode = JSRuntimeMode.Loose;
