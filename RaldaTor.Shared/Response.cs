@@ -20,7 +20,7 @@ public class GetPaginatedDTO
     public int Skip { get; set; }
     public string Status { get; set; } = string.Empty;
     public int Take { get; set; }
-    public UserRole UserRole { get; set; }
+    public UserRole? UserRole { get; set; }
 }
 
 public class PaginatedCountsResponse

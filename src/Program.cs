@@ -22,6 +22,7 @@ using RaldaTor.Services.ClientNest.ClientPettyCashService;
 using RaldaTor.Services.ClientNest.ClientProductBrandService;
 using RaldaTor.Services.ClientNest.ClientProductCategoryService;
 using RaldaTor.Services.ClientNest.ClientPurchaseOrderService;
+using RaldaTor.Services.ClientNest.ClientUserManagementService;
 using RaldaTor.Services.ClientRaldaTor;
 using RaldaTor.Services.ClientRaldaTor.ClientAvailedServiceServices;
 using RaldaTor.Services.ClientRaldaTor.ClientBusinessPlanServices;
@@ -87,5 +88,6 @@ public class Program
         services.AddScoped<IClientMasterProductService, ClientMasterProductService>();
         services.AddScoped<IClientProductCategoryService, ClientProductCategoryService>();
         services.AddScoped<IClientMasterSettingService, ClientMasterSettingService>();
+        services.AddScoped<IClientUserManagementService, ClientUserManagementService>();
     }
 }

@@ -2,6 +2,7 @@ namespace RaldaTor.Shared.DTOs.AttendanceDTO;
 
 public class CreateTimeInDTO
 {
+    public string TimeInImageURL { get; set; } = string.Empty;
 }
 
 public class CredValidationDTO
@@ -29,4 +30,5 @@ public class GetAttendanceImageDTO
 
 public class UpdateTimeOutDTO
 {
+    public string TimeOutImageURL { get; set; } = string.Empty;
 }

@@ -20,6 +20,7 @@ public class StubUser
     public string Region { get; set; } = string.Empty;
     public string Avatar { get; set; } = string.Empty;
     public bool Enabled { get; set; } = true;
+    public string AttendancePin { get; set; } = string.Empty;
     public DateTime DateCreated { get; set; } = DateTime.Now;
 }
 
@@ -46,6 +47,7 @@ public partial class StubData
                 Role = staff["Role"]!,
                 FirstName = staff["FirstName"] ?? string.Empty,
                 LastName = staff["LastName"] ?? string.Empty,
+                AttendancePin = staff["AttendancePin"] ?? string.Empty,
             };
             user.PasswordHash = Hasher.HashPassword(user, staff["Password"]!);
             Users.Add(user);
