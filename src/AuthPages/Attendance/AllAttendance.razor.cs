@@ -48,7 +48,7 @@ public class AllAttendance : ComponentBase
     {
         new BreadcrumbItem("Attendance", "#", disabled: true),
         new BreadcrumbItem("Manage", "#", disabled: true),
-        new BreadcrumbItem("Daily", "/all-attendance")
+        new BreadcrumbItem("All", "/all-attendance")
     };
 
 

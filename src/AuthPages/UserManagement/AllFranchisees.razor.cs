@@ -57,8 +57,8 @@ public partial class AllFranchisees
 
      private List<BreadcrumbItem> _items = new()
     {
-        new BreadcrumbItem("Petty Cash", "#", true),
-        new BreadcrumbItem("Manage", "/all-petty-cash", false)
+        new BreadcrumbItem("Franchisees", "#", true),
+        new BreadcrumbItem("Manage", "/all-franchisees", false)
     };
 
 

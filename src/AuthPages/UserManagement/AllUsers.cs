@@ -317,8 +317,8 @@ namespace RaldaTor.AuthPages.UserManagement
 
         private List<BreadcrumbItem> _items = new List<BreadcrumbItem>
         {
-            new BreadcrumbItem("Petty Cash", "#", true, null),
-            new BreadcrumbItem("Manage", "/all-petty-cash", false, null)
+            new BreadcrumbItem("Users", "#", true, null),
+            new BreadcrumbItem("Manage", "/all-users", false, null)
         };
     }
 }

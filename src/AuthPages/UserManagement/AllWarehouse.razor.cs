@@ -35,8 +35,8 @@ public class AllWarehouse : ComponentBase
     //Views
     private List<BreadcrumbItem> _items =
 [
-        new BreadcrumbItem("Petty Cash", href: "#", disabled: true),
-        new BreadcrumbItem("Manage", href: "/all-petty-cash", disabled: false),
+        new BreadcrumbItem("Warehouse", href: "#", disabled: true),
+        new BreadcrumbItem("Manage", href: "/all-warehouse", disabled: false),
     ];
 
     /// <summary>

@@ -47,7 +47,7 @@ public class BranchForm : ComponentBase
         builder.OpenElement(0, "div");
         builder.AddAttribute(1, "class", "px-sm-3 mt-n4");
         builder.OpenComponent<HeaderInfos>(2);
-        builder.AddComponentParameter(3, "title", " COMPANY AWARDS");
+        builder.AddComponentParameter(3, "title", " COMPANY BRANCHES");
         builder.AddComponentParameter(4, "icon", EditIcon);
         builder.CloseComponent();
         builder.CloseElement();
