@@ -410,8 +410,8 @@ namespace RaldaTor.AuthPages.Dashboard.Businesses
 
         /// <summary>
         /// The checks run in order. If both lists are null, nothing changed. Any pending removal
-        /// counts as a change. With an empty baseline, any new entry that has a name counts as a
-        /// change.
+        /// counts as a change. Any new entry that has a name counts as a change, and so does a
+        /// saved entry whose fields differ from the baseline.
         /// </summary>
         private bool ProductHasChanges(List<CreateCompanyProductOrServiceDTO> newProducts)
         {
@@ -437,21 +437,19 @@ namespace RaldaTor.AuthPages.Dashboard.Businesses
             }
 
 
-            // Entries with Id 0 were added on this page. The field comparison below runs only when
-            // at least one of them has a name. Entries without a name are treated as unfilled
-            // placeholders.
+            // Entries with Id 0 were added on this page; one with a name is a change. Entries
+            // without a name are treated as unfilled placeholders. A saved entry is compared with
+            // the baseline entry of the same Id.
             if (!newProducts.Where(p => p.Id == 0).All(p => string.IsNullOrEmpty(p.ProductOrServiceName)))
-            {
-                return OriginalBiz.CompanyProductOrServices.Any(dbProduct =>
-                    newProducts.Any(product =>
-                        product.Rates != dbProduct.Rates ||
-                        product.Description != dbProduct.Description ||
-                        product.ImgUrl != dbProduct.ImgUrl
-                ));
-            }
+                return true;
 
-
-            return false;
+            return OriginalBiz.CompanyProductOrServices.Any(dbProduct =>
+                newProducts.Any(product => product.Id == dbProduct.Id && (
+                    product.ProductOrServiceName != dbProduct.ProductOrServiceName ||
+                    product.Rates != dbProduct.Rates ||
+                    product.Description != dbProduct.Description ||
+                    product.ImgUrl != dbProduct.ImgUrl)
+            ));
         }
 
         /// <summary>
@@ -481,17 +479,14 @@ namespace RaldaTor.AuthPages.Dashboard.Businesses
             }
 
             if (!newAwards.Where(a => a.Id == 0).All(a => string.IsNullOrEmpty(a.Title)))
-            {
-                return OriginalBiz.CompanyAwards.Any(dbAward =>
-                    newAwards.Any(award =>
-                        award.Title != dbAward.Title ||
-                        award.Details != dbAward.Details ||
-                        award.AwardPhoto != dbAward.AwardPhoto
-                ));
-            }
+                return true;
 
-
-            return false;
+            return OriginalBiz.CompanyAwards.Any(dbAward =>
+                newAwards.Any(award => award.Id == dbAward.Id && (
+                    award.Title != dbAward.Title ||
+                    award.Details != dbAward.Details ||
+                    award.AwardPhoto != dbAward.AwardPhoto)
+            ));
         }
 
         /// <summary>
@@ -523,16 +518,14 @@ namespace RaldaTor.AuthPages.Dashboard.Businesses
 
 
             if (!newMember.Where(m => m.Id == 0).All(m => string.IsNullOrEmpty(m.Name)))
-            {
-                return OriginalBiz.TeamMember.Any(dbMember =>
-                    newMember.Any(member =>
-                        member.Name != dbMember.Name ||
-                        member.MemberProfile != dbMember.MemberProfile ||
-                        member.ImgUrl != dbMember.ImgUrl
-                ));
-            }
+                return true;
 
-            return false;
+            return OriginalBiz.TeamMember.Any(dbMember =>
+                newMember.Any(member => member.Id == dbMember.Id && (
+                    member.Name != dbMember.Name ||
+                    member.MemberProfile != dbMember.MemberProfile ||
+                    member.ImgUrl != dbMember.ImgUrl)
+            ));
         }
 
 
