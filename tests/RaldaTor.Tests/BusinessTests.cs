@@ -29,6 +29,38 @@ public class BusinessTests
     private static void ClickButton(IRenderedComponent<App> app, string text)
         => app.FindAll("button").First(b => b.TextContent.Trim() == text).Click();
 
+    /// <summary>The n-th text field labelled so.</summary>
+    private static AngleSharp.Dom.IElement Field(IRenderedComponent<App> app, string label, int n = 0)
+        => app.FindAll(".mud-input-control").Where(c => c.QuerySelector("label")?.TextContent.Trim() == label)
+            .Select(c => c.QuerySelector("input, textarea")!).ElementAt(n);
+
+    /// <summary>A client with a chosen business that has one product, award and member.</summary>
+    private static async Task<(StubUser User, StoredBusiness Biz)> ClientWithBusiness(ClientContext ctx)
+    {
+        var user = await ctx.SignInAsClient();
+        var biz = ctx.Stub.Data<StubData>().AddBusiness(user.Id, new RegisterBizDTO
+        {
+            BusinessName = "Cleo Bakery", NatureOfBusiness = "Food", City = "Quezon City",
+            CompanyProductOrServices = [new() { ProductOrServiceName = "Pandesal", Rates = 5, Description = "Bread rolls" }],
+            CompanyAwards = [new() { Title = "Best Bakery", Details = "2024" }],
+            TeamMember = [new() { Name = "Ana Reyes", MemberProfile = "Baker" }],
+        });
+        var storage = ctx.Service<ILocalStorageService>();
+        await storage.SetItemAsStringAsync("BizId", biz.Id.ToString());
+        await storage.SetItemAsStringAsync("SelectedBiz", "Cleo Bakery");
+        return (user, biz);
+    }
+
+    /// <summary>Edit, change something, SAVE, and wait for the page's answer.</summary>
+    private static void EditAndSave(IRenderedComponent<App> app, Action change, string answer = "is updated successfully!")
+    {
+        app.WaitForAssertion(() => ClickButton(app, "Edit"));
+        change();
+        ClickButton(app, "SAVE");
+        app.WaitForAssertion(() => Assert.Contains(answer, app.Markup));
+        app.WaitForAssertion(() => app.FindAll("button").First(b => b.TextContent.Trim() == "Edit"));
+    }
+
     [Fact]
     public async Task ChoosingABusinessStoresItAndTheMenuShowsIt()
     {
@@ -94,5 +126,108 @@ public class BusinessTests
         Assert.Contains("Required", app.Find(".mud-dialog").TextContent);
         Assert.Empty(ctx.Stub.Data<StubData>().BusinessesOf(user.Id));
         Assert.EndsWith("/business-selection", ctx.Service<NavigationManager>().Uri);
+    }
+
+    [Fact]
+    public async Task DashboardShowsWelcomeAndEventsAndPostsTheBrowsersSubscription()
+    {
+        await using var ctx = new ClientContext();
+        var user = await ctx.SignInAsClient();
+        ctx.JSInterop.Setup<NotifSubscriptionDTO>("blazorPushNotifications.requestSubscription")
+            .SetResult(new NotifSubscriptionDTO { Url = "https://push.example/endpoint/1", P256dh = "key", Auth = "secret" });
+
+        var app = Open(ctx, "/dashboard");
+
+        app.WaitForAssertion(() => Assert.Contains("Franchising 101 Webinar", app.Markup));
+        Assert.Contains("Weekly Business Clinic", app.Markup);
+        Assert.Contains("Cleo Client", app.Find(".welcome-card").TextContent);
+        var stored = Assert.Single(ctx.Stub.Data<StubData>().Subscriptions);
+        Assert.Equal((user.Id, "https://push.example/endpoint/1"), stored.Key);
+        Assert.Equal(("key", "secret"), (stored.Value.P256dh, stored.Value.Auth));
+    }
+
+    [Fact]
+    public async Task DashboardWithoutABrowserSubscriptionPostsNothing()
+    {
+        await using var ctx = new ClientContext();
+        await ctx.SignInAsClient();
+        ctx.JSInterop.Setup<NotifSubscriptionDTO>("blazorPushNotifications.requestSubscription").SetResult(null!);
+
+        var app = Open(ctx, "/dashboard");
+
+        app.WaitForAssertion(() => Assert.Contains("Weekly Business Clinic", app.Markup));
+        Assert.Contains("Cleo Client", app.Find(".welcome-card").TextContent);
+        Assert.Empty(ctx.Stub.Data<StubData>().Subscriptions);
+    }
+
+    [Fact]
+    public async Task EditedDetailsAndLogoComeBackAfterAReloadAndTheMenuFollows()
+    {
+        await using var ctx = new ClientContext();
+        var (_, biz) = await ClientWithBusiness(ctx);
+        var app = Open(ctx, "/business");
+        app.WaitForAssertion(() => Assert.Contains("Pandesal", app.Markup));
+        Assert.Contains("Best Bakery", app.Markup);
+
+        EditAndSave(app, () =>
+        {
+            Field(app, "Business Name").Change("Cleo Bakeshop");
+            Field(app, "City").Change("Makati");
+            app.FindComponents<InputFile>()[0].UploadFiles(InputFileContent.CreateFromBinary(Png, "logo.png", contentType: "image/png"));
+        });
+
+        var saved = biz.As<GetBizDTO>();
+        Assert.Equal(("Cleo Bakeshop", "Makati"), (saved.BusinessName, saved.City));
+        Assert.Equal(Png, await ctx.Service<HttpClient>().GetByteArrayAsync(saved.CompanyImage));
+        app.WaitForAssertion(() => Assert.Contains("Cleo Bakeshop", app.Find(".mud-navmenu").TextContent));
+        Assert.Contains(app.FindAll(".mud-navmenu img"), img => img.GetAttribute("src") == saved.CompanyImage);
+
+        await ctx.DisposeComponentsAsync();
+        var reloaded = Open(ctx, "/business");
+        reloaded.WaitForAssertion(() => Assert.Contains("Cleo Bakeshop", reloaded.Find(".business-title").TextContent));
+        Assert.Contains("Makati", reloaded.Markup);
+        Assert.Contains(reloaded.FindAll("img"), img => img.GetAttribute("src") == saved.CompanyImage);
+    }
+
+    [Fact]
+    public async Task AnEditOfOnlyASavedProductAwardOrMemberIsSaved()
+    {
+        await using var ctx = new ClientContext();
+        var (_, biz) = await ClientWithBusiness(ctx);
+        var app = Open(ctx, "/business");
+
+        EditAndSave(app, () => Field(app, "Rates").Change("7"));
+        EditAndSave(app, () => Field(app, "Award Title").Change("Best Bakery 2025"));
+        app.FindAll(".mud-tab").First(t => t.TextContent.Contains("People")).Click();
+        EditAndSave(app, () => app.FindComponents<InputFile>().Last().UploadFiles(InputFileContent.CreateFromBinary(Png, "ana.png", contentType: "image/png")));
+
+        var saved = biz.As<GetBizDTO>();
+        Assert.Equal(7, Assert.Single(saved.ProductOrService).Rates);
+        Assert.Equal("Best Bakery 2025", Assert.Single(saved.Awards).Title);
+        Assert.Equal(Png, await ctx.Service<HttpClient>().GetByteArrayAsync(Assert.Single(saved.TeamMember).ImgUrl));
+        Assert.DoesNotContain("No changes found.", app.Markup);
+    }
+
+    [Fact]
+    public async Task AnAddedProductWithItsImageIsKeptAndARemovedAwardGoes()
+    {
+        await using var ctx = new ClientContext();
+        var (_, biz) = await ClientWithBusiness(ctx);
+        var app = Open(ctx, "/business");
+
+        EditAndSave(app, () =>
+        {
+            ClickButton(app, "Add Product");
+            Field(app, "Product or Service", 1).Change("Ensaymada");
+            app.FindComponents<InputFile>()[2].UploadFiles(InputFileContent.CreateFromBinary(Png, "ensaymada.png", contentType: "image/png"));
+            var award = app.FindAll(".mud-badge-root").First(b => b.TextContent.Contains("Award Title"));
+            award.QuerySelector(".mud-badge")!.Click();
+            app.WaitForAssertion(() => ClickButton(app, "Confirm"));
+        });
+
+        var saved = biz.As<GetBizDTO>();
+        Assert.Equal(["Pandesal", "Ensaymada"], saved.ProductOrService.Select(p => p.ProductOrServiceName));
+        Assert.Equal(Png, await ctx.Service<HttpClient>().GetByteArrayAsync(saved.ProductOrService[1].ImgUrl));
+        Assert.Empty(saved.Awards);
     }
 }
