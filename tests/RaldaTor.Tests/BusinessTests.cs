@@ -5,6 +5,7 @@ using Microsoft.AspNetCore.Components.Forms;
 using RaldaTor.Api;
 using RaldaTor.Shared.DTOs.BizDTO;
 using RaldaTor.Shared.DTOs.NotifSubscriptionDTO;
+using System.Net.Http.Json;
 
 namespace RaldaTor.Tests;
 
@@ -229,5 +230,23 @@ public class BusinessTests
         Assert.Equal(["Pandesal", "Ensaymada"], saved.ProductOrService.Select(p => p.ProductOrServiceName));
         Assert.Equal(Png, await ctx.Service<HttpClient>().GetByteArrayAsync(saved.ProductOrService[1].ImgUrl));
         Assert.Empty(saved.Awards);
+    }
+
+    [Fact]
+    public async Task ASecondClientSeesNoneOfTheFirstClientsBusinesses()
+    {
+        await using var ctx = new ClientContext();
+        var (_, first) = await ClientWithBusiness(ctx);
+        var second = await ctx.SignInAsClient("second@raldator.test");
+        ctx.Stub.Data<StubData>().AddBusiness(second.Id, new RegisterBizDTO { BusinessName = "Second Shop", NatureOfBusiness = "Retail" });
+
+        var app = Open(ctx, "/business-selection");
+        Pick(app, "Second Shop");
+        Assert.DoesNotContain("Cleo Bakery", app.Markup);
+
+        var client = ctx.Service<HttpClient>();
+        Assert.Equal(System.Net.HttpStatusCode.NotFound, (await client.GetAsync($"api/business/get-business/{first.Id}")).StatusCode);
+        Assert.Equal(0, await (await client.PutAsJsonAsync($"api/business/update-biz/{first.Id}", new UpdateBizProfileDTO { BusinessName = "Taken" })).Content.ReadFromJsonAsync<int>());
+        Assert.Equal("Cleo Bakery", first.As<GetBizDTO>().BusinessName);
     }
 }
