@@ -52,13 +52,13 @@ public class BusinessTests
         return (user, biz);
     }
 
-    /// <summary>Edit, change something, SAVE, and wait for the page's answer.</summary>
-    private static void EditAndSave(IRenderedComponent<App> app, Action change, string answer = "is updated successfully!")
+    /// <summary>Edit, change something, SAVE, and wait until the page is out of editing again.</summary>
+    private static void EditAndSave(IRenderedComponent<App> app, Action change)
     {
         app.WaitForAssertion(() => ClickButton(app, "Edit"));
         change();
         ClickButton(app, "SAVE");
-        app.WaitForAssertion(() => Assert.Contains(answer, app.Markup));
+        app.WaitForAssertion(() => Assert.Contains("is updated successfully!", app.Markup));
         app.WaitForAssertion(() => app.FindAll("button").First(b => b.TextContent.Trim() == "Edit"));
     }
 
