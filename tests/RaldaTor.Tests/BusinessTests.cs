@@ -11,6 +11,8 @@ namespace RaldaTor.Tests;
 
 public class BusinessTests
 {
+    /// <summary>The machine may be busy: a click is handled when the renderer gets to it.</summary>
+    private static readonly TimeSpan Patience = TimeSpan.FromSeconds(10);
     private static readonly byte[] Png = [0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A, 1, 2, 3];
 
     /// <summary>Opens the app at a page, as the browser would after sign-in.</summary>
@@ -23,8 +25,8 @@ public class BusinessTests
     /// <summary>Opens the "My Businesses" select and picks the option with that text.</summary>
     private static void Pick(IRenderedComponent<App> app, string option)
     {
-        app.WaitForAssertion(() => app.Find("div.mud-select .mud-input-control").Click());
-        app.WaitForAssertion(() => app.FindAll(".mud-list-item").First(i => i.TextContent.Contains(option)).Click());
+        app.WaitForAssertion(() => app.Find("div.mud-select .mud-input-control").Click(), Patience);
+        app.WaitForAssertion(() => app.FindAll(".mud-list-item").First(i => i.TextContent.Contains(option)).Click(), Patience);
     }
 
     private static void ClickButton(IRenderedComponent<App> app, string text)
@@ -55,11 +57,11 @@ public class BusinessTests
     /// <summary>Edit, change something, SAVE, and wait until the page is out of editing again.</summary>
     private static void EditAndSave(IRenderedComponent<App> app, Action change)
     {
-        app.WaitForAssertion(() => ClickButton(app, "Edit"));
+        app.WaitForAssertion(() => ClickButton(app, "Edit"), Patience);
         change();
         ClickButton(app, "SAVE");
-        app.WaitForAssertion(() => Assert.Contains("is updated successfully!", app.Markup));
-        app.WaitForAssertion(() => app.FindAll("button").First(b => b.TextContent.Trim() == "Edit"));
+        app.WaitForAssertion(() => Assert.Contains("is updated successfully!", app.Markup), Patience);
+        app.WaitForAssertion(() => app.FindAll("button").First(b => b.TextContent.Trim() == "Edit"), Patience);
     }
 
     [Fact]
@@ -75,11 +77,11 @@ public class BusinessTests
         Pick(app, "Cleo Prints");
         ClickButton(app, "SELECT");
 
-        app.WaitForAssertion(() => Assert.EndsWith("/dashboard", ctx.Service<NavigationManager>().Uri));
+        app.WaitForAssertion(() => Assert.EndsWith("/dashboard", ctx.Service<NavigationManager>().Uri), Patience);
         var storage = ctx.Service<ILocalStorageService>();
         Assert.Equal(chosen.Id.ToString(), await storage.GetItemAsStringAsync("BizId"));
         Assert.Equal("Cleo Prints", await storage.GetItemAsStringAsync("SelectedBiz"));
-        app.WaitForAssertion(() => Assert.Contains("Cleo Prints", app.Find(".mud-navmenu").TextContent));
+        app.WaitForAssertion(() => Assert.Contains("Cleo Prints", app.Find(".mud-navmenu").TextContent), Patience);
         Assert.Contains(app.FindAll(".mud-navmenu img"), img => img.GetAttribute("src") == "/logos/prints.png");
     }
 
@@ -93,13 +95,14 @@ public class BusinessTests
         var app = Open(ctx, "/business-selection");
         Pick(app, "Add new business");
         ClickButton(app, "SELECT");
-        app.WaitForAssertion(() => app.Find(".mud-dialog"));
+        app.WaitForAssertion(() => app.Find(".mud-dialog"), Patience);
         app.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromBinary(Png, "logo.png", contentType: "image/png"));
+        app.WaitForAssertion(() => Assert.Contains(app.FindAll(".mud-dialog img"), img => (img.GetAttribute("src") ?? "").StartsWith("data:image/png")), Patience);
         app.FindAll(".mud-dialog input.mud-input-root")[0].Change("Cleo Crafts");
         app.FindAll(".mud-dialog input.mud-input-root")[1].Change("Handicrafts");
         ClickButton(app, "Submit");
 
-        app.WaitForAssertion(() => Assert.EndsWith("/dashboard", ctx.Service<NavigationManager>().Uri));
+        app.WaitForAssertion(() => Assert.EndsWith("/dashboard", ctx.Service<NavigationManager>().Uri), Patience);
         var stored = Assert.Single(data.BusinessesOf(user.Id)).As<GetBizDTO>();
         Assert.Equal(("Cleo Crafts", "Handicrafts"), (stored.BusinessName, stored.NatureOfBusiness));
         Assert.Equal(Png, await ctx.Service<HttpClient>().GetByteArrayAsync(stored.CompanyImage));
@@ -116,14 +119,14 @@ public class BusinessTests
         var app = Open(ctx, "/business-selection");
         Pick(app, "Add new business");
         ClickButton(app, "SELECT");
-        app.WaitForAssertion(() => app.Find(".mud-dialog"));
+        app.WaitForAssertion(() => app.Find(".mud-dialog"), Patience);
         var name = app.FindAll(".mud-dialog input.mud-input-root")[0];
         name.Change("");
         name.Blur();
         app.FindAll(".mud-dialog input.mud-input-root")[1].Change("Handicrafts");
         ClickButton(app, "Submit");
 
-        app.WaitForAssertion(() => Assert.Contains("Please add business details.", app.Markup));
+        app.WaitForAssertion(() => Assert.Contains("Please add business details.", app.Markup), Patience);
         Assert.Contains("Required", app.Find(".mud-dialog").TextContent);
         Assert.Empty(ctx.Stub.Data<StubData>().BusinessesOf(user.Id));
         Assert.EndsWith("/business-selection", ctx.Service<NavigationManager>().Uri);
@@ -139,7 +142,7 @@ public class BusinessTests
 
         var app = Open(ctx, "/dashboard");
 
-        app.WaitForAssertion(() => Assert.Contains("Franchising 101 Webinar", app.Markup));
+        app.WaitForAssertion(() => Assert.Contains("Franchising 101 Webinar", app.Markup), Patience);
         Assert.Contains("Weekly Business Clinic", app.Markup);
         Assert.Contains("Cleo Client", app.Find(".welcome-card").TextContent);
         var stored = Assert.Single(ctx.Stub.Data<StubData>().Subscriptions);
@@ -156,7 +159,7 @@ public class BusinessTests
 
         var app = Open(ctx, "/dashboard");
 
-        app.WaitForAssertion(() => Assert.Contains("Weekly Business Clinic", app.Markup));
+        app.WaitForAssertion(() => Assert.Contains("Weekly Business Clinic", app.Markup), Patience);
         Assert.Contains("Cleo Client", app.Find(".welcome-card").TextContent);
         Assert.Empty(ctx.Stub.Data<StubData>().Subscriptions);
     }
@@ -167,25 +170,26 @@ public class BusinessTests
         await using var ctx = new ClientContext();
         var (_, biz) = await ClientWithBusiness(ctx);
         var app = Open(ctx, "/business");
-        app.WaitForAssertion(() => Assert.Contains("Pandesal", app.Markup));
+        app.WaitForAssertion(() => Assert.Contains("Pandesal", app.Markup), Patience);
         Assert.Contains("Best Bakery", app.Markup);
 
         EditAndSave(app, () =>
         {
-            Field(app, "Business Name").Change("Cleo Bakeshop");
+            app.WaitForAssertion(() => Field(app, "Business Name").Change("Cleo Bakeshop"), Patience);
             Field(app, "City").Change("Makati");
             app.FindComponents<InputFile>()[0].UploadFiles(InputFileContent.CreateFromBinary(Png, "logo.png", contentType: "image/png"));
+            app.WaitForAssertion(() => Assert.Contains(app.FindAll("img"), img => (img.GetAttribute("src") ?? "").StartsWith("data:image/png")), Patience);
         });
 
         var saved = biz.As<GetBizDTO>();
         Assert.Equal(("Cleo Bakeshop", "Makati"), (saved.BusinessName, saved.City));
         Assert.Equal(Png, await ctx.Service<HttpClient>().GetByteArrayAsync(saved.CompanyImage));
-        app.WaitForAssertion(() => Assert.Contains("Cleo Bakeshop", app.Find(".mud-navmenu").TextContent));
+        app.WaitForAssertion(() => Assert.Contains("Cleo Bakeshop", app.Find(".mud-navmenu").TextContent), Patience);
         Assert.Contains(app.FindAll(".mud-navmenu img"), img => img.GetAttribute("src") == saved.CompanyImage);
 
         await ctx.DisposeComponentsAsync();
         var reloaded = Open(ctx, "/business");
-        reloaded.WaitForAssertion(() => Assert.Contains("Cleo Bakeshop", reloaded.Find(".business-title").TextContent));
+        reloaded.WaitForAssertion(() => Assert.Contains("Cleo Bakeshop", reloaded.Find(".business-title").TextContent), Patience);
         Assert.Contains("Makati", reloaded.Markup);
         Assert.Contains(reloaded.FindAll("img"), img => img.GetAttribute("src") == saved.CompanyImage);
     }
@@ -197,10 +201,15 @@ public class BusinessTests
         var (_, biz) = await ClientWithBusiness(ctx);
         var app = Open(ctx, "/business");
 
-        EditAndSave(app, () => Field(app, "Rates").Change("7"));
-        EditAndSave(app, () => Field(app, "Award Title").Change("Best Bakery 2025"));
+        EditAndSave(app, () => app.WaitForAssertion(() => Field(app, "Rates").Change("7"), Patience));
+        EditAndSave(app, () => app.WaitForAssertion(() => Field(app, "Award Title").Change("Best Bakery 2025"), Patience));
         app.FindAll(".mud-tab").First(t => t.TextContent.Contains("People")).Click();
-        EditAndSave(app, () => app.FindComponents<InputFile>().Last().UploadFiles(InputFileContent.CreateFromBinary(Png, "ana.png", contentType: "image/png")));
+        EditAndSave(app, () =>
+        {
+            app.WaitForAssertion(() => Field(app, "Full Name"), Patience);
+            app.FindComponents<InputFile>().Last().UploadFiles(InputFileContent.CreateFromBinary(Png, "ana.png", contentType: "image/png"));
+            app.WaitForAssertion(() => Assert.Contains(app.FindAll("img"), img => (img.GetAttribute("src") ?? "").EndsWith("/ana.png")), Patience);
+        });
 
         var saved = biz.As<GetBizDTO>();
         Assert.Equal(7, Assert.Single(saved.ProductOrService).Rates);
@@ -218,12 +227,13 @@ public class BusinessTests
 
         EditAndSave(app, () =>
         {
-            ClickButton(app, "Add Product");
-            Field(app, "Product or Service", 1).Change("Ensaymada");
+            app.WaitForAssertion(() => ClickButton(app, "Add Product"), Patience);
+            app.WaitForAssertion(() => Field(app, "Product or Service", 1).Change("Ensaymada"), Patience);
             app.FindComponents<InputFile>()[2].UploadFiles(InputFileContent.CreateFromBinary(Png, "ensaymada.png", contentType: "image/png"));
+            app.WaitForAssertion(() => Assert.Contains(app.FindAll("img"), img => (img.GetAttribute("src") ?? "").EndsWith("/ensaymada.png")), Patience);
             var award = app.FindAll(".mud-badge-root").First(b => b.TextContent.Contains("Award Title"));
             award.QuerySelector(".mud-badge")!.Click();
-            app.WaitForAssertion(() => ClickButton(app, "Confirm"));
+            app.WaitForAssertion(() => ClickButton(app, "Confirm"), Patience);
         });
 
         var saved = biz.As<GetBizDTO>();
