@@ -111,7 +111,7 @@ public enum ServiceType
 public enum UserRole
 {
     Admin,
-    Client,
+    CLIENT,
     BranchAccountant,
     WareHouseSupervisor,
 }

@@ -35,6 +35,7 @@ public class RegisterDTO
 {
     public string Email { get; set; } = string.Empty;
     public string Password { get; set; } = string.Empty;
+    public RaldaTor.Shared.DTOs.BizDTO.RegisterBizDTO? RegisterBizDTO { get; set; }
     public string UserAddress { get; set; } = string.Empty;
     public string UserCity { get; set; } = string.Empty;
     public string UserFirstName { get; set; } = string.Empty;

@@ -143,7 +143,7 @@ namespace RaldaTor.AuthPages.Clients
         {
             loadingProgress = true;
             tableLoading = true;
-            Paginated.UserRole = UserRole.Client;
+            Paginated.UserRole = UserRole.CLIENT;
             var data = await ClientUserManagementService.GetAllUsersPaginated(Paginated);
             TotalItems = data.Count;
             GetUsersDTO = data.ResponseData;
@@ -167,7 +167,7 @@ namespace RaldaTor.AuthPages.Clients
             // Page is zero-based: page 2 with 5 rows skips 10 and takes 5.
             Paginated.Skip = state.Page * state.PageSize;
             Paginated.Take = state.PageSize;
-            Paginated.UserRole = UserRole.Client;
+            Paginated.UserRole = UserRole.CLIENT;
             var data = await ClientUserManagementService.GetAllUsersPaginated(Paginated);
             TotalItems = data.Count;
             GetUsersDTO = data.ResponseData;
@@ -183,7 +183,7 @@ namespace RaldaTor.AuthPages.Clients
             {
                 tableLoading = true;
                 Paginated.SearchValue = textValue;
-                Paginated.UserRole = UserRole.Client;
+                Paginated.UserRole = UserRole.CLIENT;
                 var data = await ClientUserManagementService.SearchUser(Paginated);
                 TotalItems = data.Count;
                 GetUsersDTO = data.ResponseData;
@@ -197,7 +197,7 @@ namespace RaldaTor.AuthPages.Clients
                 // though SearchValue is left in the request object.
                 Paginated.Skip = 0;
                 Paginated.Take = RowsPerPage;
-                Paginated.UserRole = UserRole.Client;
+                Paginated.UserRole = UserRole.CLIENT;
                 var data = await ClientUserManagementService.GetAllUsersPaginated(Paginated);
                 TotalItems = data.Count;
                 GetUsersDTO = data.ResponseData;
@@ -214,7 +214,7 @@ namespace RaldaTor.AuthPages.Clients
             tableLoading = true;
             Paginated.Skip = state.Page * state.PageSize;
             Paginated.Take = state.PageSize;
-            Paginated.UserRole = UserRole.Client;
+            Paginated.UserRole = UserRole.CLIENT;
             var data = await ClientUserManagementService.GetAllUsersPaginated(Paginated);
             TotalItems = data.Count;
             GetUsersDTO = data.ResponseData;

@@ -68,6 +68,8 @@ public static class AuthEndpoints
             };
             user.PasswordHash = data.Hasher.HashPassword(user, request.Password);
             data.Users.Add(user);
+            if (!string.IsNullOrEmpty(request.RegisterBizDTO?.BusinessName))
+                data.AddBusiness(user.Id, request.RegisterBizDTO);
             return Results.Ok();
         });
 
