@@ -172,7 +172,7 @@ public class AuthTests
         var (ctx, sidebar) = await RightSidebar();
         await using var _ = ctx;
         Settings(sidebar, "Edit Profile");
-        sidebar.WaitForAssertion(() => Assert.Contains("EDIT PROFILE", sidebar.Markup));
+        sidebar.WaitForAssertion(() => Assert.Equal("Cleo", Field(sidebar, "First Name").GetAttribute("value")));
         foreach (var (label, value) in new[] { ("First Name", "Carla"), ("Last Name", "Cruz"), ("Address", "1 Main St"), ("City", "Makati"), ("Region", "NCR"), ("Phone No.", "+63911111111") })
             Field(sidebar, label).Input(value);
         var png = new byte[] { 0x89, 0x50, 0x4E, 0x47, 1, 2, 3 };

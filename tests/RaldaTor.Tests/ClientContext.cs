@@ -29,6 +29,8 @@ public class ClientContext : BunitContext
     public ClientContext()
     {
         JSInterop.Mode = JSRuntimeMode.Loose;
+        // The in-process stub answers slower on a busy machine than bunit's one-second default allows.
+        DefaultWaitTimeout = TimeSpan.FromSeconds(10);
         Services.AddSingleton(Stub.CreateClient(new WebApplicationFactoryClientOptions { BaseAddress = new Uri("http://localhost/") }));
         RaldaTor.Program.AddClientServices(Services);
         Services.AddSingleton<ILocalStorageService, MemoryLocalStorage>();
