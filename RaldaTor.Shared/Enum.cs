@@ -4,9 +4,6 @@ public enum AppointmentType
 {
     ZALRIVO,
     Concern,
-    BusinessConsultation,
-    Free,
-    Paid,
 }
 
 public enum ApprovalStatus
@@ -30,7 +27,7 @@ public enum AttendanceState
 public enum BankType
 {
     None,
-    NA,
+    BPI,
 }
 
 public enum CardStatus

@@ -8,6 +8,13 @@ namespace RaldaTor.Shared.DTOs.AppoinmentDTO;
 public class AppointmentRegistrationDTO
 {
     public string Email { get; set; } = string.Empty;
+    public string Password { get; set; } = string.Empty;
+    public string UserAddress { get; set; } = string.Empty;
+    public string UserCity { get; set; } = string.Empty;
+    public string UserFirstName { get; set; } = string.Empty;
+    public string UserLastName { get; set; } = string.Empty;
+    public string UserPhone { get; set; } = string.Empty;
+    public string UserRegion { get; set; } = string.Empty;
 }
 
 public class CreateAppointmentDTO

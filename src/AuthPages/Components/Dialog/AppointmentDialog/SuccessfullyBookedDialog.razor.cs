@@ -30,8 +30,8 @@ namespace RaldaTor.AuthPages.Components.Dialog.AppointmentDialog
         /// </summary>
         private async Task GoToDashboard()
         {
-            await bizService.GetBiz(BizId);
             await authService.RefreshToken();
+            await bizService.GetBiz(BizId);
             await AuthStateProvider.GetAuthenticationStateAsync();
 
             // Skipped when blank, so an existing stored email is kept.

@@ -358,7 +358,7 @@ namespace RaldaTor.AuthPages.Components.Dialog.PaymentDialog
 
             // A reject reason is shown only for rejected or cancelled payments. Any other status
             // leaves the row out even if a reason is stored.
-            if (payment.ApprovalStatus == ApprovalStatus.Rejected || payment.ApprovalStatus == ApprovalStatus.Cancelled)
+            if (payment.ApprovalStatus == ApprovalStatus.Rejected || payment.ApprovalStatus == ApprovalStatus.Canceled)
             {
                 RenderDetailRow(builder, 13, "d-flex flex-column mt-4 mb-3", LabelStyle, "Reject Reason :", ParagraphStyle, payment.RejectReason);
             }

@@ -357,7 +357,7 @@ public class InvoicePage : ComponentBase
                 {
                     isPaid = false;
                 }
-                else if(selectedInvoice.InvoiceItems.Any(item => item.AvailedServicesDTO.Payment != null && item.AvailedServicesDTO.Payment.PaymentStatus == ApprovalStatus.Accepted))
+                else if(selectedInvoice.InvoiceItems.Any(item => item.AvailedServicesDTO.Payment != null && item.AvailedServicesDTO.Payment.PaymentStatus == ApprovalStatus.Approved))
                 {
                     isPaymentAccepted = true;
                 }
@@ -368,7 +368,7 @@ public class InvoicePage : ComponentBase
                 {
                     isPaid = false;
                 }
-                else if(selectedInvoice.InvoiceItems.Any(item => item.AppointmentDTO.Payment != null && item.AppointmentDTO.Payment.PaymentStatus == ApprovalStatus.Accepted))
+                else if(selectedInvoice.InvoiceItems.Any(item => item.AppointmentDTO.Payment != null && item.AppointmentDTO.Payment.PaymentStatus == ApprovalStatus.Approved))
                 {
                     isPaymentAccepted = true;
                 }
