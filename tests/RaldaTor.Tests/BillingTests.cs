@@ -1,0 +1,86 @@
+using AngleSharp.Dom;
+using Bunit;
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Authorization;
+using RaldaTor.Api;
+using RaldaTor.Shared.Enum;
+
+namespace RaldaTor.Tests;
+
+public class BillingTests
+{
+    /// <summary>The wizard keeps every page in the markup and hides all but the current one.</summary>
+    private static IEnumerable<IElement> Shown(IRenderedComponent<IComponent> page, string selector)
+        => page.FindAll(selector).Where(e => !e.Ancestors<IElement>().Any(a => a.ClassList.Contains("d-none")));
+
+    private static IElement Button(IRenderedComponent<IComponent> page, string text)
+        => Shown(page, "button").Last(b => b.TextContent.Trim() == text);
+
+    /// <summary>Opens the MudSelect that holds <paramref name="current"/> and picks the item with that text.</summary>
+    private static void Pick(IRenderedComponent<IComponent> page, string label, string item)
+    {
+        Shown(page, ".mud-select").First(s => s.TextContent.Contains(label)).QuerySelector(".mud-input-control")!.Click();
+        page.WaitForAssertion(() => page.FindAll(".mud-list-item").First(i => i.TextContent.Trim() == item).Click());
+    }
+
+    private static void Fill(IRenderedComponent<IComponent> page, string label, string value)
+        => Shown(page, ".mud-input-control").Last(c => c.QuerySelector("label")?.TextContent.Trim() == label).QuerySelector("input")!.Change(value);
+
+    /// <summary>From the home page's "Get Started Now", through a new account and business, to the slot of the first open day.</summary>
+    private static IRenderedComponent<IComponent> BookAsNewVisitor(ClientContext ctx, string email)
+    {
+        var app = (IRenderedComponent<IComponent>)(object)ctx.Render<App>();
+        app.WaitForAssertion(() => Assert.Contains("Get Started Now", app.Markup), TimeSpan.FromSeconds(10));
+        app.FindAll("button").First(b => b.TextContent.Contains("Get Started Now")).Click();
+        app.WaitForAssertion(() => app.FindAll(".account-type")[1].Click());
+        foreach (var (label, value) in new[] { ("First Name", "Vera"), ("Last Name", "Visitor"), ("Address", "1 Main St"), ("City", "Quezon City"),
+                     ("Region", "NCR"), ("Phone No.", "+639170000000"), ("Email", email), ("Password", "Visitor#2026"), ("Confirm Password", "Visitor#2026") })
+            Fill(app, label, value);
+        Button(app, "Next").Click();
+        Pick(app, "My Businesses", "Add new business");
+        Button(app, "Next").Click();
+        app.WaitForAssertion(() => Assert.Contains("Business Name", app.Markup));
+        foreach (var (label, value) in new[] { ("Business Name", "Vera Bakery"), ("Address", "2 Market St"), ("Phone No.", "+6328000000"), ("Company Email", "bakery@vera.test") })
+            Fill(app, label, value);
+        Button(app, "Next").Click();
+        Button(app, "Next").Click();
+        PickFirstOpenSlot(app);
+        return app;
+    }
+
+    /// <summary>Clicks the first open day of the calendar and confirms its first free time in SlotDialog.</summary>
+    private static string PickFirstOpenSlot(IRenderedComponent<IComponent> app)
+    {
+        app.WaitForAssertion(() => Assert.NotEmpty(Shown(app, ".calendar-day.available")));
+        Shown(app, ".calendar-day.available").First().Click();
+        app.WaitForAssertion(() => Assert.Contains("Select slot", app.Markup));
+        app.FindAll(".mud-dialog .mud-select .mud-input-control").Last().Click();
+        var time = "";
+        app.WaitForAssertion(() =>
+        {
+            var item = app.FindAll(".mud-list-item").First(i => !i.ClassList.Contains("mud-list-item-disabled") && i.TextContent.Contains(" - "));
+            time = item.TextContent.Trim();
+            item.Click();
+        });
+        Button(app, "Confirm").Click();
+        return time;
+    }
+
+    [Fact]
+    public async Task NewVisitorBooksAFreeConsultationAndLandsOnTheDashboardSignedIn()
+    {
+        await using var ctx = new ClientContext();
+        var app = BookAsNewVisitor(ctx, "vera@visitor.test");
+        app.WaitForAssertion(() => Button(app, "CONFIRM").Click());
+        app.WaitForAssertion(() => Assert.Contains("successfully booked", app.Markup));
+        Button(app, "Confirm").Click();
+        app.WaitForAssertion(() => Assert.EndsWith("/dashboard", ctx.Service<NavigationManager>().Uri));
+        var data = ctx.Stub.Data<StubData>();
+        var user = data.FindUser("vera@visitor.test")!;
+        var booked = Assert.Single(data.AppointmentsOf(user.Id));
+        Assert.Equal(AppointmentType.ZALRIVO, booked.Type);
+        Assert.Equal("Vera Bakery", data.Businesses[booked.BizId].As<RaldaTor.Shared.DTOs.BizDTO.GetBizDTO>().BusinessName);
+        var state = await ctx.Service<AuthenticationStateProvider>().GetAuthenticationStateAsync();
+        Assert.Equal("vera@visitor.test", state.User.FindFirst(System.Security.Claims.ClaimTypes.Email)?.Value);
+    }
+}
