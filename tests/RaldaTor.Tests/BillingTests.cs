@@ -83,4 +83,56 @@ public class BillingTests
         var state = await ctx.Service<AuthenticationStateProvider>().GetAuthenticationStateAsync();
         Assert.Equal("vera@visitor.test", state.User.FindFirst(System.Security.Claims.ClaimTypes.Email)?.Value);
     }
+
+    /// <summary>A client account with one business, as registering and adding a business would leave it; not signed in.</summary>
+    private static (StubUser user, StoredBusiness business) SeedClient(ClientContext ctx, string email = "cleo@client.test")
+    {
+        var data = ctx.Stub.Data<StubData>();
+        var user = new StubUser { Email = email, FirstName = "Cleo", LastName = "Client" };
+        user.PasswordHash = data.Hasher.HashPassword(user, "Client#2026");
+        data.Users.Add(user);
+        return (user, data.AddBusiness(user.Id, new RaldaTor.Shared.DTOs.BizDTO.RegisterBizDTO { BusinessName = "Cleo Cafe" }));
+    }
+
+    [Fact]
+    public async Task ClientLogsInThroughTheDialogAndIsToldTheFreeConsultationIsUsed()
+    {
+        await using var ctx = new ClientContext();
+        var (user, business) = SeedClient(ctx);
+        var data = ctx.Stub.Data<StubData>();
+        data.Appointments[900] = new StoredAppointment { Id = 900, BizId = business.Id, Type = AppointmentType.ZALRIVO, Date = DateTime.Today.AddDays(-7) };
+
+        var app = (IRenderedComponent<IComponent>)(object)ctx.Render<App>();
+        app.WaitForAssertion(() => app.FindAll("button").First(b => b.TextContent.Contains("Get Started Now")).Click(), TimeSpan.FromSeconds(10));
+        app.WaitForAssertion(() => app.FindAll(".account-type")[0].Click());
+        Fill(app, "Email", user.Email);
+        Fill(app, "Password", "Wrong#2026");
+        Button(app, "Log in").Click();
+        app.WaitForAssertion(() => Assert.Contains("Invalid email or password.", app.Markup));
+        Fill(app, "Password", "Client#2026");
+        Button(app, "Log in").Click();
+        app.WaitForAssertion(() => Assert.Contains(Shown(app, ".mud-select"), s => s.TextContent.Contains("My Businesses")));
+        Pick(app, "My Businesses", "Cleo Cafe");
+        Button(app, "Next").Click();
+        Button(app, "Next").Click();
+        PickFirstOpenSlot(app);
+        app.WaitForAssertion(() => Button(app, "CONFIRM").Click());
+
+        app.WaitForAssertion(() => Assert.Contains("You have already used your FREE consultation", app.Markup));
+        Assert.Single(data.Appointments);
+    }
+
+    [Fact]
+    public async Task AnEmailAlreadyRegisteredIsRefusedWithTheErrorDialog()
+    {
+        await using var ctx = new ClientContext();
+        SeedClient(ctx, "taken@client.test");
+        var app = BookAsNewVisitor(ctx, "taken@client.test");
+        app.WaitForAssertion(() => Button(app, "CONFIRM").Click());
+
+        app.WaitForAssertion(() => Assert.Contains("The email already exists", app.Markup));
+        var data = ctx.Stub.Data<StubData>();
+        Assert.Single(data.Businesses);
+        Assert.Empty(data.Appointments);
+    }
 }
