@@ -51,7 +51,9 @@ public class BillingTests
     /// <summary>Clicks the first open day of the calendar and confirms its first free time in SlotDialog.</summary>
     private static string PickFirstOpenSlot(IRenderedComponent<IComponent> app)
     {
-        app.WaitForAssertion(() => Assert.NotEmpty(Shown(app, ".calendar-day.available")));
+        app.WaitForAssertion(() => Assert.NotEmpty(Shown(app, ".calendar-day")));
+        if (!Shown(app, ".calendar-day.available").Any())
+            Shown(app, ".calendar-header button").Last().Click();
         Shown(app, ".calendar-day.available").First().Click();
         app.WaitForAssertion(() => Assert.Contains("Select slot", app.Markup));
         app.FindAll(".mud-dialog .mud-select .mud-input-control").Last().Click();
@@ -134,5 +136,51 @@ public class BillingTests
         var data = ctx.Stub.Data<StubData>();
         Assert.Single(data.Businesses);
         Assert.Empty(data.Appointments);
+    }
+
+    /// <summary>Signs in as a client with one business selected, as the business selection page leaves it.</summary>
+    private static async Task<StoredBusiness> SignInWithBusiness(ClientContext ctx)
+    {
+        var user = await ctx.SignInAsClient();
+        var business = ctx.Stub.Data<StubData>().AddBusiness(user.Id, new RaldaTor.Shared.DTOs.BizDTO.RegisterBizDTO { BusinessName = "Cleo Cafe" });
+        await ctx.Service<Blazored.LocalStorage.ILocalStorageService>().SetItemAsStringAsync("BizId", business.Id.ToString());
+        return business;
+    }
+
+    [Fact]
+    public async Task SignedInClientBooksTheFreeSlotThenAConcernOnTheBusinessCalendar()
+    {
+        await using var ctx = new ClientContext();
+        await SignInWithBusiness(ctx);
+        ctx.Service<NavigationManager>().NavigateTo("/business-calendar");
+        var app = (IRenderedComponent<IComponent>)(object)ctx.Render<App>();
+        app.WaitForAssertion(() => Assert.NotEmpty(app.FindAll(".day.slot-date")), TimeSpan.FromSeconds(10));
+        var day = app.FindAll(".day.slot-date").First();
+        var dayNumber = int.Parse(day.TextContent.Trim());
+        day.Click();
+        Button(app, "Create Appointment").Click();
+        app.WaitForAssertion(() => Assert.Contains("Select slot", app.Markup));
+        app.FindAll(".mud-dialog .mud-select .mud-input-control").Last().Click();
+        app.WaitForAssertion(() => app.FindAll(".mud-list-item").First(i => i.TextContent.Contains(" - ") && !i.ClassList.Contains("mud-list-item-disabled")).Click());
+        Button(app, "Confirm").Click();
+        app.WaitForAssertion(() => Assert.Contains("Appointment is scheduled successfully", app.Markup));
+
+        // The slot is taken: the stub no longer offers it.
+        var data = ctx.Stub.Data<StubData>();
+        var free = Assert.Single(data.Appointments.Values);
+        var slots = await ctx.Service<RaldaTor.Services.ClientRaldaTor.ClientZALRIVOAppointmentSevices.IClientAppointmentService>().GetAvailableSlots(free.Date);
+        var taken = slots.Single(s => s.Date == free.Date && s.Start == free.Start);
+        Assert.Equal((1, 0), (taken.ReservedSlots, taken.AvailableSlots));
+        Assert.Equal(dayNumber, free.Date.Day);
+
+        // With an appointment booked, the next one is a concern (TimeSelectionDialog), billed by an invoice.
+        Button(app, "Create Appointment").Click();
+        app.WaitForAssertion(() => Assert.Contains("What would you like to discuss?", app.Markup));
+        Shown(app, ".mud-dialog textarea").Last().Change("Our cash flow");
+        Button(app, "Submit").Click();
+        app.WaitForAssertion(() => Assert.Equal(2, data.Appointments.Count));
+        var concern = data.Appointments.Values.Single(a => a.Type == AppointmentType.Concern);
+        Assert.Equal(("Our cash flow", free.Date), (concern.BizConcern, concern.Date));
+        Assert.Equal(1500m, data.Invoices[concern.InvoiceId!.Value].Total);
     }
 }
