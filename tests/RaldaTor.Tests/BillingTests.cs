@@ -3,6 +3,8 @@ using Bunit;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;
 using RaldaTor.Api;
+using RaldaTor.Services.ClientRaldaTor.ClientZALRIVOAppointmentSevices;
+using RaldaTor.Shared.DTOs.AppoinmentDTO;
 using RaldaTor.Shared.Enum;
 
 namespace RaldaTor.Tests;
@@ -182,5 +184,56 @@ public class BillingTests
         var concern = data.Appointments.Values.Single(a => a.Type == AppointmentType.Concern);
         Assert.Equal(("Our cash flow", free.Date), (concern.BizConcern, concern.Date));
         Assert.Equal(1500m, data.Invoices[concern.InvoiceId!.Value].Total);
+    }
+
+    /// <summary>Books concern appointments (each billed by an invoice) through the client's service, as the calendar does.</summary>
+    private static async Task BookConcerns(ClientContext ctx, StoredBusiness business, params string[] concerns)
+    {
+        foreach (var concern in concerns)
+            Assert.Equal("Success", (await ctx.Service<IClientAppointmentService>().AddAppointment(new CreateAppointmentDTO
+            {
+                isRegistered = true, BizId = business.Id, appointmentType = AppointmentType.Concern, SelectedDate = DateTime.Today, BizConcern = concern,
+            })).Status);
+    }
+
+    /// <summary>Fills AddPaymentDialog (method, reference, amount, one receipt image) and confirms it.</summary>
+    private static void PayInDialog(IRenderedComponent<IComponent> app, string amount)
+    {
+        app.WaitForAssertion(() => Assert.Contains("Payment Method", app.Markup));
+        Pick(app, "Payment Method", "BPI");
+        Fill(app, "Reference Number", "778899");
+        Fill(app, "Amount", amount);
+        app.FindComponent<Microsoft.AspNetCore.Components.Forms.InputFile>().UploadFiles(
+            InputFileContent.CreateFromBinary(new byte[] { 137, 80, 78, 71 }, "receipt.png", contentType: "image/png"));
+        Button(app, "PAY").Click();
+        app.WaitForAssertion(() => Button(app, "Yes").Click());
+    }
+
+    [Fact]
+    public async Task ClientFindsAnAppointmentPaysItWithAReceiptAndDownloadsItsInvoice()
+    {
+        await using var ctx = new ClientContext();
+        var business = await SignInWithBusiness(ctx);
+        await BookConcerns(ctx, business, "Cash flow", "Hiring");
+        var data = ctx.Stub.Data<StubData>();
+        var cashFlow = data.Appointments.Values.Single(a => a.BizConcern == "Cash flow");
+        ctx.Service<NavigationManager>().NavigateTo("/appointment-table");
+        var app = (IRenderedComponent<IComponent>)(object)ctx.Render<App>();
+        app.WaitForAssertion(() => Assert.Equal(2, app.FindAll("tbody tr").Count), TimeSpan.FromSeconds(10));
+
+        Fill(app, "Search", "cash");
+        app.WaitForAssertion(() => Assert.Equal(cashFlow.Id.ToString(), Assert.Single(app.FindAll("tbody tr")).QuerySelector("td")!.TextContent.Trim()));
+        app.Find("tbody tr").QuerySelectorAll("button")[0].Click();
+        PayInDialog(app, "1500");
+        app.WaitForAssertion(() => Assert.Single(data.Payments));
+        var payment = data.Payments.Values.Single();
+        Assert.Equal((cashFlow.InvoiceId, BankType.BPI, "778899", ApprovalStatus.Pending), ((int?)payment.InvoiceId, payment.BankType, payment.RefNo, payment.Status));
+        var receipt = await ctx.Stub.CreateClient().GetByteArrayAsync(Assert.Single(payment.Receipts));
+        Assert.Equal(new byte[] { 137, 80, 78, 71 }, receipt);
+
+        app.Find("tbody tr").QuerySelectorAll("button")[2].Click();
+        app.WaitForAssertion(() => Assert.Contains("Cash flow", app.Find("#content-to-pdf").TextContent));
+        Button(app, "Download").Click();
+        Assert.Contains(ctx.JSInterop.Invocations, i => i.Identifier == "html2pdfInterop.generatePdf" && (string?)i.Arguments[0] == "content-to-pdf");
     }
 }
