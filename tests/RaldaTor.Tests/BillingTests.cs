@@ -236,4 +236,35 @@ public class BillingTests
         Button(app, "Download").Click();
         Assert.Contains(ctx.JSInterop.Invocations, i => i.Identifier == "html2pdfInterop.generatePdf" && (string?)i.Arguments[0] == "content-to-pdf");
     }
+
+    [Fact]
+    public async Task ClientFindsAnInvoiceSeesItsItemsPaysItAndDownloadsThePdf()
+    {
+        await using var ctx = new ClientContext();
+        var business = await SignInWithBusiness(ctx);
+        await BookConcerns(ctx, business, "Cash flow", "Hiring", "Branding");
+        var data = ctx.Stub.Data<StubData>();
+        var hiring = data.Invoices.Values.Single(i => i.Items[0].Description.EndsWith("Hiring"));
+        ctx.Service<NavigationManager>().NavigateTo("/invoice-table");
+        var app = (IRenderedComponent<IComponent>)(object)ctx.Render<App>();
+        app.WaitForAssertion(() => Assert.Equal(3, app.FindAll("tbody tr").Count), TimeSpan.FromSeconds(10));
+
+        Fill(app, "Search", "hiring");
+        app.WaitForAssertion(() => Assert.Equal(hiring.Id.ToString(), Assert.Single(app.FindAll("tbody tr")).QuerySelector("td")!.TextContent.Trim()));
+        app.Find("tbody tr button").Click();
+        app.WaitForAssertion(() => Assert.Contains($"Invoice #{hiring.Id}", app.Markup));
+        Assert.Contains("Business concern consultation: Hiring", app.Markup);
+        Assert.Contains("P 1500", app.Markup);
+
+        Button(app, "Payment").Click();
+        PayInDialog(app, "1500");
+        app.WaitForAssertion(() => Assert.Contains("Invoice was paid.", app.Markup));
+        Assert.Equal(hiring.Id, data.Payments.Values.Single().InvoiceId);
+        Assert.True(Button(app, "Payment").HasAttribute("disabled"));
+
+        Button(app, "Invoice PDF").Click();
+        app.WaitForAssertion(() => Assert.Contains("Hiring", app.Find("#content-to-pdf").TextContent));
+        Button(app, "Download").Click();
+        Assert.Contains(ctx.JSInterop.Invocations, i => i.Identifier == "html2pdfInterop.generatePdf");
+    }
 }

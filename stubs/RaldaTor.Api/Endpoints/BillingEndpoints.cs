@@ -205,9 +205,9 @@ public partial class StubData
     {
         var found = Business(bizId, principal) == null ? new List<GetAllZALRIVOInvoiceDTO>()
             : Invoices.Values.Where(i => i.BizId == bizId).OrderByDescending(i => i.Id)
-                .Select(i => new GetAllZALRIVOInvoiceDTO { Id = i.Id, DateCreated = i.DateCreated, TotalAmount = i.Total, PaymentApproval = LastPayment(i.Id)?.Status ?? ApprovalStatus.Pending })
-                .Where(i => AppointmentEndpoints.Matches(search, i.Id, i.PaymentApproval, i.TotalAmount, i.DateCreated.ToString("MMMM dd, yyyy")))
-                .ToList();
+                .Select(i => (Row: new GetAllZALRIVOInvoiceDTO { Id = i.Id, DateCreated = i.DateCreated, TotalAmount = i.Total, PaymentApproval = LastPayment(i.Id)?.Status ?? ApprovalStatus.Pending }, Items: string.Join(" ", i.Items.Select(item => item.Description))))
+                .Where(i => AppointmentEndpoints.Matches(search, i.Row.Id, i.Row.PaymentApproval, i.Row.TotalAmount, i.Row.DateCreated.ToString("MMMM dd, yyyy"), i.Items))
+                .Select(i => i.Row).ToList();
         return new PaginatedTableResponse<GetAllZALRIVOInvoiceDTO> { Count = found.Count, ResponseData = found.Page(take, skip) };
     }
 
