@@ -267,4 +267,45 @@ public class BillingTests
         Button(app, "Download").Click();
         Assert.Contains(ctx.JSInterop.Invocations, i => i.Identifier == "html2pdfInterop.generatePdf");
     }
+
+    /// <summary>Pays an appointment's invoice through the client's service, as the payment dialog does after uploading the receipt.</summary>
+    private static async Task<StoredPayment> Pay(ClientContext ctx, StoredAppointment appointment, string refNo)
+    {
+        var id = await ctx.Service<RaldaTor.Services.ClientRaldaTor.ClientZALRIVOPaymentServices.IClientZALRIVOPaymentService>().CreatePayment(new RaldaTor.Shared.DTOs.ZALRIVOPaymentDTO.CreatePaymentDTO
+        {
+            AppointmentId = appointment.Id, InvoiceId = appointment.InvoiceId!.Value, BankType = BankType.BPI, Amount = 1500, RefNo = refNo,
+            PaymentImgs = { $"/api/BlobStorage/files/{refNo}/receipt.png" },
+        });
+        return ctx.Stub.Data<StubData>().Payments[id];
+    }
+
+    [Fact]
+    public async Task PaymentsPageCountsListsSearchesAndShowsAPaymentsDetailsAndReceipt()
+    {
+        await using var ctx = new ClientContext();
+        var business = await SignInWithBusiness(ctx);
+        await BookConcerns(ctx, business, "Cash flow", "Hiring", "Branding");
+        var data = ctx.Stub.Data<StubData>();
+        await Pay(ctx, data.Appointments.Values.Single(a => a.BizConcern == "Cash flow"), "111");
+        var rejected = await Pay(ctx, data.Appointments.Values.Single(a => a.BizConcern == "Hiring"), "222");
+        (rejected.Status, rejected.RejectReason) = (ApprovalStatus.Rejected, "Receipt is unreadable");
+        ctx.Service<NavigationManager>().NavigateTo("/zalrivo-payment");
+        var app = (IRenderedComponent<IComponent>)(object)ctx.Render<App>();
+        app.WaitForAssertion(() => Assert.Equal(2, app.FindAll("tbody tr").Count), TimeSpan.FromSeconds(10));
+        foreach (var count in new[] { "All: 2", "Pending: 1", "Approved: 0", "Rejected: 1" })
+            Assert.Contains(count, app.Markup);
+
+        Fill(app, "Search", "hiring");
+        app.WaitForAssertion(() => Assert.Contains("222", Assert.Single(app.FindAll("tbody tr")).TextContent));
+        app.Find("tbody tr").QuerySelectorAll("button")[0].Click();
+        app.WaitForAssertion(() => Assert.Contains("Receipt is unreadable", app.Find("#pdf-content").TextContent));
+        Assert.Contains("Hiring", app.Find("#pdf-content").TextContent);
+        Button(app, "Download").Click();
+        Assert.Contains(ctx.JSInterop.Invocations, i => i.Identifier == "html2pdfInterop.generatePdf" && (string?)i.Arguments[0] == "pdf-content");
+
+        app.FindAll("tbody tr").First(r => r.QuerySelectorAll("button").Length == 2).QuerySelectorAll("button")[1].Click();
+        app.WaitForAssertion(() => Assert.Contains("PROOF OF PAYMENT", app.Markup));
+        Assert.Contains("/api/BlobStorage/files/222/receipt.png", app.Markup);
+        Assert.Contains(app.FindAll("input"), i => i.GetAttribute("value") == "BPI");
+    }
 }
