@@ -11,6 +11,9 @@ namespace RaldaTor.Tests;
 
 public class BillingTests
 {
+    // The stub starts with the first request; under load that takes longer than bunit's one second.
+    public BillingTests() => BunitContext.DefaultWaitTimeout = TimeSpan.FromSeconds(10);
+
     /// <summary>The wizard keeps every page in the markup and hides all but the current one.</summary>
     private static IEnumerable<IElement> Shown(IRenderedComponent<IComponent> page, string selector)
         => page.FindAll(selector).Where(e => !e.Ancestors<IElement>().Any(a => a.ClassList.Contains("d-none")));
@@ -196,7 +199,7 @@ public class BillingTests
             })).Status);
     }
 
-    /// <summary>Fills AddPaymentDialog (method, reference, amount, one receipt image) and confirms it.</summary>
+    /// <summary>Fills AddPaymentDialog (method, reference, amount, one receipt image) and presses PAY.</summary>
     private static void PayInDialog(IRenderedComponent<IComponent> app, string amount)
     {
         app.WaitForAssertion(() => Assert.Contains("Payment Method", app.Markup));
@@ -206,7 +209,6 @@ public class BillingTests
         app.FindComponent<Microsoft.AspNetCore.Components.Forms.InputFile>().UploadFiles(
             InputFileContent.CreateFromBinary(new byte[] { 137, 80, 78, 71 }, "receipt.png", contentType: "image/png"));
         Button(app, "PAY").Click();
-        app.WaitForAssertion(() => Button(app, "Yes").Click());
     }
 
     [Fact]
@@ -225,6 +227,7 @@ public class BillingTests
         app.WaitForAssertion(() => Assert.Equal(cashFlow.Id.ToString(), Assert.Single(app.FindAll("tbody tr")).QuerySelector("td")!.TextContent.Trim()));
         app.Find("tbody tr").QuerySelectorAll("button")[0].Click();
         PayInDialog(app, "1500");
+        app.WaitForAssertion(() => Button(app, "Yes").Click());
         app.WaitForAssertion(() => Assert.Single(data.Payments));
         var payment = data.Payments.Values.Single();
         Assert.Equal((cashFlow.InvoiceId, BankType.BPI, "778899", ApprovalStatus.Pending), ((int?)payment.InvoiceId, payment.BankType, payment.RefNo, payment.Status));
@@ -258,6 +261,7 @@ public class BillingTests
 
         Button(app, "Payment").Click();
         PayInDialog(app, "1500");
+        app.WaitForAssertion(() => Button(app, "Yes").Click());
         app.WaitForAssertion(() => Assert.Contains("Invoice was paid.", app.Markup));
         Assert.Equal(hiring.Id, data.Payments.Values.Single().InvoiceId);
         Assert.True(Button(app, "Payment").HasAttribute("disabled"));
@@ -269,15 +273,12 @@ public class BillingTests
     }
 
     /// <summary>Pays an appointment's invoice through the client's service, as the payment dialog does after uploading the receipt.</summary>
-    private static async Task<StoredPayment> Pay(ClientContext ctx, StoredAppointment appointment, string refNo)
-    {
-        var id = await ctx.Service<RaldaTor.Services.ClientRaldaTor.ClientZALRIVOPaymentServices.IClientZALRIVOPaymentService>().CreatePayment(new RaldaTor.Shared.DTOs.ZALRIVOPaymentDTO.CreatePaymentDTO
+    private static async Task<int> Pay(ClientContext ctx, StoredAppointment appointment, string refNo)
+        => await ctx.Service<RaldaTor.Services.ClientRaldaTor.ClientZALRIVOPaymentServices.IClientZALRIVOPaymentService>().CreatePayment(new RaldaTor.Shared.DTOs.ZALRIVOPaymentDTO.CreatePaymentDTO
         {
             AppointmentId = appointment.Id, InvoiceId = appointment.InvoiceId!.Value, BankType = BankType.BPI, Amount = 1500, RefNo = refNo,
             PaymentImgs = { $"/api/BlobStorage/files/{refNo}/receipt.png" },
         });
-        return ctx.Stub.Data<StubData>().Payments[id];
-    }
 
     [Fact]
     public async Task PaymentsPageCountsListsSearchesAndShowsAPaymentsDetailsAndReceipt()
@@ -287,7 +288,7 @@ public class BillingTests
         await BookConcerns(ctx, business, "Cash flow", "Hiring", "Branding");
         var data = ctx.Stub.Data<StubData>();
         await Pay(ctx, data.Appointments.Values.Single(a => a.BizConcern == "Cash flow"), "111");
-        var rejected = await Pay(ctx, data.Appointments.Values.Single(a => a.BizConcern == "Hiring"), "222");
+        var rejected = data.Payments[await Pay(ctx, data.Appointments.Values.Single(a => a.BizConcern == "Hiring"), "222")];
         (rejected.Status, rejected.RejectReason) = (ApprovalStatus.Rejected, "Receipt is unreadable");
         ctx.Service<NavigationManager>().NavigateTo("/zalrivo-payment");
         var app = (IRenderedComponent<IComponent>)(object)ctx.Render<App>();
@@ -307,5 +308,35 @@ public class BillingTests
         app.WaitForAssertion(() => Assert.Contains("PROOF OF PAYMENT", app.Markup));
         Assert.Contains("/api/BlobStorage/files/222/receipt.png", app.Markup);
         Assert.Contains(app.FindAll("input"), i => i.GetAttribute("value") == "BPI");
+    }
+
+    [Fact]
+    public async Task OnlyARejectedPaymentIsPaidAgainAndNeverForLessThanTheInvoice()
+    {
+        await using var ctx = new ClientContext();
+        var business = await SignInWithBusiness(ctx);
+        await BookConcerns(ctx, business, "Cash flow", "Hiring");
+        var data = ctx.Stub.Data<StubData>();
+        var cashFlow = data.Appointments.Values.Single(a => a.BizConcern == "Cash flow");
+        var pending = data.Payments[await Pay(ctx, cashFlow, "111")];
+        var rejected = data.Payments[await Pay(ctx, data.Appointments.Values.Single(a => a.BizConcern == "Hiring"), "222")];
+        rejected.Status = ApprovalStatus.Rejected;
+        Assert.Equal(0, await Pay(ctx, cashFlow, "333"));
+
+        ctx.Service<NavigationManager>().NavigateTo("/appointment-table");
+        var app = (IRenderedComponent<IComponent>)(object)ctx.Render<App>();
+        app.WaitForAssertion(() => Assert.Equal(2, app.FindAll("tbody tr").Count));
+        IElement PayButton(int appointmentId) => app.FindAll("tbody tr").Single(r => r.QuerySelector("td")!.TextContent.Trim() == appointmentId.ToString()).QuerySelector("button")!;
+        Assert.True(PayButton(cashFlow.Id).HasAttribute("disabled"));
+
+        PayButton(rejected.AppointmentId).Click();
+        PayInDialog(app, "1000");
+        app.WaitForAssertion(() => Assert.Contains("Insufficient payment amount.", app.Markup));
+        Fill(app, "Amount", "1500");
+        Button(app, "PAY").Click();
+        app.WaitForAssertion(() => Button(app, "Yes").Click());
+        app.WaitForAssertion(() => Assert.Equal(ApprovalStatus.Pending, rejected.Status));
+        Assert.Equal(2, data.Payments.Count);
+        Assert.Equal(ApprovalStatus.Pending, pending.Status);
     }
 }

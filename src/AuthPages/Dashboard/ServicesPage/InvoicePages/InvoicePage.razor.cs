@@ -212,8 +212,9 @@ public class InvoicePage : ComponentBase
             }
             if (isPaid)
             {
-                // Shown only while isPaid is true, and reads PaymentDate.
-                AddTimelineItem(timeline, PaymentIcon, "Invoice was paid.", selectedInvoice.PaymentDate.Value.ToString(DateFormat));
+                // Shown only while isPaid is true. PaymentDate is set only once the payment dialog
+                // has closed, after the payment's own re-render, so it may still be empty here.
+                AddTimelineItem(timeline, PaymentIcon, "Invoice was paid.", selectedInvoice.PaymentDate?.ToString(DateFormat));
             }
             AddTimelineItem(timeline, MailIcon, $"Invoice was sent to {selectedInvoice.UserEmail}.", selectedInvoice.ApprovalDate.ToString(DateFormat));
             AddTimelineItem(timeline, ReceiptIcon, $"Invoice #{selectedInvoice.Id} was finalized.", selectedInvoice.ApprovalDate.ToString(DateFormat));
