@@ -31,7 +31,7 @@ public partial class PaymentTable
 
     private List<BreadcrumbItem> _items =
             [
-                new BreadcrumbItem("Payment", href: "#", disabled: true),
+                new BreadcrumbItem("Payments", href: "#", disabled: true),
                 new BreadcrumbItem("Manage", href: "/zalrivo-payment", disabled: false)
             ];
 
