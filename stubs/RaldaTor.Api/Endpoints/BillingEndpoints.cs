@@ -130,6 +130,13 @@ public static class BillingEndpoints
 
 public partial class StubData
 {
+    /// <summary>The layout's badges: the business's appointments still to come and its payments awaiting approval.</summary>
+    partial void CountPending(int bizId, ref int appointments, ref int payments)
+    {
+        appointments = Appointments.Values.Count(a => a.BizId == bizId && a.Date.Date >= DateTime.Today);
+        payments = Payments.Values.Count(p => p.BizId == bizId && p.Status == ApprovalStatus.Pending);
+    }
+
     public ConcurrentDictionary<int, StoredInvoice> Invoices { get; } = new();
     public ConcurrentDictionary<int, StoredPayment> Payments { get; } = new();
 
