@@ -29,6 +29,7 @@ namespace RaldaTor.AuthPages.PettyCash
         private CreatePettyCash createPettyCash = new CreatePettyCash();
         private List<GetPettyCash> GetPettyCash = new List<GetPettyCash>();
         private int TotalItems { get; set; }
+        private decimal Total;
 
         private bool loadingProgress = true;
         private bool tableLoading = true;
@@ -45,6 +46,7 @@ namespace RaldaTor.AuthPages.PettyCash
             var response = await ClientPettyCashService.GetAllPettyCashPaginated(Paginated);
             TotalItems = response.Count;
             GetPettyCash = response.ResponseData;
+            Total = await ClientPettyCashService.PettyCashTotal();
             // Runs after the data is assigned but before loadingProgress clears, so the script is
             // invoked while the skeleton is still on screen.
             await JavaScript.InvokeVoidAsync("TablePaginate");
@@ -80,6 +82,7 @@ namespace RaldaTor.AuthPages.PettyCash
                     var response = await ClientPettyCashService.GetAllPettyCashPaginated(Paginated);
                     TotalItems = response.Count;
                     GetPettyCash = response.ResponseData;
+                    Total = await ClientPettyCashService.PettyCashTotal();
                 }
             }
         }
