@@ -311,15 +311,15 @@ public class AllMasterExpenseApproval : ComponentBase
     /// </summary>
     private async Task RejectExpense(int Id)
     {
-        var parameters = new DialogParameters { { "title", "Order" } };
+        var parameters = new DialogParameters { { "title", "Expense" } };
 
         var options = new DialogOptions { MaxWidth = MaxWidth.ExtraSmall, FullWidth = true, CloseOnEscapeKey = true };
 
 // Show the dialog
-        var rejConfirmDialog = DialogService.Show<RejectDialog>("Reject Order", parameters, options).Result;
+        var rejConfirmDialog = DialogService.Show<QuickRejectDialog>("Reject Expense", parameters, options).Result;
 
 // Wait for the dialog to close and get the result
-        if (await rejConfirmDialog is { Data: true })
+        if (await rejConfirmDialog is { Canceled: false })
         {
             await ClientMasterExpenseService.RejectExpense(Id);
             

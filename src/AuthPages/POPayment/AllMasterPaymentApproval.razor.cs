@@ -212,7 +212,7 @@ namespace RaldaTor.AuthPages.POPayment
                 CloseOnEscapeKey = true,
             };
 
-            var dialog = DialogService.Show<RejectDialog>("Reject Payment", parameters, options);
+            var dialog = DialogService.Show<QuickRejectDialog>("Reject Payment", parameters, options);
             var result = await dialog.Result;
 
             // Only a string result counts as a reason; a dialog closed by Escape or its close
@@ -247,7 +247,7 @@ namespace RaldaTor.AuthPages.POPayment
                 CloseOnEscapeKey = true,
             };
 
-            var dialog = DialogService.Show<RejectDialog>("Cancel Payment", parameters, options);
+            var dialog = DialogService.Show<QuickRejectDialog>("Cancel Payment", parameters, options);
             var result = await dialog.Result;
 
             // Cancel reuses the reject dialog and RejectPODTO, and only a returned string triggers

@@ -219,7 +219,7 @@ namespace RaldaTor.AuthPages.PurchaseOrder
                 CloseOnEscapeKey = true
             };
 
-            var dialog = await DialogService.Show<RejectDialog>("Reject Order", parameters, options).Result;
+            var dialog = await DialogService.Show<QuickRejectDialog>("Reject Order", parameters, options).Result;
             // Only a string result carries on, so closing the dialog without a reason does
             // nothing.
             if (dialog.Data is string reasonText)
@@ -253,7 +253,7 @@ namespace RaldaTor.AuthPages.PurchaseOrder
                 CloseOnEscapeKey = true
             };
 
-            var dialog = await DialogService.Show<RejectDialog>("Cancel Order", parameters, options).Result;
+            var dialog = await DialogService.Show<QuickRejectDialog>("Cancel Order", parameters, options).Result;
             // Cancelling uses the same reason dialog and DTO as rejecting; only the service call
             // differs.
             if (dialog.Data is string reasonText)

@@ -6,7 +6,7 @@ using MudBlazor;
 namespace RaldaTor.AuthPages.Components.Dialog
 {
     /// <summary>
-    /// Yes/Cancel dialog asking whether to reject the item named by title.
+    /// Yes/Cancel dialog asking whether to reject the item named by title, and why.
     /// </summary>
     public class QuickRejectDialog : ComponentBase
     {
@@ -16,6 +16,7 @@ namespace RaldaTor.AuthPages.Components.Dialog
         /// </summary>
         [CascadingParameter] MudDialogInstance MudDialog { get; set; }
         [Parameter] public string title { get; set; } = string.Empty;
+        private string reason = string.Empty;
 
         protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
@@ -30,6 +31,15 @@ namespace RaldaTor.AuthPages.Components.Dialog
                     text.AddContent(6, "?");
                 }));
                 content.CloseComponent();
+
+                content.OpenComponent<MudTextField<string>>(20);
+                content.AddAttribute(21, "Label", "Reason");
+                content.AddAttribute(22, "Lines", 3);
+                content.AddAttribute(23, "Variant", Variant.Outlined);
+                content.AddAttribute(24, "Class", "mt-3");
+                content.AddAttribute(25, "Value", reason);
+                content.AddAttribute(26, "ValueChanged", EventCallback.Factory.Create<string>(this, value => reason = value));
+                content.CloseComponent();
             }));
             builder.AddAttribute(7, "DialogActions", (RenderFragment)(actions =>
             {
@@ -43,9 +53,9 @@ namespace RaldaTor.AuthPages.Components.Dialog
                 actions.OpenComponent<MudButton>(13);
                 actions.AddAttribute(14, "Variant", Variant.Filled);
                 actions.AddAttribute(15, "Color", Color.Error);
-                // Returns Ok(true) on Yes; Cancel produces a cancelled result, so callers read
+                // Returns Ok(reason) on Yes; Cancel produces a cancelled result, so callers read
                 // rejection from a non-cancelled result.
-                actions.AddAttribute(16, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, () => Submit(true)));
+                actions.AddAttribute(16, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, Submit));
                 actions.AddAttribute(17, "Class", "mb-1");
                 actions.AddAttribute(18, "ChildContent", (RenderFragment)(text => text.AddMarkupContent(19, "\n                Yes\n            ")));
                 actions.CloseComponent();
@@ -53,9 +63,9 @@ namespace RaldaTor.AuthPages.Components.Dialog
             builder.CloseComponent();
         }
 
-        void Submit(bool confirmed)
+        void Submit()
         {
-            MudDialog.Close(DialogResult.Ok(confirmed));
+            MudDialog.Close(DialogResult.Ok(reason));
         }
 
         void Cancel()
