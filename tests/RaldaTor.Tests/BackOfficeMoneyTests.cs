@@ -13,7 +13,7 @@ using RaldaTor.Shared.Enum;
 namespace RaldaTor.Tests;
 
 /// <summary>Back office money pages: petty cash, expense approval, purchase orders and their payments.</summary>
-public class BackOfficeMoneyTests
+public partial class BackOfficeMoneyTests
 {
     [Fact]
     public async Task PettyCashIsAddedListedSearchedAndTotalled()

@@ -100,7 +100,7 @@ namespace RaldaTor.AuthPages.MasterProduct
             builder.OpenElement(1, "div");
             builder.AddAttribute(2, "class", "mb-8");
             builder.OpenComponent<ListUploadButton>(3);
-            builder.AddAttribute(4, "OnFilesSelected", "HandleFilesSelected");
+            builder.AddAttribute(4, "OnFilesSelected", EventCallback.Factory.Create<IReadOnlyList<IBrowserFile>>(this, HandleFilesSelected));
             builder.AddAttribute(5, "title", "product");
             builder.CloseComponent();
             builder.CloseElement();
@@ -177,7 +177,7 @@ namespace RaldaTor.AuthPages.MasterProduct
             builder.AddAttribute(56, "step", "0.01");
             builder.AddAttribute(57, "Variant", Variant.Outlined);
             builder.AddAttribute(58, "Margin", Margin.Dense);
-            builder.AddAttribute(59, "required", "true");
+            builder.AddAttribute(59, "required", true);
             builder.AddAttribute(60, "Value", createMasterProduct.PkgQnty);
             builder.AddAttribute(61, "ValueChanged", EventCallback.Factory.Create<decimal>(this, value => createMasterProduct.PkgQnty = value));
             builder.CloseComponent();

@@ -101,7 +101,7 @@ namespace RaldaTor.AuthPages.PODelivery
                         if (imgs.Count == 0)
                         {
                             formBuilder.OpenComponent<ListUploadButton>(19);
-                            formBuilder.AddComponentParameter(20, "OnFilesSelected", "HandleFilesSelected");
+                            formBuilder.AddComponentParameter(20, "OnFilesSelected", EventCallback.Factory.Create<IReadOnlyList<IBrowserFile>>(this, HandleFilesSelected));
                             formBuilder.AddComponentParameter(21, "title", "delivery");
                             formBuilder.CloseComponent();
                         }

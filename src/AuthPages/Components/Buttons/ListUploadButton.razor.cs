@@ -29,6 +29,9 @@ public partial class ListUploadButton : ComponentBase
     public IBrowserFile? FileData { get; set; }
     [Parameter]
     public EventCallback<IBrowserFile> OnFileDataChanged { get; set; }
+    /// <summary>Every file of one selection, for the forms that keep several (product and delivery photos).</summary>
+    [Parameter]
+    public EventCallback<IReadOnlyList<IBrowserFile>> OnFilesSelected { get; set; }
     [Parameter]
     public string Title { get; set; } = string.Empty;
 
@@ -65,7 +68,10 @@ public partial class ListUploadButton : ComponentBase
 
     private async Task OnInputFileChanged(InputFileChangeEventArgs e)
     {
-        if (e != null && e.File != null)
+        if (e != null)
+            await OnFilesSelected.InvokeAsync(e.GetMultipleFiles(e.FileCount));
+        // File throws when several files were chosen at once; those reach OnFilesSelected only.
+        if (e != null && e.FileCount == 1)
         {
             var file = e.File;
             // The page is notified of the chosen file before the size and type checks, so it can

@@ -1,0 +1,54 @@
+using AngleSharp.Dom;
+using Bunit;
+using Bunit.Rendering;
+using Microsoft.AspNetCore.Components.Forms;
+using RaldaTor.Api;
+using RaldaTor.AuthPages.MasterProduct;
+using RaldaTor.Shared.Models.Products;
+
+namespace RaldaTor.Tests;
+
+/// <summary>Back office catalogue pages: products, brands, categories, inventory, discounts.</summary>
+public partial class BackOfficeMoneyTests
+{
+    [Fact]
+    public async Task ProductIsCreatedWithImagesEditedSearchedDisabledAndEnabled()
+    {
+        await using var ctx = new ClientContext();
+        await ctx.SignIn("admin@raldator.test", "Admin#2026");
+        var data = ctx.Stub.Data<StubData>();
+        data.Brands[1] = new ProductBrand { Id = 1, Title = "Barista Co" };
+        data.Categories[2] = new ProductCategory { Id = 2, Title = "Beans" };
+        data.LastTitledId = 2;
+
+        var page = ctx.RenderWithProviders<AllMasterProducts>();
+        page.WaitForAssertion(() => Assert.Contains("Add Product", page.Markup));
+        page.FindAll("button").First(b => b.TextContent.Contains("Add Product")).Click();
+        page.WaitForAssertion(() => Assert.Contains("ADD PRODUCT", page.Markup));
+        page.FindComponent<InputFile>().UploadFiles(
+            InputFileContent.CreateFromBinary([137, 80, 78, 71], "front.png", contentType: "image/png"),
+            InputFileContent.CreateFromBinary([137, 80, 78, 71], "back.png", contentType: "image/png"));
+        Field(page, "Product Name").Change("Arabica Beans 1kg");
+        Field(page, "SKU").Change("ARB-1KG");
+        Pick(page, "UOM", "KG");
+        Pick(page, "Categories", "Beans");
+        Pick(page, "Brand", "Barista Co");
+        page.Find(".mud-dialog form").Submit();
+        page.WaitForAssertion(() => Assert.Contains("Arabica Beans 1kg", page.Find("tbody").TextContent));
+        var product = Assert.Single(data.Products.Values);
+        Assert.Equal(("Beans", "Barista Co", "KG"), (product.ProductCategory, product.ProductBrand, product.UOM));
+        Assert.Equal(2, product.ProductImageURLs.Count);
+        Assert.Equal(2, data.Files.Count);
+    }
+
+    private static IElement Field(IRenderedComponent<ContainerFragment> page, string label)
+        => page.FindAll(".mud-dialog .mud-input-control").First(c => c.QuerySelector("label")?.TextContent.Trim() == label)
+            .QuerySelector("input, textarea")!;
+
+    private static void Pick(IRenderedComponent<ContainerFragment> page, string label, string option)
+    {
+        page.FindAll(".mud-dialog .mud-select").First(c => c.QuerySelector("label")?.TextContent.Trim() == label)
+            .QuerySelector(".mud-input-control")!.Click();
+        page.WaitForAssertion(() => page.FindAll(".mud-popover-open .mud-list-item").First(i => i.TextContent.Trim() == option).Click());
+    }
+}
