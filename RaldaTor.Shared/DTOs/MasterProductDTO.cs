@@ -1,3 +1,5 @@
+using System.ComponentModel.DataAnnotations;
+
 namespace RaldaTor.Shared.DTOs.MasterProductDTO;
 
 public class AddMasterProduct
@@ -12,8 +14,11 @@ public class CreateMasterProduct
     public int ProductBrandId { get; set; }
     public int ProductCategoryId { get; set; }
     public List<string> ProductImageURLs { get; set; } = new();
+    [Required]
     public string SKU { get; set; } = string.Empty;
+    [Required]
     public string Title { get; set; } = string.Empty;
+    [Required]
     public string UOM { get; set; } = string.Empty;
 }
 

@@ -39,6 +39,42 @@ public partial class BackOfficeMoneyTests
         Assert.Equal(("Beans", "Barista Co", "KG"), (product.ProductCategory, product.ProductBrand, product.UOM));
         Assert.Equal(2, product.ProductImageURLs.Count);
         Assert.Equal(2, data.Files.Count);
+
+        Row(page, "Arabica Beans 1kg").QuerySelector(".edit-icon")!.Click();
+        page.WaitForAssertion(() => Assert.Contains("EDIT PRODUCT", page.Markup));
+        Field(page, "Product Name").Change("Robusta Beans 1kg");
+        page.Find(".mud-dialog form").Submit();
+        page.WaitForAssertion(() => Assert.Contains("Robusta Beans 1kg", page.Find("tbody").TextContent));
+        Assert.Equal(2, product.ProductImageURLs.Count);
+
+        Row(page, "Robusta").QuerySelector(".disable-btn")!.Click();
+        page.WaitForAssertion(() => page.FindAll(".mud-dialog button").First(b => b.TextContent.Trim() == "Yes").Click());
+        page.WaitForAssertion(() => Assert.NotNull(Row(page, "Robusta").QuerySelector(".enable-btn")));
+        Assert.False(product.IsActive);
+        Row(page, "Robusta").QuerySelector(".enable-btn")!.Click();
+        page.WaitForAssertion(() => page.FindAll(".mud-dialog button").First(b => b.TextContent.Trim() == "Yes").Click());
+        page.WaitForAssertion(() => Assert.True(product.IsActive));
+
+        data.Products[99] = new() { Id = 99, Title = "Oat Milk 1L", SKU = "OAT-1L" };
+        page.Find(".search-input input").Change("oat");
+        page.WaitForAssertion(() => Assert.DoesNotContain("Robusta", page.Find("tbody").TextContent));
+        Assert.Contains("Oat Milk 1L", page.Find("tbody").TextContent);
+    }
+
+    [Fact]
+    public async Task ProductWithoutANameIsStoppedByTheForm()
+    {
+        await using var ctx = new ClientContext();
+        await ctx.SignIn("admin@raldator.test", "Admin#2026");
+        var page = ctx.RenderWithProviders<AllMasterProducts>();
+        page.WaitForAssertion(() => Assert.Contains("Add Product", page.Markup));
+        page.FindAll("button").First(b => b.TextContent.Contains("Add Product")).Click();
+        page.WaitForAssertion(() => Assert.Contains("ADD PRODUCT", page.Markup));
+        Field(page, "SKU").Change("NO-NAME");
+        page.Find(".mud-dialog form").Submit();
+        page.WaitForAssertion(() => Assert.Contains("mud-input-error", page.Find(".mud-dialog").InnerHtml));
+        Assert.Contains("ADD PRODUCT", page.Markup);
+        Assert.Empty(ctx.Stub.Data<StubData>().Products);
     }
 
     private static IElement Field(IRenderedComponent<ContainerFragment> page, string label)
