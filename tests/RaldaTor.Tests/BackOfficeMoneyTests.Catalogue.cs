@@ -77,6 +77,70 @@ public partial class BackOfficeMoneyTests
         Assert.Empty(ctx.Stub.Data<StubData>().Products);
     }
 
+    [Fact]
+    public async Task BrandsAndCategoriesAreCreatedAndEditedAndANewProductTakesThem()
+    {
+        await using var ctx = new ClientContext();
+        await ctx.SignIn("admin@raldator.test", "Admin#2026");
+        var data = ctx.Stub.Data<StubData>();
+
+        var brands = ctx.RenderWithProviders<AllProductBrand>();
+        AddTitled(brands, "Add Brand", "Brand Name", "Barista Co");
+        Row(brands, "Barista Co").QuerySelector(".edit-icon")!.Click();
+        brands.WaitForAssertion(() => Assert.Equal("Barista Co", Field(brands, "Brand Name").GetAttribute("value")));
+        Field(brands, "Brand Name").Change("Barista & Co");
+        brands.Find(".mud-dialog form").Submit();
+        brands.WaitForAssertion(() => Assert.Contains("Barista &amp; Co", brands.Find("tbody").InnerHtml));
+
+        var categories = ctx.RenderWithProviders<AllProductCategory>();
+        AddTitled(categories, "Add Category", "Category Name", "Syrups");
+        Assert.Equal(["Barista & Co"], data.Brands.Values.Select(b => b.Title));
+        Assert.Equal(["Syrups"], data.Categories.Values.Select(c => c.Title));
+
+        var products = ctx.RenderWithProviders<AllMasterProducts>();
+        products.WaitForAssertion(() => Assert.Contains("Add Product", products.Markup));
+        products.FindAll("button").First(b => b.TextContent.Contains("Add Product")).Click();
+        products.WaitForAssertion(() => Assert.Contains("ADD PRODUCT", products.Markup));
+        Field(products, "Product Name").Change("Caramel Syrup 750ml");
+        Field(products, "SKU").Change("CAR-750");
+        Pick(products, "UOM", "PC");
+        Pick(products, "Categories", "Syrups");
+        Pick(products, "Brand", "Barista & Co");
+        products.Find(".mud-dialog form").Submit();
+        products.WaitForAssertion(() => Assert.Contains("Syrups", products.Find("tbody").TextContent));
+        Assert.Contains("Barista & Co", products.Find("tbody").TextContent);
+    }
+
+    [Fact]
+    public async Task InventoryListsStockAndTakesANewFigure()
+    {
+        await using var ctx = new ClientContext();
+        await ctx.SignIn("warehouse@raldator.test", "Warehouse#2026");
+        var data = ctx.Stub.Data<StubData>();
+        data.Products[1] = new() { Id = 1, Title = "Paper Cups 12oz", IsActive = true, MasterInventory = new() { Qty = 30, SRP = 180, DCP = 200, WSP = 190 } };
+
+        var page = ctx.RenderWithProviders<AllMasterInventory>();
+        page.WaitForAssertion(() => Assert.Contains("Paper Cups 12oz", page.Find("tbody").TextContent));
+        Assert.Contains(">30<", Row(page, "Paper Cups").InnerHtml);
+
+        Row(page, "Paper Cups").QuerySelector(".edit-icon")!.Click();
+        page.WaitForAssertion(() => Assert.Contains("EDIT INVENTORY", page.Markup));
+        Field(page, "Quantity").Change("250");
+        page.Find(".mud-dialog form").Submit();
+        page.WaitForAssertion(() => Assert.Contains(">250<", Row(page, "Paper Cups").InnerHtml));
+        Assert.Equal(250, data.Products[1].MasterInventory!.Qty);
+        Assert.Equal(180, data.Products[1].MasterInventory!.SRP);
+    }
+
+    private static void AddTitled(IRenderedComponent<ContainerFragment> page, string button, string label, string title)
+    {
+        page.WaitForAssertion(() => Assert.Contains(button, page.Markup));
+        page.FindAll("button").First(b => b.TextContent.Contains(button)).Click();
+        page.WaitForAssertion(() => Field(page, label).Change(title));
+        page.Find(".mud-dialog form").Submit();
+        page.WaitForAssertion(() => Assert.Contains(title, page.Find("tbody").TextContent));
+    }
+
     private static IElement Field(IRenderedComponent<ContainerFragment> page, string label)
         => page.FindAll(".mud-dialog .mud-input-control").First(c => c.QuerySelector("label")?.TextContent.Trim() == label)
             .QuerySelector("input, textarea")!;
