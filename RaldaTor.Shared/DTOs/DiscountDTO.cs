@@ -1,3 +1,5 @@
+using System.ComponentModel.DataAnnotations;
+
 namespace RaldaTor.Shared.DTOs.DiscountDTO;
 
 public class CreateDiscountDTO
@@ -6,8 +8,10 @@ public class CreateDiscountDTO
     public string Code { get; set; } = string.Empty;
     public string Description { get; set; } = string.Empty;
     public string DiscType { get; set; } = string.Empty;
+    [Required]
     public DateTime? From { get; set; }
     public decimal Percentage { get; set; }
+    [Required]
     public DateTime? To { get; set; }
 }
 

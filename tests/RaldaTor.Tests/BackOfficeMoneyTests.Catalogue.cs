@@ -3,6 +3,7 @@ using Bunit;
 using Bunit.Rendering;
 using Microsoft.AspNetCore.Components.Forms;
 using RaldaTor.Api;
+using RaldaTor.AuthPages.Discount;
 using RaldaTor.AuthPages.MasterProduct;
 using RaldaTor.Shared.Models.Products;
 
@@ -130,6 +131,55 @@ public partial class BackOfficeMoneyTests
         page.WaitForAssertion(() => Assert.Contains(">250<", Row(page, "Paper Cups").InnerHtml));
         Assert.Equal(250, data.Products[1].MasterInventory!.Qty);
         Assert.Equal(180, data.Products[1].MasterInventory!.SRP);
+    }
+
+    [Fact]
+    public async Task DiscountIsCreatedEditedDisabledAndEnabled()
+    {
+        await using var ctx = new ClientContext();
+        await ctx.SignIn("admin@raldator.test", "Admin#2026");
+        var page = ctx.RenderWithProviders<AllDiscount>();
+        page.WaitForAssertion(() => Assert.Contains("Add Discount", page.Markup));
+        page.FindAll("button").First(b => b.TextContent.Contains("Add Discount")).Click();
+        page.WaitForAssertion(() => Assert.Contains("ADD DISCOUNT", page.Markup));
+        Field(page, "Code").Change("HOLIDAY50");
+        Pick(page, "Discount Type", "Amount");
+        page.WaitForAssertion(() => Field(page, "Amount").Change("50"));
+        page.Find(".mud-dialog form").Submit();
+        Assert.Contains("ADD DISCOUNT", page.Markup);
+        PickDay(page, "Start Date", "1");
+        PickDay(page, "End Date", "28");
+        page.Find(".mud-dialog form").Submit();
+        page.WaitForAssertion(() => Assert.Contains("HOLIDAY50", page.Find("tbody").TextContent));
+        var discount = Assert.Single(ctx.Stub.Data<StubData>().Discounts.Values);
+        Assert.Equal(("Amount", 50m, true), (discount.DiscType, discount.Amount, discount.IsActive));
+
+        Row(page, "HOLIDAY50").QuerySelector(".edit-icon")!.Click();
+        page.WaitForAssertion(() => Assert.Contains("EDIT DISCOUNT", page.Markup));
+        page.WaitForAssertion(() => Assert.Equal("HOLIDAY50", Field(page, "Code").GetAttribute("value")));
+        Field(page, "Code").Change("NEWYEAR75");
+        Field(page, "Amount").Change("75");
+        page.Find(".mud-dialog form").Submit();
+        page.WaitForAssertion(() => Assert.Contains("NEWYEAR75", page.Find("tbody").TextContent));
+        Assert.Equal(("NEWYEAR75", 75m), (discount.Code, discount.Amount));
+
+        Row(page, "NEWYEAR75").QuerySelector(".disable-btn")!.Click();
+        page.WaitForAssertion(() => page.FindAll(".mud-dialog button").First(b => b.TextContent.Trim() == "Yes").Click());
+        page.WaitForAssertion(() => Assert.NotNull(Row(page, "NEWYEAR75").QuerySelector(".enable-btn")));
+        Assert.False(discount.IsActive);
+        Row(page, "NEWYEAR75").QuerySelector(".enable-btn")!.Click();
+        page.WaitForAssertion(() => page.FindAll(".mud-dialog button").First(b => b.TextContent.Trim() == "Yes").Click());
+        page.WaitForAssertion(() => Assert.NotNull(Row(page, "NEWYEAR75").QuerySelector(".disable-btn")));
+        Assert.True(discount.IsActive);
+    }
+
+    private static void PickDay(IRenderedComponent<ContainerFragment> page, string label, string day)
+    {
+        Field(page, label).Click();
+        page.WaitForAssertion(() => page.FindAll(".mud-picker-calendar-day:not([disabled]):not(.mud-hidden)").First(d => d.TextContent.Trim() == day).Click());
+        page.WaitForAssertion(() => Assert.NotEqual("", Field(page, label).GetAttribute("value") ?? ""));
+        page.FindAll(".mud-overlay-dialog").Last().Click();
+        page.WaitForAssertion(() => Assert.Empty(page.FindAll(".mud-picker-calendar-day")));
     }
 
     private static void AddTitled(IRenderedComponent<ContainerFragment> page, string button, string label, string title)
