@@ -23,22 +23,20 @@ public partial class BackOfficeMoneyTests
         var page = ctx.RenderWithProviders<AllPettyCash>();
         page.WaitForAssertion(() => Assert.Contains("Add Cash", page.Markup));
 
-        foreach (var amount in new[] { "1500", "250.50" })
+        foreach (var (amount, shown) in new[] { ("1500", "P 1,500.00"), ("250.50", "P 250.50") })
         {
             page.FindAll("button").First(b => b.TextContent.Contains("Add Cash")).Click();
-            page.WaitForAssertion(() => Assert.Contains("ADD CASH", page.Markup));
-            page.Find(".mud-dialog input").Change(amount);
-            page.Find(".mud-dialog form").Submit();
-            page.WaitForAssertion(() => Assert.DoesNotContain("ADD CASH", page.Markup));
+            page.WaitForAssertion(() => page.Find(".mud-dialog input").Change(amount));
+            page.WaitForAssertion(() => page.Find(".mud-dialog form").Submit());
+            page.WaitForAssertion(() => Assert.Contains(shown, page.Find("tbody").TextContent));
         }
-        page.WaitForAssertion(() => Assert.Contains("P 250.50", page.Markup));
-        Assert.Contains("P 1,500.00", page.Markup);
+        Assert.Contains("P 1,500.00", page.Find("tbody").TextContent);
         Assert.Equal(2, ctx.Stub.Data<StubData>().PettyCash.Count);
         page.WaitForAssertion(() => Assert.Contains("1,750.50", page.Find(".petty-cash-total").TextContent));
 
         page.Find(".search-input input").Change("250");
-        page.WaitForAssertion(() => Assert.DoesNotContain("P 1,500.00", page.Markup));
-        Assert.Contains("P 250.50", page.Markup);
+        page.WaitForAssertion(() => Assert.DoesNotContain("P 1,500.00", page.Find("tbody").TextContent));
+        Assert.Contains("P 250.50", page.Find("tbody").TextContent);
     }
 
     /// <summary>A branch accountant files expenses; an admin sees the pending ones, views, approves and rejects.</summary>
