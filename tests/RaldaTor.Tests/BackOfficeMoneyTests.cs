@@ -139,6 +139,7 @@ public partial class BackOfficeMoneyTests
 
         Row(page, "Davao Branch").QuerySelector(".view-img-icon")!.Click();
         page.WaitForAssertion(() => Assert.Contains("BT-2026-1203-88", page.Find(".mud-dialog").InnerHtml));
+        page.WaitForAssertion(() => Assert.Contains("images/order_imgs/card.png", page.Find(".mud-dialog").InnerHtml));
         page.Find(".mud-dialog .mud-button-close").Click();
 
         Row(page, "Davao Branch").QuerySelector(".view-icon")!.Click();
