@@ -164,6 +164,12 @@ public partial class BackOfficeMoneyTests
         Assert.Equal(ApprovalStatus.Approved, orders[1003].Order.PaymentApproval);
         Assert.Equal((ApprovalStatus.Rejected, "Amount does not match the slip"), (orders[1004].Order.PaymentApproval, orders[1004].Order.PaymentRejectReason));
         Assert.Equal((ApprovalStatus.Canceled, "Paid twice"), (orders[1006].Order.PaymentApproval, orders[1006].Order.PaymentRejectReason));
+
+        // The paid order's timeline shows every step, from placing it to its pickup.
+        await page.InvokeAsync(() => ctx.Service<IDialogService>().ShowAsync<ViewPurchaseOrder>("", new DialogParameters { { "poId", 1003 } }));
+        page.WaitForAssertion(() => Assert.Contains("Order Accepted", page.Find(".timeline-div").TextContent));
+        var steps = page.FindAll(".timeline-div .fw-bold").Select(s => s.TextContent.Trim()).ToList();
+        Assert.Equal(["Ready For Pickup", "Preparing Order", "Payment", "Order Accepted", "Order Placed"], steps);
     }
 
     private static AngleSharp.Dom.IElement Row(IRenderedComponent<ContainerFragment> page, string text)
