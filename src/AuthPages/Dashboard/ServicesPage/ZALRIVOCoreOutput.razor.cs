@@ -24,6 +24,7 @@ namespace RaldaTor.AuthPages.Dashboard.ServicesPage
         [Inject] IDialogService? dialog { get; set; }
         [Inject] NavigationManager? navigationManager { get; set; }
         [Inject] IClientZALRIVOCoreService? coreService { get; set; }
+        [Inject] Microsoft.Extensions.Configuration.IConfiguration? Configuration { get; set; }
 
         #endregion
 
@@ -166,7 +167,7 @@ namespace RaldaTor.AuthPages.Dashboard.ServicesPage
             _items = new List<BreadcrumbItem>()
             {
                 new BreadcrumbItem("Services", href: "/service-table", disabled:true),
-                new BreadcrumbItem("ZALRIVO Core", href: "/Availed-Services/ZALRIVO-Core", disabled:false)
+                new BreadcrumbItem("ZALRIVO Core", href: "/Availed-Services/ZALRIVO Core", disabled:false)
             };
 
             // SignalR
@@ -181,7 +182,7 @@ namespace RaldaTor.AuthPages.Dashboard.ServicesPage
             // The connection is built once per component instance and owned by it. It is released
             // in DisposeAsync.
             HubConnection = new HubConnectionBuilder()
-                .WithUrl("https://portal.example/service-hub")
+                .WithUrl(navigationManager!.ToAbsoluteUri(Configuration!["ServiceHubUrl"]))
                 .Build();
 
             // The hub delivers messages for every availed service. Only messages whose

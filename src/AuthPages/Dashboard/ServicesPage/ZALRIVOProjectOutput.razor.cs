@@ -30,6 +30,9 @@ namespace RaldaTor.AuthPages.Dashboard.ServicesPage
         [Inject]
         private IClientZALRIVOProjectService ClientZALRIVOProjectService { get; set; } = default!;
 
+        [Inject]
+        private Microsoft.Extensions.Configuration.IConfiguration Configuration { get; set; } = default!;
+
         [Parameter]
         public string ServiceName { get; set; } = default!;
 
@@ -100,7 +103,7 @@ namespace RaldaTor.AuthPages.Dashboard.ServicesPage
         private async Task ReceiveMessage()
         {
             HubConnection = new HubConnectionBuilder()
-           .WithUrl("https://hub.example/service-hub")
+           .WithUrl(navigationManager.ToAbsoluteUri(Configuration["ServiceHubUrl"]))
            .Build();
 
             // The hub broadcasts to all listeners; only messages for the project on screen are

@@ -72,6 +72,7 @@ public partial class AvailedServices
         // BizId is set once here, and every later query reuses this same Paginated object, so all
         // paging and search stay scoped to this business.
         Paginated.BizId = (int.Parse(Bid));
+        Paginated.Take = RowsPerPage;
         
         var response = await availedServicesService.GetAllASPaginated(Paginated);
         TotalItems = response.Count;

@@ -1,0 +1,285 @@
+// Stand-in for the back-end's offered-services API: the catalogue (Data/offered-services.json),
+// availing a service (company profile, business plan, ZALRIVO Core), the client's availed
+// services, their outputs and comments, and the SignalR hub that pushes new comments. Not the
+// real server; everything is kept in memory.
+using Microsoft.AspNetCore.Mvc;
+using Microsoft.AspNetCore.SignalR;
+using RaldaTor.Shared.DTOs.BizDTO;
+using RaldaTor.Shared.DTOs.BuilderDTO.TimelineDTO;
+using RaldaTor.Shared.DTOs.CommentDTO;
+using RaldaTor.Shared.DTOs.ZALRIVOInvoiceDTO;
+using RaldaTor.Shared.DTOs.ZALRIVOPaymentDTO;
+using RaldaTor.Shared.DTOs.ZALRIVOServiceDTO;
+using RaldaTor.Shared.DTOs.ZALRIVOServiceDTO.CompanyProfileDTO;
+using RaldaTor.Shared.DTOs.ZALRIVOServiceDTO.ZALRIVOCoreDTO;
+using RaldaTor.Shared.Enum;
+using RaldaTor.Shared.Response;
+using System.Collections.Concurrent;
+using System.Security.Claims;
+using static RaldaTor.Shared.DTOs.ZALRIVOServiceDTO.ZALRIVOServiceDTO;
+
+namespace RaldaTor.Api;
+
+/// <summary>Pages hold one connection each; new comments are pushed to every connection.</summary>
+public class ServiceHub : Hub { }
+
+/// <summary>One service a client availed for one of their businesses, with what they entered.</summary>
+public class StoredAvailed
+{
+    public int Id { get; init; }
+    public int BizId { get; init; }
+    public Guid OwnerId { get; init; }
+    public GetZALRIVOServiceDTO Service { get; init; } = new();
+    public RegisterBizDTO Details { get; init; } = new();
+    public DateTime AvailedDate { get; init; } = DateTime.Now;
+    public DocumentServiceStatus Status { get; set; }
+    public int Revisions { get; set; }
+    public List<string> RevisionDetails { get; } = new();
+    /// <summary>Set by the payment endpoints when the client pays.</summary>
+    public GetPaymentDTO? Payment { get; set; }
+    /// <summary>Timeline items done so far, with the date each was done.</summary>
+    public List<GetZALRIVOProjectStatusItemDTO> Progress { get; } = new();
+    public List<GetCommentsDTO> Comments { get; } = new();
+}
+
+public static class ServicesEndpoints
+{
+    public static void MapServicesEndpoints(this WebApplication app)
+    {
+        app.MapHub<ServiceHub>("/service-hub");
+
+        app.MapGet("api/offeredservices/get-offered-services", (StubData data)
+            => data.OfferedServices.Where(s => s.IsActive).ToList()).RequireAuthorization();
+
+        // Result codes as ServiceResponseDialog reads them: 1 availed, 2 already availed,
+        // 5 service not offered, 8 details missing.
+        app.MapPost("api/companyprofile/create-company-profile", (CreateCompanyProfileDTO request, ClaimsPrincipal user, StubData data) =>
+        {
+            // The /avail/Company Profile page sends no business: its form describes a new one.
+            var biz = data.Business(request.BizId, user)
+                ?? (string.IsNullOrWhiteSpace(request.RegisterBizDTO.BusinessName) ? null : data.AddBusiness(user.UserId(), request.RegisterBizDTO));
+            return Results.Text(data.Avail(biz, request.ServiceId, request.RegisterBizDTO, alreadyAvailed: 2, notOffered: 5, missing: 8).ToString());
+        }).RequireAuthorization();
+
+        app.MapPost("api/businessplan/create-biz-plan", (CreateBizPlanDTO request, ClaimsPrincipal user, StubData data)
+            => data.Avail(data.Business(request.BizId, user), request.ServiceId, request.RegisterBiz, alreadyAvailed: 2, notOffered: 5, missing: 8)).RequireAuthorization();
+
+        // ZALRIVO Core's codes: 1 availed, 0 no business chosen, 3 details missing, 5 not availed.
+        app.MapPost("api/sbccore/create-zalrivo-core", (CreateZALRIVOCoreDTO request, ClaimsPrincipal user, StubData data)
+            => data.Business(request.BizId, user) is { } biz
+                ? data.Avail(biz, request.ServiceId, request.RegisterBiz, alreadyAvailed: 5, notOffered: 5, missing: 3)
+                : 0).RequireAuthorization();
+
+        app.MapGet("api/companyprofile/generated-company-profile/{bizId:int}", (int bizId, ClaimsPrincipal user, StubData data) =>
+        {
+            if (data.Business(bizId, user) is not { } biz || data.LatestAvailed(bizId, "Company Profile") is not { } availed)
+                return Results.NotFound();
+            var details = availed.Details;
+            return Results.Ok(new GetCProfileDTO
+            {
+                AvailedService = data.ToDto(availed),
+                GetBizDTO = biz.As<GetBizDTO>(),
+                Introduction = details.USP,
+                Background = details.Background,
+                Mission = details.Mission,
+                Vision = details.Vision,
+                Awards = details.CompanyAwards,
+                ProductOrService = details.CompanyProductOrServices,
+                TeamMembers = details.TeamMember,
+                Revisions = availed.Revisions,
+            });
+        }).RequireAuthorization();
+
+        // Approve or ask for a revision of a paid output: 1 done, 0 not found or not paid yet,
+        // 2 no revisions left (two per service).
+        app.MapPut("api/companyprofile", (UpdateStatusDTO request, ClaimsPrincipal user, StubData data) =>
+        {
+            if (!data.Availed.TryGetValue(request.ServiceItemId, out var availed) || availed.OwnerId != user.UserId()
+                || availed.Status != DocumentServiceStatus.PAID
+                || request.Status is not (DocumentServiceStatus.APPROVED or DocumentServiceStatus.FOR_REVISION))
+                return Results.Text("0");
+            if (request.Status == DocumentServiceStatus.FOR_REVISION)
+            {
+                if (availed.Revisions >= 2)
+                    return Results.Text("2");
+                availed.RevisionDetails.Add(request.RevisionDetails);
+            }
+            availed.Revisions++;
+            availed.Status = request.Status;
+            return Results.Text("1");
+        }).RequireAuthorization();
+
+        var availedServices = app.MapGroup("api/availedservices").RequireAuthorization();
+
+        availedServices.MapGet("availed-services", (int bizId, int take, int skip, ClaimsPrincipal user, StubData data)
+            => data.Page(data.AvailedOf(bizId, user), take, skip));
+
+        availedServices.MapGet("search-availed-service", (int bizId, int take, int skip, string? searchValue, ClaimsPrincipal user, StubData data)
+            => data.Page(data.AvailedOf(bizId, user).Where(a => string.IsNullOrWhiteSpace(searchValue)
+                || $"{a.Id} {a.AvailedService} {a.Email} {a.FullName} {a.Status}".Contains(searchValue.Trim(), StringComparison.OrdinalIgnoreCase)), take, skip));
+
+        // A retainer's documents, for the business's latest availing of that service.
+        availedServices.MapGet("availed-service-output", (string serviceName, int bizId, ClaimsPrincipal user, StubData data) =>
+        {
+            if (data.Business(bizId, user) is not { } biz || data.LatestAvailed(bizId, serviceName) is not { } availed)
+                return Results.NotFound();
+            return Results.Ok(new GetZALRIVOServiceOutput
+            {
+                AvailedServicesDTO = data.ToDto(availed),
+                BusinessName = biz.As<GetBizDTO>().BusinessName ?? string.Empty,
+                RevisionCount = availed.Revisions,
+            });
+        });
+
+        app.MapGet("api/sbccore/get-zalrivo-core-output/{bizId:int}", (int bizId, ClaimsPrincipal user, StubData data) =>
+        {
+            if (data.Business(bizId, user) is null || data.LatestAvailed(bizId, "ZALRIVO Core") is not { } availed)
+                return Results.NotFound();
+            var start = availed.AvailedDate.Date;
+            var days = Math.Max(availed.Service.DurationInDays, 4);
+            return Results.Ok(new GetZALRIVOCoreDTO
+            {
+                AvailedServiceId = availed.Id,
+                ProjectStatus = ProjectStatus.MeetingScheduled,
+                FirstDraft = start.AddDays(days / 4),
+                SecondPresentation = start.AddDays(days / 2),
+                TrainingSupport = start.AddDays(days * 3 / 4),
+                DateOfCompletion = start.AddDays(days),
+                Comments = availed.Comments.ToList(),
+            });
+        }).RequireAuthorization();
+
+        app.MapGet("api/sbcproject/availed", (int businessId, int availedId, ClaimsPrincipal user, StubData data) =>
+        {
+            if (data.Business(businessId, user) is not { } biz || !data.Availed.TryGetValue(availedId, out var availed) || availed.BizId != businessId)
+                return Results.NotFound();
+            var business = biz.As<GetBizDTO>();
+            var owner = data.FindUser(availed.OwnerId);
+            return Results.Ok(new GetProjectAvailedDTO
+            {
+                Id = availed.Id,
+                ServiceName = availed.Service.Name,
+                Amount = (float)availed.Service.Price,
+                DateAvailed = availed.AvailedDate,
+                LastUpdateDate = availed.Progress.Max(p => p.DateCompletion) ?? availed.AvailedDate,
+                ProjectStatusTitle = data.ProjectStatusTitle(availed),
+                ClientName = $"{owner?.FirstName} {owner?.LastName}".Trim(),
+                ClientEmail = owner?.Email ?? string.Empty,
+                ClientContact = business.Phone ?? string.Empty,
+                ClientBusinessName = business.BusinessName ?? string.Empty,
+                ClientNatureOfBusiness = business.NatureOfBusiness ?? string.Empty,
+                Comments = availed.Comments.ToList(),
+                Timeline = new GetTimelineDTO { TimelineItems = data.ProjectTimeline },
+                ZALRIVOProject = new GetZALRIVOProjectDTO { ZALRIVOProjectStatusItems = availed.Progress.ToList() },
+            });
+        }).RequireAuthorization();
+
+        app.MapPost("api/sbccore/create-comment", PostComment).RequireAuthorization();
+        app.MapPost("api/sbcproject/create-comment", PostComment).RequireAuthorization();
+    }
+
+    /// <summary>1 when the comment was stored (and pushed to every open page), 0 otherwise.</summary>
+    private static async Task<int> PostComment([FromQuery] int availedId, [FromQuery] string? comment, ClaimsPrincipal user, StubData data, IHubContext<ServiceHub> hub)
+    {
+        if (string.IsNullOrWhiteSpace(comment) || !data.Availed.TryGetValue(availedId, out var availed) || availed.OwnerId != user.UserId())
+            return 0;
+        var stored = new GetCommentsDTO { SenderId = user.UserId(), CommentMessage = comment, DateCreated = DateTime.Now };
+        lock (availed.Comments)
+            availed.Comments.Add(stored);
+        await hub.Clients.All.SendAsync("ReceiveMessage", new GetCommentDTO
+        {
+            UserAvailedServiceId = availed.Id,
+            SenderId = stored.SenderId,
+            Message = stored.CommentMessage,
+            DateCreated = stored.DateCreated,
+        });
+        return 1;
+    }
+}
+
+public partial class StubData
+{
+    private int lastAvailedId;
+    public List<GetZALRIVOServiceDTO> OfferedServices { get; } = LoadJson<GetZALRIVOServiceDTO>("offered-services.json");
+    public List<TimelineItemDTO> ProjectTimeline { get; } = LoadJson<TimelineItemDTO>("project-timeline.json");
+    public ConcurrentDictionary<int, StoredAvailed> Availed { get; } = new();
+
+    /// <summary>
+    /// Stores an availing of an offered service for the business and saves the entered details on
+    /// the business; answers 1, or the caller's code for the reason it was refused.
+    /// </summary>
+    public int Avail(StoredBusiness? biz, int serviceId, RegisterBizDTO details, int alreadyAvailed, int notOffered, int missing)
+    {
+        if (biz == null || string.IsNullOrWhiteSpace(details.BusinessName))
+            return missing;
+        if (OfferedServices.FirstOrDefault(s => s.Id == serviceId && s.IsActive) is not { } service)
+            return notOffered;
+        if (Availed.Values.Any(a => a.BizId == biz.Id && a.Service.Id == serviceId && a.Status != DocumentServiceStatus.APPROVED))
+            return alreadyAvailed;
+        biz.Merge(details);
+        var availed = new StoredAvailed
+        {
+            Id = Interlocked.Increment(ref lastAvailedId),
+            BizId = biz.Id,
+            OwnerId = biz.OwnerId,
+            Service = service,
+            Details = details,
+            // The request is taken on at once: its output (still unpaid) can be opened.
+            Status = DocumentServiceStatus.Accepted,
+        };
+        availed.Progress.Add(new GetZALRIVOProjectStatusItemDTO { Id = 1, TimelineItemId = ProjectTimeline[0].Id, DateCompletion = availed.AvailedDate });
+        Availed[availed.Id] = availed;
+        return 1;
+    }
+
+    public StoredAvailed? LatestAvailed(int bizId, string serviceName)
+        => Availed.Values.Where(a => a.BizId == bizId && a.Service.Name.Equals(serviceName, StringComparison.OrdinalIgnoreCase))
+            .OrderByDescending(a => a.Id).FirstOrDefault();
+
+    public IEnumerable<GetAvailedServicesDTO> AvailedOf(int bizId, ClaimsPrincipal user)
+        => Business(bizId, user) == null ? [] : Availed.Values.Where(a => a.BizId == bizId).OrderByDescending(a => a.Id).Select(ToDto);
+
+    public PaginatedTableResponse<T> Page<T>(IEnumerable<T> rows, int take, int skip)
+    {
+        var list = rows.ToList();
+        return new PaginatedTableResponse<T> { Count = list.Count, ResponseData = list.Skip(skip).Take(take).ToList() };
+    }
+
+    public string ProjectStatusTitle(StoredAvailed availed)
+        => ProjectTimeline.FirstOrDefault(t => t.Id == availed.Progress.LastOrDefault()?.TimelineItemId)?.Title ?? string.Empty;
+
+    public GetAvailedServicesDTO ToDto(StoredAvailed availed)
+    {
+        var owner = FindUser(availed.OwnerId);
+        var biz = Businesses.TryGetValue(availed.BizId, out var b) ? b.As<GetBizDTO>() : new GetBizDTO();
+        var dto = new GetAvailedServicesDTO
+        {
+            Id = availed.Id,
+            AvailedService = availed.Service.Name,
+            ServiceType = availed.Service.ServiceType,
+            Price = (float)availed.Service.Price,
+            AvailedDate = availed.AvailedDate,
+            Email = owner?.Email ?? string.Empty,
+            FullName = $"{owner?.FirstName} {owner?.LastName}".Trim(),
+            Status = availed.Status,
+            ProjectStatusTitle = ProjectStatusTitle(availed),
+            Payment = availed.Payment,
+        };
+        // The invoice for an availed service carries its id and bills its one service.
+        dto.Invoice = new GetZALRIVOInvoiceDTO
+        {
+            Id = availed.Id,
+            DateCreated = availed.AvailedDate,
+            FullName = dto.FullName,
+            UserEmail = dto.Email,
+            BusinessName = biz.BusinessName ?? string.Empty,
+            BusinessEmail = biz.CompanyEmail ?? string.Empty,
+            BusinessPhone = biz.Phone ?? string.Empty,
+            BusinessAddress = biz.Address ?? string.Empty,
+            TotalAmount = dto.Price,
+            Payment = availed.Payment,
+            InvoiceItems = [new GetZALRIVOInvoiceItemDTO { Description = availed.Service.Name, Quantity = 1, UnitPrice = availed.Service.Price, TotalPrice = availed.Service.Price }],
+        };
+        return dto;
+    }
+}
