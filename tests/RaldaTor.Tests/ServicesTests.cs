@@ -50,6 +50,12 @@ public class ServicesTests
 
     private static StoredAvailed Only(ClientContext ctx) => Assert.Single(ctx.Stub.Data<StubData>().Availed.Values);
 
+    /// <summary>Types into the visible text field with that label.</summary>
+    private static void Fill(IRenderedComponent<ContainerFragment> page, string label, string value)
+        => page.FindAll(".d-block .mud-input-control, .d-flex .mud-input-control")
+            .Last(c => c.QuerySelector("label")?.TextContent.Trim() == label)
+            .QuerySelector("input, textarea")!.Change(value);
+
     [Fact]
     public async Task ServicesListsTheOfferedServicesAndACardOpensItsDetailsAndWizard()
     {
@@ -66,5 +72,41 @@ public class ServicesTests
 
         app.FindAll("button").First(b => b.TextContent.Trim() == "Avail").Click();
         app.WaitForAssertion(() => Assert.NotNull(app.Find(".bizplan-dialog")));
+    }
+
+    [Fact]
+    public async Task CompanyProfileWizardStoresWhatWasEnteredAndTheServiceIsListed()
+    {
+        await using var ctx = await ClientWithBusiness();
+        var page = Open<CProfileDialog>(ctx, 1);
+        page.WaitForAssertion(() => Assert.Contains("Harborline Foods", page.Markup));
+        page.FindComponent<Microsoft.AspNetCore.Components.Forms.InputFile>()
+            .UploadFiles(InputFileContent.CreateFromBinary([137, 80, 78, 71], "logo.png", contentType: "image/png"));
+        Click(page, "Next");
+        Fill(page, "Mission", "Feed the coast.");
+        Click(page, "Next");
+        Click(page, "Add Product or Service");
+        Fill(page, "Product/Service Offered", "Seafood boxes");
+        Click(page, "Next");
+        Click(page, "Add Team Member");
+        Fill(page, "Member Name", "Ana Reyes");
+        Click(page, "Next");
+        Click(page, "Add Award");
+        Fill(page, "Award Title", "Best Bistro 2025");
+        foreach (var box in page.FindAll(".d-flex input[type=checkbox]"))
+            box.Change(true);
+        Click(page, "CONFIRM");
+
+        page.WaitForAssertion(() => Assert.Contains("Service Availed Successfully!", page.Markup));
+        var availed = Only(ctx);
+        Assert.Equal("Company Profile", availed.Service.Name);
+        Assert.Equal("Feed the coast.", availed.Details.Mission);
+        Assert.Equal("Seafood boxes", Assert.Single(availed.Details.CompanyProductOrServices).ProductOrServiceName);
+        Assert.Equal("Ana Reyes", Assert.Single(availed.Details.TeamMember).Name);
+        Assert.Equal("Best Bistro 2025", Assert.Single(availed.Details.CompanyAwards).Title);
+        Assert.StartsWith("/api/BlobStorage/files/", availed.Details.CompanyImage);
+
+        var table = ctx.RenderWithProviders<RaldaTor.AuthPages.Dashboard.ZALRIVOTable.AvailedServices>();
+        table.WaitForAssertion(() => Assert.Contains("Company Profile", table.Find("tbody").TextContent));
     }
 }

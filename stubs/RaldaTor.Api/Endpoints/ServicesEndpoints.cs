@@ -205,8 +205,8 @@ public partial class StubData
     public ConcurrentDictionary<int, StoredAvailed> Availed { get; } = new();
 
     /// <summary>
-    /// Stores an availing of an offered service for the business and saves the entered details on
-    /// the business; answers 1, or the caller's code for the reason it was refused.
+    /// Stores an availing of an offered service for the business, with the details entered for it;
+    /// answers 1, or the caller's code for the reason it was refused.
     /// </summary>
     public int Avail(StoredBusiness? biz, int serviceId, RegisterBizDTO details, int alreadyAvailed, int notOffered, int missing)
     {
@@ -216,7 +216,6 @@ public partial class StubData
             return notOffered;
         if (Availed.Values.Any(a => a.BizId == biz.Id && a.Service.Id == serviceId && a.Status != DocumentServiceStatus.APPROVED))
             return alreadyAvailed;
-        biz.Merge(details);
         var availed = new StoredAvailed
         {
             Id = Interlocked.Increment(ref lastAvailedId),
