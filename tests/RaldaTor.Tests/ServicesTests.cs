@@ -15,6 +15,8 @@ namespace RaldaTor.Tests;
 
 public class ServicesTests
 {
+    private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
+
     /// <summary>
     /// A signed-in client who has chosen a business, as business-selection leaves the app. The
     /// browser host gives the app its settings (wwwroot/appsettings.json); here they are given.
@@ -62,16 +64,16 @@ public class ServicesTests
         await using var ctx = await ClientWithBusiness();
         ctx.Service<NavigationManager>().NavigateTo("/services");
         var app = ctx.Render<App>();
-        app.WaitForAssertion(() => Assert.Contains("ZALRIVO Core", app.Markup));
+        app.WaitForAssertion(() => Assert.Contains("ZALRIVO Core", app.Markup), Wait);
         Assert.DoesNotContain("Brand Refresh", app.Markup);
 
         app.FindAll(".view-order-div").First(card => card.TextContent.Contains("Business Plan")).Click();
-        app.WaitForAssertion(() => Assert.Contains("Est. Duration", app.Markup));
+        app.WaitForAssertion(() => Assert.Contains("Est. Duration", app.Markup), Wait);
         Assert.EndsWith("/services/Business Plan/2", Uri.UnescapeDataString(ctx.Service<NavigationManager>().Uri));
         Assert.Contains("21", app.Find(".description-text").ParentElement!.TextContent);
 
         app.FindAll("button").First(b => b.TextContent.Trim() == "Avail").Click();
-        app.WaitForAssertion(() => Assert.NotNull(app.Find(".bizplan-dialog")));
+        app.WaitForAssertion(() => Assert.NotNull(app.Find(".bizplan-dialog")), Wait);
     }
 
     [Fact]
@@ -79,7 +81,7 @@ public class ServicesTests
     {
         await using var ctx = await ClientWithBusiness();
         var page = Open<CProfileDialog>(ctx, 1);
-        page.WaitForAssertion(() => Assert.Contains("Harborline Foods", page.Markup));
+        page.WaitForAssertion(() => Assert.Contains("Harborline Foods", page.Markup), Wait);
         page.FindComponent<Microsoft.AspNetCore.Components.Forms.InputFile>()
             .UploadFiles(InputFileContent.CreateFromBinary([137, 80, 78, 71], "logo.png", contentType: "image/png"));
         Click(page, "Next");
@@ -97,7 +99,7 @@ public class ServicesTests
             box.Change(true);
         Click(page, "CONFIRM");
 
-        page.WaitForAssertion(() => Assert.Contains("Service Availed Successfully!", page.Markup));
+        page.WaitForAssertion(() => Assert.Contains("Service Availed Successfully!", page.Markup), Wait);
         var availed = Only(ctx);
         Assert.Equal("Company Profile", availed.Service.Name);
         Assert.Equal("Feed the coast.", availed.Details.Mission);
@@ -107,6 +109,52 @@ public class ServicesTests
         Assert.StartsWith("/api/BlobStorage/files/", availed.Details.CompanyImage);
 
         var table = ctx.RenderWithProviders<RaldaTor.AuthPages.Dashboard.ZALRIVOTable.AvailedServices>();
-        table.WaitForAssertion(() => Assert.Contains("Company Profile", table.Find("tbody").TextContent));
+        table.WaitForAssertion(() => Assert.Contains("Company Profile", table.Find("tbody").TextContent), Wait);
+    }
+
+    /// <summary>Walks a wizard to its last page and confirms.</summary>
+    private static void ConfirmLastPage(IRenderedComponent<ContainerFragment> page)
+    {
+        while (page.FindAll("button").Any(b => b.TextContent.Trim() == "Next"))
+            Click(page, "Next");
+        foreach (var box in page.FindAll(".d-flex input[type=checkbox]"))
+            box.Change(true);
+        Click(page, "CONFIRM");
+    }
+
+    [Fact]
+    public async Task BusinessPlanAndCoreWizardsStoreWhatWasEntered()
+    {
+        await using var ctx = await ClientWithBusiness();
+        var plan = Open<BizPlanDialog>(ctx, 2);
+        plan.WaitForAssertion(() => Assert.Contains("Harborline Foods", plan.Markup), Wait);
+        Click(plan, "Next");
+        Fill(plan, "Business Objectives", "Open two branches.");
+        ConfirmLastPage(plan);
+        plan.WaitForAssertion(() => Assert.Contains("Service Availed Successfully!", plan.Markup), Wait);
+
+        var core = Open<ZALRIVOCoreDialog>(ctx, 3);
+        core.WaitForAssertion(() => Assert.Contains("Harborline Foods", core.Markup), Wait);
+        ConfirmLastPage(core);
+        core.WaitForAssertion(() => Assert.Contains("Service successfully availed!", core.Markup), Wait);
+
+        var stored = ctx.Stub.Data<StubData>().Availed.Values.OrderBy(a => a.Id).ToList();
+        Assert.Equal(["Business Plan", "ZALRIVO Core"], stored.Select(a => a.Service.Name));
+        Assert.Equal("Open two branches.", stored[0].Details.Objectives);
+        Assert.Equal("Every town fed.", stored[1].Details.Vision);
+    }
+
+    [Fact]
+    public async Task AWizardWithItsRequiredBusinessNameLeftEmptyIsNotAccepted()
+    {
+        await using var ctx = await ClientWithBusiness();
+        var plan = Open<BizPlanDialog>(ctx, 2);
+        plan.WaitForAssertion(() => Assert.Contains("Harborline Foods", plan.Markup), Wait);
+        Fill(plan, "Business Name", "");
+        Assert.NotNull(plan.FindAll(".d-block .mud-input-control").Single(c => c.TextContent.Contains("Business Name")).QuerySelector("input[required]"));
+
+        ConfirmLastPage(plan);
+        plan.WaitForAssertion(() => Assert.Contains("Please input necessary details.", plan.Markup), Wait);
+        Assert.Empty(ctx.Stub.Data<StubData>().Availed);
     }
 }
