@@ -157,4 +157,36 @@ public class ServicesTests
         plan.WaitForAssertion(() => Assert.Contains("Please input necessary details.", plan.Markup), Wait);
         Assert.Empty(ctx.Stub.Data<StubData>().Availed);
     }
+
+    /// <summary>The business in local storage and the stub's record of it.</summary>
+    private static async Task<StoredBusiness> Business(ClientContext ctx)
+        => ctx.Stub.Data<StubData>().Businesses[int.Parse((await ctx.Service<ILocalStorageService>().GetItemAsStringAsync("BizId"))!)];
+
+    [Fact]
+    public async Task ServiceTableListsSearchesAndPagesTheAvailedServicesAndOpensTheirOutputs()
+    {
+        await using var ctx = await ClientWithBusiness();
+        var data = ctx.Stub.Data<StubData>();
+        var biz = await Business(ctx);
+        var details = new RegisterBizDTO { BusinessName = "Harborline Foods" };
+        for (var order = 0; order < 11; order++)
+        {
+            Assert.Equal(1, data.Avail(biz, 1, details, 2, 5, 8));
+            data.Availed.Values.Single(a => a.Status == DocumentServiceStatus.Accepted).Status = DocumentServiceStatus.APPROVED;
+        }
+        Assert.Equal(1, data.Avail(biz, 3, details, 5, 5, 3));
+
+        var table = ctx.RenderWithProviders<RaldaTor.AuthPages.Dashboard.ZALRIVOTable.AvailedServices>();
+        table.WaitForAssertion(() => Assert.Equal(10, table.FindAll("tbody tr").Count), Wait);
+        Assert.Contains("ZALRIVO Core", table.Find("tbody tr").TextContent);
+        table.Find(".search-input input").Change("core");
+        table.WaitForAssertion(() => Assert.Single(table.FindAll("tbody tr")), Wait);
+        table.Find("tbody tr .view-icon").Click();
+        Assert.EndsWith("/Availed-Services/ZALRIVO Core", Uri.UnescapeDataString(ctx.Service<NavigationManager>().Uri));
+
+        table.Find(".search-input input").Change("");
+        table.WaitForAssertion(() => Assert.Equal(10, table.FindAll("tbody tr").Count), Wait);
+        table.FindAll(".mud-pagination-item button").First(b => b.TextContent.Trim() == "2").Click();
+        table.WaitForAssertion(() => Assert.Equal(2, table.FindAll("tbody tr").Count), Wait);
+    }
 }
