@@ -52,11 +52,14 @@ public class ServicesTests
 
     private static StoredAvailed Only(ClientContext ctx) => Assert.Single(ctx.Stub.Data<StubData>().Availed.Values);
 
-    /// <summary>Types into the visible text field with that label.</summary>
-    private static void Fill(IRenderedComponent<ContainerFragment> page, string label, string value)
-        => page.FindAll(".d-block .mud-input-control, .d-flex .mud-input-control")
+    /// <summary>Types into the visible text field with that label (immediate fields take each keystroke).</summary>
+    private static void Fill(IRenderedComponent<ContainerFragment> page, string label, string value, bool immediate = false)
+    {
+        var field = page.FindAll(".d-block .mud-input-control, .d-flex .mud-input-control, .pa-sm-10 .mud-input-control")
             .Last(c => c.QuerySelector("label")?.TextContent.Trim() == label)
-            .QuerySelector("input, textarea")!.Change(value);
+            .QuerySelector("input, textarea")!;
+        if (immediate) field.Input(value); else field.Change(value);
+    }
 
     [Fact]
     public async Task ServicesListsTheOfferedServicesAndACardOpensItsDetailsAndWizard()
@@ -188,5 +191,23 @@ public class ServicesTests
         table.WaitForAssertion(() => Assert.Equal(10, table.FindAll("tbody tr").Count), Wait);
         table.FindAll(".mud-pagination-item button").First(b => b.TextContent.Trim() == "2").Click();
         table.WaitForAssertion(() => Assert.Equal(2, table.FindAll("tbody tr").Count), Wait);
+    }
+
+    [Fact]
+    public async Task AvailPagesForCompanyProfileAndBusinessPlan()
+    {
+        await using var ctx = new ClientContext();
+        await ctx.SignInAsClient();
+        var page = ctx.RenderWithProviders<RaldaTor.AuthPages.Dashboard.ServicesPage.ServicePage.CompanyProfile>();
+        Fill(page, "Business Name", "Orchard Co", immediate: true);
+        Fill(page, "Nature of Business", "Farming", immediate: true);
+        page.FindAll("button").Single(b => b.TextContent.Trim() == "Confirm").Click();
+        page.WaitForAssertion(() => Assert.Contains("Successful", page.Find(".mud-snackbar").TextContent), Wait);
+        var availed = Only(ctx);
+        Assert.Equal("Company Profile", availed.Service.Name);
+        Assert.Equal("Orchard Co", ctx.Stub.Data<StubData>().Businesses[availed.BizId].As<GetBizDTO>().BusinessName);
+
+        var plan = ctx.Render<RaldaTor.AuthPages.Dashboard.ServicesPage.ServicePage.BusinessPlan>();
+        Assert.Contains("Welcome to Business Plan", plan.Markup);
     }
 }
