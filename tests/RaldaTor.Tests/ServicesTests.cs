@@ -8,6 +8,8 @@ using MudBlazor;
 using RaldaTor.Api;
 using RaldaTor.AuthPages.Components.Dialog.ServiceDialog;
 using RaldaTor.Services.ClientBusinessService;
+using RaldaTor.Services.ClientRaldaTor;
+using RaldaTor.Shared.DTOs.ZALRIVOServiceDTO.CompanyProfileDTO;
 using RaldaTor.Shared.DTOs.BizDTO;
 using RaldaTor.Shared.Enum;
 
@@ -209,5 +211,65 @@ public class ServicesTests
 
         var plan = ctx.Render<RaldaTor.AuthPages.Dashboard.ServicesPage.ServicePage.BusinessPlan>();
         Assert.Contains("Welcome to Business Plan", plan.Markup);
+    }
+
+    /// <summary>Avails the Company Profile through the client's service, as the wizard does.</summary>
+    private static async Task<StoredAvailed> AvailCompanyProfile(ClientContext ctx)
+    {
+        var bizId = (await Business(ctx)).Id;
+        Assert.Equal(1, await ctx.Service<IClientCompanyProfileService>().CreateCompanyProfile(new CreateCompanyProfileDTO
+        {
+            BizId = bizId,
+            ServiceId = 1,
+            RegisterBizDTO = new RegisterBizDTO { BusinessName = "Harborline Foods", Mission = "Feed the coast.", Vision = "Every town fed." },
+        }));
+        return Only(ctx);
+    }
+
+    private static IRenderedComponent<ContainerFragment> RenderResult(ClientContext ctx)
+    {
+        var page = ctx.RenderWithProviders<RaldaTor.AuthPages.Dashboard.ServicesPage.Result>();
+        page.WaitForAssertion(() => Assert.NotNull(page.Find("iframe")), Wait);
+        return page;
+    }
+
+    /// <summary>The Manage buttons in their order: Pay, Approve, Ask for Revisions, Download.</summary>
+    private static AngleSharp.Dom.IElement Manage(IRenderedComponent<ContainerFragment> page, int index)
+        => page.FindAll(".align-start.justify-center.gap-2 .mud-icon-button")[index];
+
+    [Fact]
+    public async Task CompanyProfilePageShowsTheProfileTakesRevisionsUpToTwoApprovesAndDownloads()
+    {
+        await using var ctx = await ClientWithBusiness();
+        var availed = await AvailCompanyProfile(ctx);
+        availed.Status = DocumentServiceStatus.PAID;
+        var http = ctx.Service<HttpClient>();
+
+        var page = RenderResult(ctx);
+        var preview = page.Find("iframe").GetAttribute("src")!;
+        Assert.Contains("Feed the coast.", await http.GetStringAsync(preview.Replace("?embed", "")));
+        var pdf = await http.GetAsync(Manage(page, 3).GetAttribute("href"));
+        Assert.Equal("application/pdf", pdf.Content.Headers.ContentType!.MediaType);
+        Assert.StartsWith("%PDF", await pdf.Content.ReadAsStringAsync());
+
+        for (var revision = 1; revision <= 2; revision++)
+        {
+            Manage(page, 2).Click();
+            page.WaitForAssertion(() => Assert.NotNull(page.Find(".mud-dialog textarea")), Wait);
+            page.Find(".mud-dialog textarea").Input($"Change {revision}");
+            page.FindAll(".mud-dialog button").Single(b => b.TextContent.Trim() == "Confirm").Click();
+            page.WaitForAssertion(() => Assert.Equal(revision, availed.Revisions), Wait);
+            Assert.Equal(DocumentServiceStatus.FOR_REVISION, availed.Status);
+            availed.Status = DocumentServiceStatus.PAID; // the revised profile is delivered
+            page = RenderResult(ctx);
+        }
+        Assert.Equal(["Change 1", "Change 2"], availed.RevisionDetails);
+        Manage(page, 2).Click();
+        page.WaitForAssertion(() => Assert.True(page.FindAll(".mud-dialog button").Single(b => b.TextContent.Trim() == "Confirm").HasAttribute("disabled")), Wait);
+        page.FindAll(".mud-dialog button").Single(b => b.TextContent.Trim() == "Cancel").Click();
+
+        Manage(page, 1).Click();
+        page.WaitForAssertion(() => page.FindAll(".mud-dialog button").Single(b => b.TextContent.Trim() == "Approve").Click(), Wait);
+        page.WaitForAssertion(() => Assert.Equal(DocumentServiceStatus.APPROVED, availed.Status), Wait);
     }
 }

@@ -15,7 +15,9 @@ using RaldaTor.Shared.DTOs.ZALRIVOServiceDTO.ZALRIVOCoreDTO;
 using RaldaTor.Shared.Enum;
 using RaldaTor.Shared.Response;
 using System.Collections.Concurrent;
+using System.Net;
 using System.Security.Claims;
+using System.Text;
 using static RaldaTor.Shared.DTOs.ZALRIVOServiceDTO.ZALRIVOServiceDTO;
 
 namespace RaldaTor.Api;
@@ -40,6 +42,10 @@ public class StoredAvailed
     /// <summary>Timeline items done so far, with the date each was done.</summary>
     public List<GetZALRIVOProjectStatusItemDTO> Progress { get; } = new();
     public List<GetCommentsDTO> Comments { get; } = new();
+    /// <summary>Names the output's preview and file in their URLs, which browsers open without the token.</summary>
+    public Guid FileKey { get; } = Guid.NewGuid();
+    /// <summary>The output can be downloaded once it is paid for.</summary>
+    public bool Paid => Status is DocumentServiceStatus.PAID or DocumentServiceStatus.APPROVED or DocumentServiceStatus.FOR_REVISION;
 }
 
 public static class ServicesEndpoints
@@ -87,8 +93,22 @@ public static class ServicesEndpoints
                 ProductOrService = details.CompanyProductOrServices,
                 TeamMembers = details.TeamMember,
                 Revisions = availed.Revisions,
+                CPLink = $"/api/companyprofile/view/{availed.FileKey}",
+                CPFileUrl = availed.Paid ? $"/api/companyprofile/pdf/{availed.FileKey}" : string.Empty,
             });
         }).RequireAuthorization();
+
+        // The profile built from what was entered: a page for the preview, a PDF once paid for.
+        app.MapGet("api/companyprofile/view/{key:guid}", (Guid key, StubData data)
+            => data.Availed.Values.FirstOrDefault(a => a.FileKey == key) is { } availed
+                ? Results.Content("<html><body style=\"font-family:sans-serif;padding:40px\">" + string.Concat(ProfileLines(availed)
+                    .Select((line, i) => i == 0 ? $"<h1>{WebUtility.HtmlEncode(line)}</h1>" : $"<p>{WebUtility.HtmlEncode(line)}</p>")) + "</body></html>", "text/html")
+                : Results.NotFound());
+
+        app.MapGet("api/companyprofile/pdf/{key:guid}", (Guid key, StubData data)
+            => data.Availed.Values.FirstOrDefault(a => a.FileKey == key) is { Paid: true } availed
+                ? Results.File(Pdf(ProfileLines(availed)), "application/pdf", "company-profile.pdf")
+                : Results.NotFound());
 
         // Approve or ask for a revision of a paid output: 1 done, 0 not found or not paid yet,
         // 2 no revisions left (two per service).
@@ -176,6 +196,50 @@ public static class ServicesEndpoints
 
         app.MapPost("api/sbccore/create-comment", PostComment).RequireAuthorization();
         app.MapPost("api/sbcproject/create-comment", PostComment).RequireAuthorization();
+    }
+
+    private static IEnumerable<string> ProfileLines(StoredAvailed availed)
+    {
+        var d = availed.Details;
+        yield return d.BusinessName;
+        foreach (var (title, text) in new[] { ("About the company", d.Background), ("Vision", d.Vision), ("Mission", d.Mission), ("What sets us apart", d.USP) })
+            if (!string.IsNullOrWhiteSpace(text))
+                yield return $"{title}: {text}";
+        foreach (var product in d.CompanyProductOrServices)
+            yield return $"Product or service: {product.ProductOrServiceName} {product.Description}".TrimEnd();
+        foreach (var member in d.TeamMember)
+            yield return $"Team: {member.Name} {member.MemberProfile}".TrimEnd();
+        foreach (var award in d.CompanyAwards)
+            yield return $"Award: {award.Title} {award.Details}".TrimEnd();
+    }
+
+    /// <summary>A one-page PDF with each line as a line of text.</summary>
+    private static byte[] Pdf(IEnumerable<string> lines)
+    {
+        static string Escape(string text) => new string(text.Select(c => c > 255 || c < 32 ? '?' : c).ToArray())
+            .Replace("\\", "\\\\").Replace("(", "\\(").Replace(")", "\\)");
+        var content = "BT /F1 12 Tf 50 760 Td 18 TL\n" + string.Concat(lines.Select(line => $"({Escape(line)}) Tj T*\n")) + "ET";
+        string[] objects =
+        [
+            "<< /Type /Catalog /Pages 2 0 R >>",
+            "<< /Type /Pages /Kids [3 0 R] /Count 1 >>",
+            "<< /Type /Page /Parent 2 0 R /MediaBox [0 0 612 792] /Contents 4 0 R /Resources << /Font << /F1 5 0 R >> >> >>",
+            $"<< /Length {content.Length} >>\nstream\n{content}\nendstream",
+            "<< /Type /Font /Subtype /Type1 /BaseFont /Helvetica >>",
+        ];
+        var pdf = new StringBuilder("%PDF-1.4\n");
+        var offsets = new List<int>();
+        for (var i = 0; i < objects.Length; i++)
+        {
+            offsets.Add(pdf.Length);
+            pdf.Append($"{i + 1} 0 obj\n{objects[i]}\nendobj\n");
+        }
+        var xref = pdf.Length;
+        pdf.Append($"xref\n0 {objects.Length + 1}\n0000000000 65535 f \n");
+        foreach (var offset in offsets)
+            pdf.Append($"{offset:D10} 00000 n \n");
+        pdf.Append($"trailer\n<< /Size {objects.Length + 1} /Root 1 0 R >>\nstartxref\n{xref}\n%%EOF");
+        return Encoding.Latin1.GetBytes(pdf.ToString());
     }
 
     /// <summary>1 when the comment was stored (and pushed to every open page), 0 otherwise.</summary>
