@@ -23,12 +23,29 @@ public class ServicesTests
     /// A signed-in client who has chosen a business, as business-selection leaves the app. The
     /// browser host gives the app its settings (wwwroot/appsettings.json); here they are given.
     /// </summary>
-    private static async Task<ClientContext> ClientWithBusiness(string hubUrl = "service-hub", ClientContext? ctx = null)
+    private static async Task<ClientContext> ClientWithBusiness(StubFactory? server = null)
     {
-        ctx ??= new ClientContext();
+        var ctx = new ClientContext();
+        var hubUrl = "service-hub";
+        if (server != null)
+        {
+            // A stub on a real socket, as the hub needs one: the pages' calls go to it too.
+            var http = server.CreateClient();
+            ctx.Services.AddSingleton(http);
+            hubUrl = new Uri(http.BaseAddress!, "service-hub").ToString();
+        }
         ctx.Services.AddSingleton<IConfiguration>(new ConfigurationBuilder()
             .AddInMemoryCollection(new Dictionary<string, string?> { ["ServiceHubUrl"] = hubUrl }).Build());
-        await ctx.SignInAsClient();
+        if (server == null)
+            await ctx.SignInAsClient();
+        else
+        {
+            var data = server.Data<StubData>();
+            var user = new StubUser { Email = "client@raldator.test", FirstName = "Cleo", LastName = "Client" };
+            user.PasswordHash = data.Hasher.HashPassword(user, "Client#2026");
+            data.Users.Add(user);
+            await ctx.SignIn(user.Email, "Client#2026");
+        }
         var biz = await ctx.Service<IClientBusinessServices>().CreateBiz(new RegisterBizDTO
         {
             BusinessName = "Harborline Foods",
@@ -271,5 +288,70 @@ public class ServicesTests
         Manage(page, 1).Click();
         page.WaitForAssertion(() => page.FindAll(".mud-dialog button").Single(b => b.TextContent.Trim() == "Approve").Click(), Wait);
         page.WaitForAssertion(() => Assert.Equal(DocumentServiceStatus.APPROVED, availed.Status), Wait);
+    }
+
+    /// <summary>Types a comment into a page's comment box and sends it.</summary>
+    private static void Comment<T>(IRenderedComponent<T> page, string text) where T : IComponent
+    {
+        page.Find(".mud-input-adorned-end textarea, .mud-input-adorned-end input").Input(text);
+        page.Find(".mud-input-adornment-end button").Click();
+    }
+
+    /// <summary>
+    /// Waits until the page shows the text. The pages re-render from the hub's callback thread,
+    /// which the browser allows but bunit's renderer refuses; typing in the page's comment box
+    /// re-renders it from what it holds, without fetching again.
+    /// </summary>
+    private static async Task SeesLive<T>(IRenderedComponent<T> page, string text) where T : IComponent
+    {
+        for (var tries = 0; tries < 100 && !page.Find("#comment-container").TextContent.Contains(text); tries++)
+        {
+            await Task.Delay(100);
+            page.Find(".mud-input-adorned-end textarea, .mud-input-adorned-end input").Input(" ");
+        }
+        Assert.Contains(text, page.Find("#comment-container").TextContent);
+    }
+
+    [Fact]
+    public async Task ProjectAndCorePagesShowStatusTimelineAndCommentsThatReachOtherOpenPagesLive()
+    {
+        await using var server = new StubFactory();
+        server.UseKestrel(0);
+        server.StartServer();
+        await using var ctx = await ClientWithBusiness(server);
+        var data = server.Data<StubData>();
+        var bizId = int.Parse((await ctx.Service<ILocalStorageService>().GetItemAsStringAsync("BizId"))!);
+        Assert.Equal(1, data.Avail(data.Businesses[bizId], 2, new RegisterBizDTO { BusinessName = "Harborline Foods" }, 2, 5, 8));
+        Assert.Equal(1, data.Avail(data.Businesses[bizId], 3, new RegisterBizDTO { BusinessName = "Harborline Foods" }, 5, 5, 3));
+        var plan = data.Availed.Values.Single(a => a.Service.Name == "Business Plan");
+
+        IRenderedComponent<RaldaTor.AuthPages.Dashboard.ServicesPage.ZALRIVOProjectOutput> OpenProject()
+        {
+            var page = ctx.Render<RaldaTor.AuthPages.Dashboard.ServicesPage.ZALRIVOProjectOutput>(p => p
+                .Add(x => x.UserAvailedId, plan.Id).Add(x => x.ServiceName, "Business Plan"));
+            page.WaitForAssertion(() => Assert.Contains("Order Received", page.Markup), Wait);
+            return page;
+        }
+        var first = OpenProject();
+        var second = OpenProject();
+        Assert.Contains("Presentation", first.Find("#timelinePaper").TextContent);
+        await Task.Delay(500); // both pages' hub connections start
+        Comment(first, "Please add our new branch.");
+        await SeesLive(second, "Please add our new branch.");
+        Assert.Contains("Please add our new branch.", OpenProject().Find("#comment-container").TextContent);
+
+        IRenderedComponent<RaldaTor.AuthPages.Dashboard.ServicesPage.ZALRIVOCoreOutput> OpenCore()
+        {
+            var page = ctx.Render<RaldaTor.AuthPages.Dashboard.ServicesPage.ZALRIVOCoreOutput>();
+            page.WaitForAssertion(() => Assert.NotNull(page.Find("#comment-container")), Wait);
+            return page;
+        }
+        var core = OpenCore();
+        var coreSecond = OpenCore();
+        Assert.Contains("Initial draft presentation of the system:", core.Markup);
+        await Task.Delay(500);
+        Comment(core, "When is the first meeting?");
+        await SeesLive(coreSecond, "When is the first meeting?");
+        Assert.Contains("When is the first meeting?", OpenCore().Find("#comment-container").TextContent);
     }
 }
