@@ -354,4 +354,43 @@ public class ServicesTests
         await SeesLive(coreSecond, "When is the first meeting?");
         Assert.Contains("When is the first meeting?", OpenCore().Find("#comment-container").TextContent);
     }
+
+    [Fact]
+    public async Task RetainerDocumentsPageChoosesADocumentTakesARevisionAndApproves()
+    {
+        await using var ctx = await ClientWithBusiness();
+        var data = ctx.Stub.Data<StubData>();
+        Assert.Equal(1, data.Avail(await Business(ctx), 4, new RegisterBizDTO { BusinessName = "Harborline Foods" }, 5, 5, 3));
+        var availed = Only(ctx);
+        availed.Status = DocumentServiceStatus.PAID;
+
+        IRenderedComponent<ContainerFragment> Open()
+        {
+            var page = ctx.RenderWithProviders(b =>
+            {
+                b.OpenComponent<RaldaTor.AuthPages.Dashboard.ServicesPage.ZALRIVOServiceOutput>(0);
+                b.AddAttribute(1, "ServiceTitle", "Franchise Development");
+                b.CloseComponent();
+            });
+            page.WaitForAssertion(() => Assert.NotNull(page.Find("iframe")), Wait);
+            return page;
+        }
+        var page = Open();
+        Assert.Equal("Business Strategy Plan preview", page.Find("iframe").GetAttribute("title"));
+        page.Find(".mud-select .mud-input-control").Click();
+        page.WaitForAssertion(() => page.FindAll(".mud-list-item").First(i => i.TextContent.Contains("Operations Manual Internal")).Click(), Wait);
+        page.WaitForAssertion(() => Assert.Equal("Operations Manual Internal preview", page.Find("iframe").GetAttribute("title")), Wait);
+
+        Manage(page, 2).Click();
+        page.WaitForAssertion(() => page.Find(".mud-dialog textarea").Input("Add the Visayas branches."), Wait);
+        page.FindAll(".mud-dialog button").Single(b => b.TextContent.Trim() == "Confirm").Click();
+        page.WaitForAssertion(() => Assert.Equal(DocumentServiceStatus.FOR_REVISION, availed.Status), Wait);
+        Assert.Equal(["Add the Visayas branches."], availed.RevisionDetails);
+
+        availed.Status = DocumentServiceStatus.PAID; // the revised documents are delivered
+        page = Open();
+        Manage(page, 1).Click();
+        page.WaitForAssertion(() => page.FindAll(".mud-dialog button").Single(b => b.TextContent.Trim() == "Approve").Click(), Wait);
+        page.WaitForAssertion(() => Assert.Equal(DocumentServiceStatus.APPROVED, availed.Status), Wait);
+    }
 }
