@@ -393,4 +393,46 @@ public class ServicesTests
         page.WaitForAssertion(() => page.FindAll(".mud-dialog button").Single(b => b.TextContent.Trim() == "Approve").Click(), Wait);
         page.WaitForAssertion(() => Assert.Equal(DocumentServiceStatus.APPROVED, availed.Status), Wait);
     }
+
+    [Fact]
+    public async Task AnUnpaidProfileStaysLockedAndItsFileAndApprovalAreRefused()
+    {
+        await using var ctx = await ClientWithBusiness();
+        var availed = await AvailCompanyProfile(ctx);
+
+        var page = RenderResult(ctx);
+        Assert.NotNull(page.Find(".frame-blocker"));
+        Assert.True(Manage(page, 1).HasAttribute("disabled"));
+        Assert.True(Manage(page, 2).HasAttribute("disabled"));
+        Assert.True(string.IsNullOrEmpty(Manage(page, 3).GetAttribute("href")));
+
+        var http = ctx.Service<HttpClient>();
+        Assert.Equal(System.Net.HttpStatusCode.NotFound, (await http.GetAsync($"api/companyprofile/pdf/{availed.FileKey}")).StatusCode);
+        Assert.Equal(0, await ctx.Service<IClientCompanyProfileService>().UpdateStatus(new RaldaTor.Shared.DTOs.ZALRIVOServiceDTO.UpdateStatusDTO
+            { ServiceItemId = availed.Id, Status = DocumentServiceStatus.APPROVED, ServiceName = "Company Profile" }));
+        Assert.Equal(DocumentServiceStatus.Accepted, availed.Status);
+    }
+
+    [Fact]
+    public async Task AvailingRefusesARepeatAWithdrawnServiceAMissingBusinessAndAThirdRevision()
+    {
+        await using var ctx = await ClientWithBusiness();
+        var availed = await AvailCompanyProfile(ctx);
+        var bizId = availed.BizId;
+        var details = new RegisterBizDTO { BusinessName = "Harborline Foods" };
+        Assert.Equal(2, await ctx.Service<IClientCompanyProfileService>().CreateCompanyProfile(new CreateCompanyProfileDTO { BizId = bizId, ServiceId = 1, RegisterBizDTO = details }));
+        Assert.Equal(5, await ctx.Service<RaldaTor.Services.ClientRaldaTor.ClientBusinessPlanServices.IClientBusinessPlanService>().CreateBizPlan(new CreateBizPlanDTO { BizId = bizId, ServiceId = 5, RegisterBiz = details }));
+        Assert.Equal(0, await ctx.Service<RaldaTor.Services.ClientRaldaTor.ClientZALRIVOCoreServices.IClientZALRIVOCoreService>().CreateZALRIVOCore(new RaldaTor.Shared.DTOs.ZALRIVOServiceDTO.ZALRIVOCoreDTO.CreateZALRIVOCoreDTO { BizId = bizId + 1, ServiceId = 3, RegisterBiz = details }));
+        Assert.Single(ctx.Stub.Data<StubData>().Availed);
+
+        var revise = new RaldaTor.Shared.DTOs.ZALRIVOServiceDTO.UpdateStatusDTO { ServiceItemId = availed.Id, Status = DocumentServiceStatus.FOR_REVISION, ServiceName = "Company Profile" };
+        for (var revision = 0; revision < 2; revision++)
+        {
+            availed.Status = DocumentServiceStatus.PAID;
+            Assert.Equal(1, await ctx.Service<IClientCompanyProfileService>().UpdateStatus(revise));
+        }
+        availed.Status = DocumentServiceStatus.PAID;
+        Assert.Equal(2, await ctx.Service<IClientCompanyProfileService>().UpdateStatus(revise));
+        Assert.Equal(2, availed.Revisions);
+    }
 }
