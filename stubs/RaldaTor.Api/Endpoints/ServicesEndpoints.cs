@@ -54,8 +54,9 @@ public static class ServicesEndpoints
     {
         app.MapHub<ServiceHub>("/service-hub");
 
+        // The catalogue is public, like the /services page that shows it.
         app.MapGet("api/offeredservices/get-offered-services", (StubData data)
-            => data.OfferedServices.Where(s => s.IsActive).ToList()).RequireAuthorization();
+            => data.OfferedServices.Where(s => s.IsActive).ToList());
 
         // Result codes as ServiceResponseDialog reads them: 1 availed, 2 already availed,
         // 5 service not offered, 8 details missing.

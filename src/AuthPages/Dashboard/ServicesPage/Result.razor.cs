@@ -78,7 +78,7 @@ namespace RaldaTor.AuthPages.Dashboard.ServicesPage
             _items = new List<BreadcrumbItem>
         {
             new BreadcrumbItem("Services", href: "/service-table",true),
-            new BreadcrumbItem("Company Profile", href: "/result", false),
+            new BreadcrumbItem("Company Profile", href: "/company-profile", false),
         };
 
             isLoading = false;

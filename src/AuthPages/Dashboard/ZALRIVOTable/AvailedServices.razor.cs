@@ -60,7 +60,7 @@ public partial class AvailedServices
     private List<BreadcrumbItem> _items =
             [
                 new BreadcrumbItem("Availed Services", href: "#", disabled: true),
-                new BreadcrumbItem("Manage", href: "/all-as", disabled: false)
+                new BreadcrumbItem("Manage", href: "/service-table", disabled: false)
             ];
 
     protected override async Task OnInitializedAsync()

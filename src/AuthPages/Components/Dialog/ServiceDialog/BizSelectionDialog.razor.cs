@@ -96,7 +96,7 @@ namespace RaldaTor.AuthPages.Components.Dialog.ServiceDialog
                 // one.
                 case 1:
                     var parameters1 = new DialogParameters();
-                    parameters1.Add("Id", ServiceId);
+                    parameters1.Add("ServiceId", ServiceId);
                     parameters1.Add("BusinessId", BizId);
                     var options1 = new DialogOptions
                     {

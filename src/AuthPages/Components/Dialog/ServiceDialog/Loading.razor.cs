@@ -68,7 +68,7 @@ namespace RaldaTor.AuthPages.Components.Dialog.ServiceDialog
                     container.AddComponentParameter(21, "Variant", Variant.Filled);
                     // The path is relative, so it resolves against the app's base URI; the dialog
                     // itself is not closed here.
-                    container.AddComponentParameter(22, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, () => navigationManager.NavigateTo("result")));
+                    container.AddComponentParameter(22, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, () => navigationManager.NavigateTo("company-profile")));
                     container.AddAttribute(23, "ChildContent", (RenderFragment)(button =>
                     {
                         button.AddContent(24, "View");
