@@ -59,15 +59,27 @@ public class ServicesTests
         return ctx;
     }
 
-    private static IRenderedComponent<ContainerFragment> Open<TDialog>(ClientContext ctx, int serviceId) where TDialog : IComponent
+    /// <summary>Opens a wizard as ServiceDetails does, in the page given or a new one.</summary>
+    private static IRenderedComponent<ContainerFragment> Open<TDialog>(ClientContext ctx, int serviceId, IRenderedComponent<ContainerFragment>? page = null) where TDialog : IComponent
     {
-        var page = ctx.RenderWithProviders(_ => { });
+        page ??= ctx.RenderWithProviders(_ => { });
         page.InvokeAsync(() => ctx.Service<IDialogService>().ShowAsync<TDialog>("", new DialogParameters { ["ServiceId"] = serviceId }));
         return page;
     }
 
+    /// <summary>Clicks the last button with that text, finding it again if the page re-rendered meanwhile.</summary>
     private static void Click(IRenderedComponent<ContainerFragment> page, string text)
-        => page.FindAll("button").Last(b => b.TextContent.Trim().Equals(text, StringComparison.OrdinalIgnoreCase)).Click();
+    {
+        for (var tries = 1; ; tries++)
+        {
+            try
+            {
+                page.FindAll("button").Last(b => b.TextContent.Trim().Equals(text, StringComparison.OrdinalIgnoreCase)).Click();
+                return;
+            }
+            catch (UnknownEventHandlerIdException) when (tries < 5) { }
+        }
+    }
 
     private static StoredAvailed Only(ClientContext ctx) => Assert.Single(ctx.Stub.Data<StubData>().Availed.Values);
 
@@ -155,8 +167,8 @@ public class ServicesTests
         ConfirmLastPage(plan);
         plan.WaitForAssertion(() => Assert.Contains("Service Availed Successfully!", plan.Markup), Wait);
 
-        var core = Open<ZALRIVOCoreDialog>(ctx, 3);
-        core.WaitForAssertion(() => Assert.Contains("Harborline Foods", core.Markup), Wait);
+        var core = Open<ZALRIVOCoreDialog>(ctx, 3, plan);
+        core.WaitForAssertion(() => Assert.Contains("Harborline Foods", core.Find(".zalrivo-core-dialog").InnerHtml), Wait);
         ConfirmLastPage(core);
         core.WaitForAssertion(() => Assert.Contains("Service successfully availed!", core.Markup), Wait);
 
@@ -202,9 +214,9 @@ public class ServicesTests
         table.WaitForAssertion(() => Assert.Equal(10, table.FindAll("tbody tr").Count), Wait);
         Assert.Contains("ZALRIVO Core", table.Find("tbody tr").TextContent);
         table.Find(".search-input input").Change("core");
-        table.WaitForAssertion(() => Assert.Single(table.FindAll("tbody tr")), Wait);
+        table.WaitForAssertion(() => Assert.Contains("ZALRIVO Core", Assert.Single(table.FindAll("tbody tr")).TextContent), Wait);
         table.Find("tbody tr .view-icon").Click();
-        Assert.EndsWith("/Availed-Services/ZALRIVO Core", Uri.UnescapeDataString(ctx.Service<NavigationManager>().Uri));
+        table.WaitForAssertion(() => Assert.EndsWith("/Availed-Services/ZALRIVO Core", Uri.UnescapeDataString(ctx.Service<NavigationManager>().Uri)), Wait);
 
         table.Find(".search-input input").Change("");
         table.WaitForAssertion(() => Assert.Equal(10, table.FindAll("tbody tr").Count), Wait);
