@@ -60,7 +60,7 @@ public partial class AvailedServices
     private List<BreadcrumbItem> _items =
             [
                 new BreadcrumbItem("Availed Services", href: "#", disabled: true),
-                new BreadcrumbItem("Manage", href: "/all-as", disabled: false)
+                new BreadcrumbItem("Manage", href: "/service-table", disabled: false)
             ];
 
     protected override async Task OnInitializedAsync()
@@ -72,6 +72,7 @@ public partial class AvailedServices
         // BizId is set once here, and every later query reuses this same Paginated object, so all
         // paging and search stay scoped to this business.
         Paginated.BizId = (int.Parse(Bid));
+        Paginated.Take = RowsPerPage;
         
         var response = await availedServicesService.GetAllASPaginated(Paginated);
         TotalItems = response.Count;
