@@ -71,6 +71,9 @@ namespace RaldaTor.AuthPages.Components.Dialog.PaymentDialog
                 actions.CloseElement();
                 actions.CloseElement();
             }));
+            // Every caller opens this dialog while the payment dialog is still closing; a default
+            // focus would then be aimed at an element already gone ("Unable to focus an invalid element").
+            builder.AddComponentParameter(5, "DefaultFocus", DefaultFocus.None);
             builder.CloseComponent();
         }
     }
