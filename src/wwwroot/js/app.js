@@ -33,6 +33,11 @@ window.export_excel = function () {
 
 window.html2pdfInterop = {
     generatePdf: function (elementId, options) {
+        // html2pdf takes the margin as a number or as [top, left, bottom, right]; Helpers.GeneratePdf
+        // passes an object ({ top: 2 }), which html2pdf refuses ("Invalid margin array").
+        var m = options.margin;
+        if (m && typeof m === 'object' && !Array.isArray(m))
+            options.margin = [m.top || 0, m.left || 0, m.bottom || 0, m.right || 0];
         return html2pdf().set(options).from(document.getElementById(elementId)).save();
     }
 };
