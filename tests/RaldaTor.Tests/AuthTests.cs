@@ -157,7 +157,7 @@ public class AuthTests
         Assert.Contains("hide-forgot-pass", app.Markup);
 
         Field(app, "Verification Code").Change(data.Codes[Email]);
-        ClickButton(app, "Verify");
+        app.WaitForAssertion(() => ClickButton(app, "Verify"));
         app.WaitForAssertion(() => Assert.Contains("show-forgot-pass", app.Markup));
         Field(app, "New Password").Input("Fresh#2026");
         Field(app, "Confirm Password").Input("Fresh#2026");
