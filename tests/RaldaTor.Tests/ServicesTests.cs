@@ -324,6 +324,12 @@ public class ServicesTests
         Assert.Contains(text, page.Find("#comment-container").TextContent);
     }
 
+    /// <summary>Waits until the page's own hub connection has started.</summary>
+    private static void HubConnected<T>(IRenderedComponent<T> page) where T : IComponent
+        => page.WaitForAssertion(() => Assert.Equal(Microsoft.AspNetCore.SignalR.Client.HubConnectionState.Connected,
+            ((Microsoft.AspNetCore.SignalR.Client.HubConnection?)typeof(T).GetField("HubConnection", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)!
+                .GetValue(page.Instance))?.State), Wait);
+
     [Fact]
     public async Task ProjectAndCorePagesShowStatusTimelineAndCommentsThatReachOtherOpenPagesLive()
     {
@@ -347,7 +353,8 @@ public class ServicesTests
         var first = OpenProject();
         var second = OpenProject();
         Assert.Contains("Presentation", first.Find("#timelinePaper").TextContent);
-        await Task.Delay(500); // both pages' hub connections start
+        HubConnected(first);
+        HubConnected(second);
         Comment(first, "Please add our new branch.");
         await SeesLive(second, "Please add our new branch.");
         Assert.Contains("Please add our new branch.", OpenProject().Find("#comment-container").TextContent);
@@ -361,7 +368,8 @@ public class ServicesTests
         var core = OpenCore();
         var coreSecond = OpenCore();
         Assert.Contains("Initial draft presentation of the system:", core.Markup);
-        await Task.Delay(500);
+        HubConnected(core);
+        HubConnected(coreSecond);
         Comment(core, "When is the first meeting?");
         await SeesLive(coreSecond, "When is the first meeting?");
         Assert.Contains("When is the first meeting?", OpenCore().Find("#comment-container").TextContent);
