@@ -20,8 +20,9 @@ public class AuthTests
     private static IElement Field(IRenderedComponent<IComponent> cut, string label)
         => cut.FindAll("label").First(l => l.TextContent.Trim() == label).Closest(".mud-input-control")!.QuerySelector("input")!;
 
+    /// <summary>Clicks the button with that text once it is shown (a busy button shows another text).</summary>
     private static void ClickButton(IRenderedComponent<IComponent> cut, string text)
-        => cut.FindAll("button").First(b => b.TextContent.Trim() == text).Click();
+        => cut.WaitForAssertion(() => cut.FindAll("button").First(b => b.TextContent.Trim() == text).Click());
 
     /// <summary>Opens the right sidebar's Settings group and clicks one of its links.</summary>
     private static void Settings(IRenderedComponent<IComponent> cut, string link)
@@ -157,7 +158,7 @@ public class AuthTests
         Assert.Contains("hide-forgot-pass", app.Markup);
 
         Field(app, "Verification Code").Change(data.Codes[Email]);
-        app.WaitForAssertion(() => ClickButton(app, "Verify"));
+        ClickButton(app, "Verify");
         app.WaitForAssertion(() => Assert.Contains("show-forgot-pass", app.Markup));
         Field(app, "New Password").Input("Fresh#2026");
         Field(app, "Confirm Password").Input("Fresh#2026");
