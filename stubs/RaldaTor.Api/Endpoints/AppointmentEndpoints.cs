@@ -149,13 +149,6 @@ public static class AppointmentEndpoints
     private static IResult Answer(string status, int statusCode)
         => Results.Json(new AppointmentResponse { Status = status }, statusCode: statusCode);
 
-    /// <summary>A page of the list: Take 0 (the tables' first request) means the default 10.</summary>
-    public static List<T> Page<T>(this IEnumerable<T> items, int take, int skip)
-        => items.Skip(Math.Max(0, skip)).Take(take > 0 ? take : 10).ToList();
-
-    public static bool Matches(string? searchValue, params object?[] fields)
-        => string.IsNullOrWhiteSpace(searchValue)
-           || fields.Any(f => f?.ToString()?.Contains(searchValue.Trim(), StringComparison.OrdinalIgnoreCase) == true);
 }
 
 public partial class StubData
@@ -177,15 +170,12 @@ public partial class StubData
     {
         var found = Business(bizId, principal) == null ? new List<StoredAppointment>()
             : Appointments.Values.Where(a => a.BizId == bizId)
-                .Where(a => AppointmentEndpoints.Matches(search, a.Id, a.Type, a.BizConcern, a.Status, a.Date.ToString("MMMM dd yyyy")))
+                .Where(a => BackOfficePaging.Matches(search, a.Id, a.Type, a.BizConcern, a.Status, a.Date.ToString("MMMM dd yyyy")))
                 .OrderByDescending(a => a.Date).ThenByDescending(a => a.Start).ToList();
-        return new PaginatedTableResponse<GetAppointmentDTO>
-        {
-            Count = found.Count,
-            ResponseData = found.Page(take, skip).Select(a => AppointmentDTO(a)).ToList(),
-            // The free consultation is one per account.
-            FreeAvailable = !AppointmentsOf(principal.UserId()).Any(a => a.Type == AppointmentType.ZALRIVO && a.Status != ApprovalStatus.Canceled),
-        };
+        var page = BackOfficePaging.Page(found.Select(a => AppointmentDTO(a)), take, skip);
+        // The free consultation is one per account.
+        page.FreeAvailable = !AppointmentsOf(principal.UserId()).Any(a => a.Type == AppointmentType.ZALRIVO && a.Status != ApprovalStatus.Canceled);
+        return page;
     }
 
     /// <summary>

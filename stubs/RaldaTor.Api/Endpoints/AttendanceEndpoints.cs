@@ -85,9 +85,9 @@ public static class AttendanceEndpoints
         foreach (var (list, search, inPeriod) in periods)
         {
             attendance.MapGet(list, (int Take, int Skip, StubData data)
-                => Page(data.AttendanceList(inPeriod, null), Take, Skip)).RequireAuthorization(policy => policy.RequireRole(review));
+                => BackOfficePaging.Page(data.AttendanceList(inPeriod, null), Take, Skip)).RequireAuthorization(policy => policy.RequireRole(review));
             attendance.MapGet(search, (string? SearchValue, int Take, int Skip, StubData data)
-                => Page(data.AttendanceList(inPeriod, SearchValue), Take, Skip)).RequireAuthorization(policy => policy.RequireRole(review));
+                => BackOfficePaging.Page(data.AttendanceList(inPeriod, SearchValue), Take, Skip)).RequireAuthorization(policy => policy.RequireRole(review));
         }
 
         // Every record, from AttendanceDateStart to AttendanceDateEnd when given (written in the
@@ -96,11 +96,11 @@ public static class AttendanceEndpoints
         {
             var start = ParseDate(AttendanceDateStart);
             var end = ParseDate(AttendanceDateEnd);
-            return Page(data.AttendanceList(d => (start == null || d >= start.Value.Date) && (end == null || d <= end.Value.Date), EmployeeName), Take, Skip);
+            return BackOfficePaging.Page(data.AttendanceList(d => (start == null || d >= start.Value.Date) && (end == null || d <= end.Value.Date), EmployeeName), Take, Skip);
         }).RequireAuthorization(policy => policy.RequireRole(review));
 
         attendance.MapGet("search-all-attendance", (string? SearchValue, int Take, int Skip, StubData data)
-            => Page(data.AttendanceList(_ => true, SearchValue), Take, Skip)).RequireAuthorization(policy => policy.RequireRole(review));
+            => BackOfficePaging.Page(data.AttendanceList(_ => true, SearchValue), Take, Skip)).RequireAuthorization(policy => policy.RequireRole(review));
     }
 
     private static DateTime? ParseDate(string? value)
@@ -108,13 +108,6 @@ public static class AttendanceEndpoints
             : DateTime.TryParse(value, CultureInfo.CurrentCulture, DateTimeStyles.None, out var date) ? date
             : DateTime.TryParse(value, CultureInfo.InvariantCulture, DateTimeStyles.None, out date) ? date
             : null;
-
-    /// <summary>One page of records; Take 0 (the pages' first request) gives the table's first page of 10.</summary>
-    private static PaginatedTableResponse<GetAttendanceDTO> Page(List<GetAttendanceDTO> records, int take, int skip) => new()
-    {
-        Count = records.Count,
-        ResponseData = records.Skip(Math.Max(skip, 0)).Take(take > 0 ? take : 10).ToList(),
-    };
 }
 
 public partial class StubData

@@ -213,9 +213,9 @@ public partial class StubData
         var found = Business(bizId, principal) == null ? new List<GetAllZALRIVOInvoiceDTO>()
             : Invoices.Values.Where(i => i.BizId == bizId).OrderByDescending(i => i.Id)
                 .Select(i => (Row: new GetAllZALRIVOInvoiceDTO { Id = i.Id, DateCreated = i.DateCreated, TotalAmount = i.Total, PaymentApproval = LastPayment(i.Id)?.Status ?? ApprovalStatus.Pending }, Items: string.Join(" ", i.Items.Select(item => item.Description))))
-                .Where(i => AppointmentEndpoints.Matches(search, i.Row.Id, i.Row.PaymentApproval, i.Row.TotalAmount, i.Row.DateCreated.ToString("MMMM dd, yyyy"), i.Items))
+                .Where(i => BackOfficePaging.Matches(search, i.Row.Id, i.Row.PaymentApproval, i.Row.TotalAmount, i.Row.DateCreated.ToString("MMMM dd, yyyy"), i.Items))
                 .Select(i => i.Row).ToList();
-        return new PaginatedTableResponse<GetAllZALRIVOInvoiceDTO> { Count = found.Count, ResponseData = found.Page(take, skip) };
+        return BackOfficePaging.Page(found, take, skip);
     }
 
     public PaginatedTableResponse<GetAllPaymentsDTO> PaymentPage(int bizId, ClaimsPrincipal principal, int take, int skip, ApprovalStatus? status, string? search)
@@ -231,8 +231,8 @@ public partial class StubData
                     UserAvailedService = ServiceInvoice(p.AvailedServiceId)?.AvailedService,
                     ZALRIVOPaymentCarousel = p.Receipts.Select(url => new GetPaymentCarouselDTO { PaymentImageUrl = url }).ToList(),
                 })
-                .Where(p => AppointmentEndpoints.Matches(search, p.RefNo, p.ApprovalStatus, p.BankType, p.ZALRIVOAppointment?.BizConcern, p.ZALRIVOAppointment?.AppointmentType, p.UserAvailedService?.AvailedService))
+                .Where(p => BackOfficePaging.Matches(search, p.RefNo, p.ApprovalStatus, p.BankType, p.ZALRIVOAppointment?.BizConcern, p.ZALRIVOAppointment?.AppointmentType, p.UserAvailedService?.AvailedService))
                 .ToList();
-        return new PaginatedTableResponse<GetAllPaymentsDTO> { Count = found.Count, ResponseData = found.Page(take, skip) };
+        return BackOfficePaging.Page(found, take, skip);
     }
 }

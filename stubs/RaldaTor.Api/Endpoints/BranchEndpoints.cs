@@ -49,15 +49,8 @@ public static class BranchEndpoints
             }
         });
 
-        branch.MapGet("all-branch-paginated", (int Take, int Skip, StubData data) =>
-        {
-            var all = data.BranchList(null);
-            return new PaginatedTableResponse<GetBranchDTO>
-            {
-                Count = all.Count,
-                ResponseData = all.Skip(Math.Max(Skip, 0)).Take(Take > 0 ? Take : 10).ToList(),
-            };
-        });
+        branch.MapGet("all-branch-paginated", (int Take, int Skip, StubData data)
+            => BackOfficePaging.Page(data.BranchList(null), Take, Skip));
 
         // The client sends no Take or Skip here: every match comes back.
         branch.MapGet("search-branch", (string? SearchValue, StubData data) =>
