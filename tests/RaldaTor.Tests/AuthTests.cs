@@ -9,6 +9,8 @@ using RaldaTor.Api;
 using RaldaTor.AuthPages.Components.RightSidebar;
 using RaldaTor.Layout;
 using RaldaTor.Services.ClientAuthService;
+using RaldaTor.Services.ClientBusinessService;
+using RaldaTor.Shared.DTOs.BizDTO;
 
 namespace RaldaTor.Tests;
 
@@ -29,6 +31,16 @@ public class AuthTests
     {
         cut.Find("button[aria-label='Toggle Settings']").Click();
         cut.WaitForAssertion(() => cut.FindAll(".mud-nav-link").First(a => a.TextContent.Trim() == link).Click());
+    }
+
+    /// <summary>Fills the sign-up's required user details but the first name.</summary>
+    private static void FillUserDetails(IRenderedComponent<IComponent> cut, string lastName)
+    {
+        Field(cut, "Last Name").Change(lastName);
+        Field(cut, "Address").Change("1 Sample Street");
+        Field(cut, "City").Change("Quezon City");
+        Field(cut, "Region").Change("Luzon");
+        Field(cut, "Phone No.").Change("+63900000000");
     }
 
     private static bool HasPassword(StubData data, string email, string password)
@@ -73,8 +85,7 @@ public class AuthTests
         app.WaitForAssertion(() => Field(app, "Verification Code").Input(data.Codes[email]));
         ClickButton(app, "VERIFY");
         app.WaitForAssertion(() => Field(app, "First Name").Change("Nina"));
-        Field(app, "Last Name").Change("Reyes");
-        Field(app, "Phone No.").Change("+63900000000");
+        FillUserDetails(app, "Reyes");
         Field(app, "Password").Input("Nina#2026");
         Field(app, "Confirm Password").Input("Nina#2026");
         ClickButton(app, "NEXT");
@@ -120,6 +131,12 @@ public class AuthTests
         ClickButton(register, "VERIFY");
         register.WaitForAssertion(() => Field(register, "Password").Input("Other#2026"));
         Field(register, "Confirm Password").Input("Other#2026");
+        // The user details CUserDetails marks Required are enforced before the business step.
+        ClickButton(register, "NEXT");
+        register.WaitForAssertion(() => Assert.Equal(6, register.FindAll(".mud-input-helper-text.mud-input-error").Count(e => e.TextContent.Trim() == "Required")));
+        Assert.DoesNotContain(register.FindAll("label"), l => l.TextContent.Trim() == "Company Name");
+        Field(register, "First Name").Change("Other");
+        FillUserDetails(register, "Client");
         ClickButton(register, "NEXT");
         register.WaitForAssertion(() => ClickButton(register, "SIGN UP"));
         register.WaitForAssertion(() => Assert.Contains("Email already exists.", register.Markup));
@@ -215,7 +232,12 @@ public class AuthTests
     [Fact]
     public async Task LogoutReturnsToLoginAndHidesTheClientPages()
     {
-        await using var ctx = await AppAt("/dashboard", c => c.SignInAsClient());
+        await using var ctx = await AppAt("/dashboard", async c =>
+        {
+            var user = await c.SignInAsClient();
+            var biz = c.Stub.Data<StubData>().AddBusiness(user.Id, new RegisterBizDTO { BusinessName = "Cleo Bakery" });
+            await c.Service<IClientBusinessServices>().AddBizLocal(new GetBizDTO { Id = biz.Id, BusinessName = "Cleo Bakery" });
+        });
         var app = ctx.Render<App>();
         app.WaitForAssertion(() => Assert.Contains("Cleo Client", app.Markup));
         Settings(app, "Logout");
@@ -228,6 +250,15 @@ public class AuthTests
         app.WaitForAssertion(() => Assert.DoesNotContain("SIGN IN", app.Markup));
         Assert.DoesNotContain("WELCOME", app.Markup);
         Assert.DoesNotContain("Logout", app.Markup);
+
+        // The next client to sign in on this browser chooses a business of their own.
+        ctx.AddClient("other@raldator.test");
+        nav.NavigateTo("/login");
+        app.WaitForAssertion(() => Field(app, "Email").Input("other@raldator.test"));
+        Field(app, "Password").Input("Client#2026");
+        ClickButton(app, "SIGN IN");
+        app.WaitForAssertion(() => Assert.EndsWith("/business-selection", nav.Uri));
+        Assert.Null(await ctx.Service<ILocalStorageService>().GetItemAsStringAsync("BizId"));
     }
 
     [Fact]

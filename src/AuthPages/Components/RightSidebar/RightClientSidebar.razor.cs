@@ -3,6 +3,7 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;
 using MudBlazor;
 using RaldaTor.Services.ClientAuthService;
+using RaldaTor.Services.ClientBusinessService;
 using RaldaTor.Shared.DTOs.AuthDTO;
 
 namespace RaldaTor.AuthPages.Components.RightSidebar
@@ -28,6 +29,9 @@ namespace RaldaTor.AuthPages.Components.RightSidebar
 
         [Inject]
         private IClientAuthService ClientAuthService { get; set; }
+
+        [Inject]
+        private IClientBusinessServices BizService { get; set; }
 
         private EditProfileDTO dbUser { get; set; } = new EditProfileDTO();
         private string UserRole { get; set; }
@@ -97,6 +101,7 @@ namespace RaldaTor.AuthPages.Components.RightSidebar
             // message.
             if(result == "success")
             {
+                await BizService.RemoveBizLocal();
                 await AuthStateProvider.GetAuthenticationStateAsync();
                 NavigationManager.NavigateTo("/login");
             }

@@ -216,6 +216,7 @@ namespace RaldaTor.AuthPages.Dashboard.Businesses
             var result = await ClientAuthService.Logout();
             if (result == "success")
             {
+                await bizService.RemoveBizLocal();
                 // The auth state is queried again before going to the login page.
                 await AuthStateProvider.GetAuthenticationStateAsync();
                 NavigationManager.NavigateTo("/login");
