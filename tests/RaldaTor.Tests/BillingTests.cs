@@ -269,6 +269,16 @@ public class BillingTests
         Assert.Contains(ctx.JSInterop.Invocations, i => i.Identifier == "html2pdfInterop.generatePdf");
     }
 
+    [Fact]
+    public async Task AnUnknownInvoiceShowsPageNotFound()
+    {
+        await using var ctx = new ClientContext();
+        await SignInWithBusiness(ctx);
+        ctx.Service<NavigationManager>().NavigateTo("/invoice/999999");
+        var app = ctx.Render<App>();
+        app.WaitForAssertion(() => Assert.Contains("Page not found.", app.Markup), TimeSpan.FromSeconds(10));
+    }
+
     /// <summary>Pays an appointment's invoice through the client's service, as the payment dialog does after uploading the receipt.</summary>
     private static async Task<int> Pay(ClientContext ctx, StoredAppointment appointment, string refNo)
         => await ctx.Service<RaldaTor.Services.ClientRaldaTor.ClientZALRIVOPaymentServices.IClientZALRIVOPaymentService>().CreatePayment(new RaldaTor.Shared.DTOs.ZALRIVOPaymentDTO.CreatePaymentDTO
@@ -298,6 +308,8 @@ public class BillingTests
         app.Find("tbody tr").QuerySelectorAll("button")[0].Click();
         app.WaitForAssertion(() => Assert.Contains("Receipt is unreadable", app.Find("#pdf-content").TextContent));
         Assert.Contains("Hiring", app.Find("#pdf-content").TextContent);
+        var logo = app.Find("#pdf-content img").GetAttribute("src")!;
+        Assert.Equal(System.Net.HttpStatusCode.OK, (await ctx.Stub.CreateClient().GetAsync(logo.TrimStart('.', '/'))).StatusCode);
         Button(app, "Download").Click();
         Assert.Contains(ctx.JSInterop.Invocations, i => i.Identifier == "html2pdfInterop.generatePdf" && (string?)i.Arguments[0] == "pdf-content");
 

@@ -54,10 +54,10 @@ public static class BillingEndpoints
     {
         var invoice = app.MapGroup("api/sbcinvoice").RequireAuthorization();
 
-        // An invoice that is not the caller's answers JSON null, which the invoice page shows as nothing.
+        // An invoice that is not the caller's answers JSON null, which the invoice page shows as "Page not found."
         invoice.MapGet("get-invoice", (int BizId, int InvoiceId, ClaimsPrincipal principal, StubData data)
             => data.Business(BizId, principal) != null && data.Invoices.TryGetValue(InvoiceId, out var found) && found.BizId == BizId
-                ? Results.Ok(data.InvoiceDTO(found)) : Results.Json<GetZALRIVOInvoiceDTO?>(null));
+                ? Results.Ok(data.InvoiceDTO(found)) : Results.Text("null", "application/json"));
 
         invoice.MapGet("get-paginated-invoice", (int BizId, int Skip, int Take, ClaimsPrincipal principal, StubData data)
             => data.InvoicePage(BizId, principal, Take, Skip, null));

@@ -28,7 +28,7 @@ namespace RaldaTor.AuthPages.Components.Dialog.PaymentDialog
 
         private const string CompanyName = "Example Consulting Co.";
         private const string CompanyAddress = "Unit 100 Example Bldg., <br>\nExample Ave., Example City<br>\n0900 000 0000";
-        private const string LogoSource = "./images/ZALRIVOLogo/ZALRIVO_LOGO.png";
+        private const string LogoSource = "./images/ZALRIVOLogo/ZALRIVO_Logo.png";
         private const string DividerStyle = "border-bottom: 1px solid #738CAF";
         private const string LabelStyle = "color: #929FAD!important; white-space: nowrap;";
         private const string ParagraphStyle = "text-align: justify; white-space: pre-wrap;  text-indent: 1rem;";
