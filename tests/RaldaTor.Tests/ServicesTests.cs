@@ -213,6 +213,9 @@ public class ServicesTests
         var table = ctx.RenderWithProviders<RaldaTor.AuthPages.Dashboard.ZALRIVOTable.AvailedServices>();
         table.WaitForAssertion(() => Assert.Equal(10, table.FindAll("tbody tr").Count), Wait);
         Assert.Contains("ZALRIVO Core", table.Find("tbody tr").TextContent);
+        // Only a service whose output is the project page shows its timeline step over its status.
+        Assert.Contains("Accepted", table.Find("tbody tr").TextContent);
+        Assert.All(table.FindAll("tbody tr").Skip(1), row => Assert.Contains("APPROVED", row.TextContent));
         table.Find(".search-input input").Change("core");
         table.WaitForAssertion(() => Assert.Contains("ZALRIVO Core", Assert.Single(table.FindAll("tbody tr")).TextContent), Wait);
         table.Find("tbody tr .view-icon").Click();
@@ -242,7 +245,10 @@ public class ServicesTests
         Assert.Contains("Welcome to Business Plan", plan.Markup);
     }
 
-    /// <summary>Avails the Company Profile through the client's service, as the wizard does.</summary>
+    /// <summary>
+    /// Avails the Company Profile through the client's service, as the wizard does for a business
+    /// without products: it sends no product list.
+    /// </summary>
     private static async Task<StoredAvailed> AvailCompanyProfile(ClientContext ctx)
     {
         var bizId = (await Business(ctx)).Id;
@@ -250,10 +256,19 @@ public class ServicesTests
         {
             BizId = bizId,
             ServiceId = 1,
-            RegisterBizDTO = new RegisterBizDTO { BusinessName = "Harborline Foods", Mission = "Feed the coast.", Vision = "Every town fed." },
+            RegisterBizDTO = new RegisterBizDTO { BusinessName = "Harborline Foods", Mission = "Feed the coast.", Vision = "Every town fed.", CompanyProductOrServices = null! },
         }));
         return Only(ctx);
     }
+
+    /// <summary>Pays an availed service's invoice through the client's payment service, as the payment dialog does.</summary>
+    private static async Task Pay(ClientContext ctx, StoredAvailed availed)
+        => Assert.NotEqual(0, await ctx.Service<RaldaTor.Services.ClientRaldaTor.ClientZALRIVOPaymentServices.IClientZALRIVOPaymentService>().CreatePayment(
+            new RaldaTor.Shared.DTOs.ZALRIVOPaymentDTO.CreatePaymentDTO
+            {
+                AvailedServiceId = availed.Id, InvoiceId = ctx.Stub.Data<StubData>().ToDto(availed).Invoice!.Id, BankType = BankType.BPI,
+                Amount = (float)availed.Service.Price, RefNo = "445566", PaymentImgs = { "/api/BlobStorage/files/445566/receipt.png" },
+            }));
 
     private static IRenderedComponent<ContainerFragment> RenderResult(ClientContext ctx)
     {
@@ -271,12 +286,12 @@ public class ServicesTests
     {
         await using var ctx = await ClientWithBusiness();
         var availed = await AvailCompanyProfile(ctx);
-        availed.Status = DocumentServiceStatus.PAID;
+        await Pay(ctx, availed);
         var http = ctx.Service<HttpClient>();
 
         var page = RenderResult(ctx);
-        var preview = page.Find("iframe").GetAttribute("src")!;
-        Assert.Contains("Feed the coast.", await http.GetStringAsync(preview.Replace("?embed", "")));
+        var preview = page.Find("iframe").GetAttribute("src")!.Replace("?embed", "");
+        Assert.Contains("Feed the coast.", await http.GetStringAsync(preview));
         var pdf = await http.GetAsync(Manage(page, 3).GetAttribute("href"));
         Assert.Equal("application/pdf", pdf.Content.Headers.ContentType!.MediaType);
         Assert.StartsWith("%PDF", await pdf.Content.ReadAsStringAsync());
@@ -288,9 +303,10 @@ public class ServicesTests
             page.Find(".mud-dialog textarea").Input($"Change {revision}");
             page.FindAll(".mud-dialog button").Single(b => b.TextContent.Trim() == "Confirm").Click();
             page.WaitForAssertion(() => Assert.Equal(revision, availed.Revisions), Wait);
-            Assert.Equal(DocumentServiceStatus.FOR_REVISION, availed.Status);
-            availed.Status = DocumentServiceStatus.PAID; // the revised profile is delivered
             page = RenderResult(ctx);
+            // The revised profile is delivered: issued again with the note, for approval or another revision.
+            Assert.False(Manage(page, 2).HasAttribute("disabled"));
+            Assert.Contains($"Change {revision}", await http.GetStringAsync(preview));
         }
         Assert.Equal(["Change 1", "Change 2"], availed.RevisionDetails);
         Manage(page, 2).Click();
@@ -357,7 +373,9 @@ public class ServicesTests
         HubConnected(second);
         Comment(first, "Please add our new branch.");
         await SeesLive(second, "Please add our new branch.");
-        Assert.Contains("Please add our new branch.", OpenProject().Find("#comment-container").TextContent);
+        var reloaded = OpenProject().Find("#comment-container").TextContent;
+        Assert.Contains("Please add our new branch.", reloaded);
+        Assert.Matches(@"\d+ seconds ago|just now|\d+ minutes ago", reloaded);
 
         IRenderedComponent<RaldaTor.AuthPages.Dashboard.ServicesPage.ZALRIVOCoreOutput> OpenCore()
         {
@@ -368,6 +386,8 @@ public class ServicesTests
         var core = OpenCore();
         var coreSecond = OpenCore();
         Assert.Contains("Initial draft presentation of the system:", core.Markup);
+        foreach (var image in core.FindAll("img").Select(i => i.GetAttribute("src")!).Where(src => src.Contains("project-status-asset")))
+            Assert.Equal(System.Net.HttpStatusCode.OK, (await ctx.Service<HttpClient>().GetAsync(image.TrimStart('.', '/'))).StatusCode);
         HubConnected(core);
         HubConnected(coreSecond);
         Comment(core, "When is the first meeting?");
@@ -380,9 +400,16 @@ public class ServicesTests
     {
         await using var ctx = await ClientWithBusiness();
         var data = ctx.Stub.Data<StubData>();
-        Assert.Equal(1, data.Avail(await Business(ctx), 4, new RegisterBizDTO { BusinessName = "Harborline Foods" }, 5, 5, 3));
+        Assert.Equal(1, data.Avail(await Business(ctx), 4, new RegisterBizDTO
+        {
+            BusinessName = "Harborline Foods", Objectives = "Ten franchised stalls by 2028.",
+            BizFranchise = new CreateFranchiseDevelopmentDTO { TermOfFranchise = "Five years", RoyaltyFee = 5 },
+        }, 5, 5, 3));
         var availed = Only(ctx);
-        availed.Status = DocumentServiceStatus.PAID;
+        await Pay(ctx, availed);
+        var http = ctx.Service<HttpClient>();
+        async Task<string> Preview(IRenderedComponent<ContainerFragment> page)
+            => await http.GetStringAsync(page.Find("iframe").GetAttribute("src")!.Replace("?embed", ""));
 
         IRenderedComponent<ContainerFragment> Open()
         {
@@ -397,21 +424,25 @@ public class ServicesTests
         }
         var page = Open();
         Assert.Equal("Business Strategy Plan preview", page.Find("iframe").GetAttribute("title"));
+        Assert.Contains("Objectives: Ten franchised stalls by 2028.", await Preview(page));
         page.Find(".mud-select .mud-input-control").Click();
-        page.WaitForAssertion(() => page.FindAll(".mud-list-item").First(i => i.TextContent.Contains("Operations Manual Internal")).Click(), Wait);
-        page.WaitForAssertion(() => Assert.Equal("Operations Manual Internal preview", page.Find("iframe").GetAttribute("title")), Wait);
+        page.WaitForAssertion(() => page.FindAll(".mud-list-item").First(i => i.TextContent.Contains("Franchise Agreement")).Click(), Wait);
+        page.WaitForAssertion(() => Assert.Equal("Franchise Agreement preview", page.Find("iframe").GetAttribute("title")), Wait);
+        Assert.Contains("Term of franchise: Five years", await Preview(page));
+        Assert.Contains("Royalty fee: 5", await Preview(page));
 
         Manage(page, 2).Click();
         page.WaitForAssertion(() => page.Find(".mud-dialog textarea").Input("Add the Visayas branches."), Wait);
         page.FindAll(".mud-dialog button").Single(b => b.TextContent.Trim() == "Confirm").Click();
-        page.WaitForAssertion(() => Assert.Equal(DocumentServiceStatus.FOR_REVISION, availed.Status), Wait);
-        Assert.Equal(["Add the Visayas branches."], availed.RevisionDetails);
+        page.WaitForAssertion(() => Assert.Equal(["Add the Visayas branches."], availed.RevisionDetails), Wait);
 
-        availed.Status = DocumentServiceStatus.PAID; // the revised documents are delivered
         page = Open();
+        Assert.Contains("Revision 1: Add the Visayas branches.", await Preview(page));
         Manage(page, 1).Click();
         page.WaitForAssertion(() => page.FindAll(".mud-dialog button").Single(b => b.TextContent.Trim() == "Approve").Click(), Wait);
         page.WaitForAssertion(() => Assert.Equal(DocumentServiceStatus.APPROVED, availed.Status), Wait);
+        var pdf = await http.GetAsync(Manage(Open(), 3).GetAttribute("href"));
+        Assert.StartsWith("%PDF", await pdf.Content.ReadAsStringAsync());
     }
 
     [Fact]
@@ -446,12 +477,9 @@ public class ServicesTests
         Assert.Single(ctx.Stub.Data<StubData>().Availed);
 
         var revise = new RaldaTor.Shared.DTOs.ZALRIVOServiceDTO.UpdateStatusDTO { ServiceItemId = availed.Id, Status = DocumentServiceStatus.FOR_REVISION, ServiceName = "Company Profile" };
+        await Pay(ctx, availed);
         for (var revision = 0; revision < 2; revision++)
-        {
-            availed.Status = DocumentServiceStatus.PAID;
             Assert.Equal(1, await ctx.Service<IClientCompanyProfileService>().UpdateStatus(revise));
-        }
-        availed.Status = DocumentServiceStatus.PAID;
         Assert.Equal(2, await ctx.Service<IClientCompanyProfileService>().UpdateStatus(revise));
         Assert.Equal(2, availed.Revisions);
     }

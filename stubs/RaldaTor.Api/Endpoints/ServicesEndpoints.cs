@@ -1,7 +1,8 @@
 // Stand-in for the back-end's offered-services API: the catalogue (Data/offered-services.json),
 // availing a service (company profile, business plan, ZALRIVO Core), the client's availed
-// services, their outputs and comments, and the SignalR hub that pushes new comments. Not the
-// real server; everything is kept in memory.
+// services, their outputs and comments, and the SignalR hub that pushes new comments. It stands in
+// for the staff's work too: outputs are built from what was entered, and a revision is delivered
+// at once. Not the real server; everything is kept in memory.
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.SignalR;
 using RaldaTor.Shared.DTOs.BizDTO;
@@ -15,6 +16,7 @@ using RaldaTor.Shared.DTOs.ZALRIVOServiceDTO.ZALRIVOCoreDTO;
 using RaldaTor.Shared.Enum;
 using RaldaTor.Shared.Response;
 using System.Collections.Concurrent;
+using System.Globalization;
 using System.Net;
 using System.Security.Claims;
 using System.Text;
@@ -107,10 +109,7 @@ public static class ServicesEndpoints
 
         // The profile built from what was entered: a page for the preview, a PDF once paid for.
         app.MapGet("api/companyprofile/view/{key:guid}", (Guid key, StubData data)
-            => data.Availed.Values.FirstOrDefault(a => a.FileKey == key) is { } availed
-                ? Results.Content("<html><body style=\"font-family:sans-serif;padding:40px\">" + string.Concat(ProfileLines(availed)
-                    .Select((line, i) => i == 0 ? $"<h1>{WebUtility.HtmlEncode(line)}</h1>" : $"<p>{WebUtility.HtmlEncode(line)}</p>")) + "</body></html>", "text/html")
-                : Results.NotFound());
+            => data.Availed.Values.FirstOrDefault(a => a.FileKey == key) is { } availed ? Page(ProfileLines(availed)) : Results.NotFound());
 
         app.MapGet("api/companyprofile/pdf/{key:guid}", (Guid key, StubData data)
             => data.Availed.Values.FirstOrDefault(a => a.FileKey == key) is { Paid: true } availed
@@ -118,7 +117,8 @@ public static class ServicesEndpoints
                 : Results.NotFound());
 
         // Approve or ask for a revision of a paid output: 1 done, 0 not found or not paid yet,
-        // 2 no revisions left (two per service).
+        // 2 no revisions left (two per service). Standing in for the staff's work, a revision is
+        // delivered at once: the output is issued again with the note in it, and is PAID again.
         app.MapPut("api/companyprofile", (UpdateStatusDTO request, ClaimsPrincipal user, StubData data) =>
         {
             if (!data.Availed.TryGetValue(request.ServiceItemId, out var availed) || availed.OwnerId != user.UserId()
@@ -132,7 +132,7 @@ public static class ServicesEndpoints
                 availed.RevisionDetails.Add(request.RevisionDetails);
             }
             availed.Revisions++;
-            availed.Status = request.Status;
+            availed.Status = request.Status == DocumentServiceStatus.FOR_REVISION ? DocumentServiceStatus.PAID : request.Status;
             return Results.Text("1");
         }).RequireAuthorization();
 
@@ -145,18 +145,36 @@ public static class ServicesEndpoints
             => data.Page(data.AvailedOf(bizId, user).Where(a => string.IsNullOrWhiteSpace(searchValue)
                 || $"{a.Id} {a.AvailedService} {a.Email} {a.FullName} {a.Status}".Contains(searchValue.Trim(), StringComparison.OrdinalIgnoreCase)), take, skip));
 
-        // A retainer's documents, for the business's latest availing of that service.
+        // A retainer's documents, for the business's latest availing of that service: a page for
+        // each preview, and its PDF once paid for.
         availedServices.MapGet("availed-service-output", (string serviceName, int bizId, ClaimsPrincipal user, StubData data) =>
         {
             if (data.Business(bizId, user) is not { } biz || data.LatestAvailed(bizId, serviceName) is not { } availed)
                 return Results.NotFound();
+            string Link(string document) => $"/api/availedservices/document/{availed.FileKey}/{document}";
+            string FileUrl(string document) => availed.Paid ? Link(document) + "/pdf" : string.Empty;
             return Results.Ok(new GetZALRIVOServiceOutput
             {
                 AvailedServicesDTO = data.ToDto(availed),
                 BusinessName = biz.As<GetBizDTO>().BusinessName ?? string.Empty,
                 RevisionCount = availed.Revisions,
+                BizPlanFileLink = Link("BizPlan"), BizPlanFileUrl = FileUrl("BizPlan"),
+                BizOpsInternalLink = Link("BizOpsInternal"), BizOpsInternalUrl = FileUrl("BizOpsInternal"),
+                BizOpsFranchiseeLink = Link("BizOpsFranchisee"), BizOpsFranchiseeUrl = FileUrl("BizOpsFranchisee"),
+                FranchiseAgreementLink = Link("FranchiseAgreement"), FranchiseAgreementUrl = FileUrl("FranchiseAgreement"),
+                FranchiseProposalLink = Link("FranchiseProposal"), FranchiseProposalUrl = FileUrl("FranchiseProposal"),
             });
         });
+
+        // The page asks for a document's preview with HEAD before it shows it.
+        app.MapMethods("api/availedservices/document/{key:guid}/{document}", ["GET", "HEAD"], (Guid key, string document, StubData data)
+            => data.Availed.Values.FirstOrDefault(a => a.FileKey == key) is { } availed && Documents.ContainsKey(document)
+                ? Page(DocumentLines(availed, document)) : Results.NotFound());
+
+        app.MapGet("api/availedservices/document/{key:guid}/{document}/pdf", (Guid key, string document, StubData data)
+            => data.Availed.Values.FirstOrDefault(a => a.FileKey == key) is { Paid: true } availed && Documents.ContainsKey(document)
+                ? Results.File(Pdf(DocumentLines(availed, document)), "application/pdf", $"{document}.pdf")
+                : Results.NotFound());
 
         app.MapGet("api/sbccore/get-zalrivo-core-output/{bizId:int}", (int bizId, ClaimsPrincipal user, StubData data) =>
         {
@@ -218,7 +236,49 @@ public static class ServicesEndpoints
             yield return $"Team: {member.Name} {member.MemberProfile}".TrimEnd();
         foreach (var award in d.CompanyAwards)
             yield return $"Award: {award.Title} {award.Details}".TrimEnd();
+        foreach (var line in RevisionLines(availed))
+            yield return line;
     }
+
+    private static IEnumerable<string> RevisionLines(StoredAvailed availed)
+        => availed.RevisionDetails.Select((note, i) => $"Revision {i + 1}: {note}");
+
+    /// <summary>A retainer's documents by the names of their links, each with what it is built from.</summary>
+    private static readonly Dictionary<string, (string Title, Func<RegisterBizDTO, (string Label, object Value)[]> Fields)> Documents = new()
+    {
+        ["BizPlan"] = ("Business Strategy Plan", d => [("Objectives", d.Objectives), ("Long-term goal", d.LongTermGoal), ("Mission", d.Mission),
+            ("Vision", d.Vision), ("Target market", d.TargetMarket), ("Market size", d.MarketSize), ("Competitors", d.Competitors),
+            ("Strengths", d.Strengths), ("Weaknesses", d.Weaknesses), ("Opportunities", d.Opportunities), ("Threats", d.Threats)]),
+        ["BizOpsInternal"] = ("Operations Manual Internal", d => [("Inventory process", d.BizOperationDTO.InventoryProcess),
+            ("Pricing strategy", d.BizOperationDTO.PricingStrategy), ("Sales strategy", d.BizOperationDTO.SalesStrategy),
+            ("Promotion", d.BizOperationDTO.Promotion), ("Product menu", string.Join(", ", d.BizOperationDTO.ProductMenu)),
+            ("Permits", string.Join(", ", d.BizOperationDTO.BizPermit)),
+            ("Manpower", string.Join(", ", d.BizOperationDTO.Manpowers.Select(m => $"{m.NumberOfEmployees} {m.Position}".Trim())))]),
+        ["BizOpsFranchisee"] = ("Operations Manual Franchisee", d => [("Product menu", string.Join(", ", d.BizOperationDTO.ProductMenu)),
+            ("Inventory process", d.BizOperationDTO.InventoryProcess), ("Pricing strategy", d.BizOperationDTO.PricingStrategy),
+            ("Promotion", d.BizOperationDTO.Promotion), ("Franchise inclusions", d.BizFranchise.FranchiseInclusions)]),
+        ["FranchiseAgreement"] = ("Franchise Agreement", d => [("Term of franchise", d.BizFranchise.TermOfFranchise),
+            ("Term of renewal", d.BizFranchise.TermOfRenewal), ("Franchise fee", d.BizFranchise.FranchiseFee), ("Royalty fee", d.BizFranchise.RoyaltyFee),
+            ("Renewal fee", d.BizFranchise.RenewalFee), ("Reservation fee", d.BizFranchise.ReservationFee), ("Down payment", d.BizFranchise.DownPayment)]),
+        ["FranchiseProposal"] = ("Franchise Proposal", d => [("Franchise inclusions", d.BizFranchise.FranchiseInclusions),
+            ("Franchise fee", d.BizFranchise.FranchiseFee), ("Down payment", d.BizFranchise.DownPayment), ("Initial capital", d.BizFinancial.InitialCapital),
+            ("Monthly gross sales", d.BizFinancial.MonthlyGrossSales), ("Monthly net income", d.BizFinancial.MonthlyNetIncome),
+            ("Annual net profit", d.BizFinancial.AnnualNetProfit)]),
+    };
+
+    /// <summary>The business and the document's title, each field that was entered, then the revisions asked.</summary>
+    private static IEnumerable<string> DocumentLines(StoredAvailed availed, string document)
+    {
+        var (title, fields) = Documents[document];
+        return fields(availed.Details).Select(f => (f.Label, Text: Convert.ToString(f.Value, CultureInfo.InvariantCulture)))
+            .Where(f => f.Text is not ("" or "0")).Select(f => $"{f.Label}: {f.Text}")
+            .Prepend($"{availed.Details.BusinessName}: {title}").Concat(RevisionLines(availed));
+    }
+
+    /// <summary>An output's page: its first line as the heading, each other line a paragraph.</summary>
+    private static IResult Page(IEnumerable<string> lines)
+        => Results.Content("<html><body style=\"font-family:sans-serif;padding:40px\">" + string.Concat(lines
+            .Select((line, i) => i == 0 ? $"<h1>{WebUtility.HtmlEncode(line)}</h1>" : $"<p>{WebUtility.HtmlEncode(line)}</p>")) + "</body></html>", "text/html");
 
     /// <summary>A one-page PDF with each line as a line of text.</summary>
     private static byte[] Pdf(IEnumerable<string> lines)
@@ -254,7 +314,9 @@ public static class ServicesEndpoints
     {
         if (string.IsNullOrWhiteSpace(comment) || !data.Availed.TryGetValue(availedId, out var availed) || availed.OwnerId != user.UserId())
             return 0;
-        var stored = new GetCommentsDTO { SenderId = user.UserId(), CommentMessage = comment, DateCreated = DateTime.Now };
+        // In Manila time, as the client reads comment times (Helpers.GetTimeElapsed).
+        var stored = new GetCommentsDTO { SenderId = user.UserId(), CommentMessage = comment,
+            DateCreated = TimeZoneInfo.ConvertTimeFromUtc(DateTime.UtcNow, TimeZoneInfo.FindSystemTimeZoneById("Asia/Manila")) };
         lock (availed.Comments)
             availed.Comments.Add(stored);
         await hub.Clients.All.SendAsync("ReceiveMessage", new GetCommentDTO
@@ -283,6 +345,10 @@ public partial class StubData
     {
         if (biz == null || string.IsNullOrWhiteSpace(details.BusinessName))
             return missing;
+        // The client sends no list where the business has none (a business without products).
+        details.CompanyProductOrServices ??= [];
+        details.TeamMember ??= [];
+        details.CompanyAwards ??= [];
         if (OfferedServices.FirstOrDefault(s => s.Id == serviceId && s.IsActive) is not { } service)
             return notOffered;
         if (Availed.Values.Any(a => a.BizId == biz.Id && a.Service.Id == serviceId && a.Status != DocumentServiceStatus.APPROVED))
@@ -297,7 +363,9 @@ public partial class StubData
             // The request is taken on at once: its output (still unpaid) can be opened.
             Status = DocumentServiceStatus.Accepted,
         };
-        availed.Progress.Add(new GetZALRIVOProjectStatusItemDTO { Id = 1, TimelineItemId = ProjectTimeline[0].Id, DateCompletion = availed.AvailedDate });
+        // Only a service whose output is the project page (as AvailedServices routes them) has a timeline.
+        if (service.Name != "Company Profile" && service.ServiceType != ServiceType.Retainers)
+            availed.Progress.Add(new GetZALRIVOProjectStatusItemDTO { Id = 1, TimelineItemId = ProjectTimeline[0].Id, DateCompletion = availed.AvailedDate });
         Availed[availed.Id] = availed;
         return 1;
     }
