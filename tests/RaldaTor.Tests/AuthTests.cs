@@ -252,7 +252,7 @@ public class AuthTests
         Assert.DoesNotContain("Logout", app.Markup);
 
         // The next client to sign in on this browser chooses a business of their own.
-        ctx.AddClient("other@raldator.test");
+        ClientContext.AddClient(ctx.Stub.Data<StubData>(), "other@raldator.test");
         nav.NavigateTo("/login");
         app.WaitForAssertion(() => Field(app, "Email").Input("other@raldator.test"));
         Field(app, "Password").Input("Client#2026");

@@ -49,10 +49,9 @@ public class ClientContext : BunitContext
     public async Task SignIn(string email, string password)
         => Assert.Equal("success", await Service<IClientAuthService>().Login(email, password));
 
-    /// <summary>Puts a client account with the password Client#2026 in the stub, as registering would.</summary>
-    public StubUser AddClient(string email)
+    /// <summary>Puts a client account with the password Client#2026 in a stub, as registering would.</summary>
+    public static StubUser AddClient(StubData data, string email)
     {
-        var data = Stub.Data<StubData>();
         var user = new StubUser { Email = email, FirstName = "Cleo", LastName = "Client" };
         user.PasswordHash = data.Hasher.HashPassword(user, "Client#2026");
         data.Users.Add(user);
@@ -62,7 +61,7 @@ public class ClientContext : BunitContext
     /// <summary>Puts a client account in the stub and signs in with it.</summary>
     public async Task<StubUser> SignInAsClient(string email = "client@raldator.test")
     {
-        var user = AddClient(email);
+        var user = AddClient(Stub.Data<StubData>(), email);
         await SignIn(email, "Client#2026");
         return user;
     }

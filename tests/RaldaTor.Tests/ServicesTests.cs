@@ -39,13 +39,7 @@ public class ServicesTests
         if (server == null)
             await ctx.SignInAsClient();
         else
-        {
-            var data = server.Data<StubData>();
-            var user = new StubUser { Email = "client@raldator.test", FirstName = "Cleo", LastName = "Client" };
-            user.PasswordHash = data.Hasher.HashPassword(user, "Client#2026");
-            data.Users.Add(user);
-            await ctx.SignIn(user.Email, "Client#2026");
-        }
+            await ctx.SignIn(ClientContext.AddClient(server.Data<StubData>(), "client@raldator.test").Email, "Client#2026");
         var biz = await ctx.Service<IClientBusinessServices>().CreateBiz(new RegisterBizDTO
         {
             BusinessName = "Harborline Foods",

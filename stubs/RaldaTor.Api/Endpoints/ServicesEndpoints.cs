@@ -109,10 +109,10 @@ public static class ServicesEndpoints
 
         // The profile built from what was entered: a page for the preview, a PDF once paid for.
         app.MapGet("api/companyprofile/view/{key:guid}", (Guid key, StubData data)
-            => data.Availed.Values.FirstOrDefault(a => a.FileKey == key) is { } availed ? Page(ProfileLines(availed)) : Results.NotFound());
+            => data.AvailedByKey(key) is { } availed ? Page(ProfileLines(availed)) : Results.NotFound());
 
         app.MapGet("api/companyprofile/pdf/{key:guid}", (Guid key, StubData data)
-            => data.Availed.Values.FirstOrDefault(a => a.FileKey == key) is { Paid: true } availed
+            => data.AvailedByKey(key) is { Paid: true } availed
                 ? Results.File(Pdf(ProfileLines(availed)), "application/pdf", "company-profile.pdf")
                 : Results.NotFound());
 
@@ -168,11 +168,11 @@ public static class ServicesEndpoints
 
         // The page asks for a document's preview with HEAD before it shows it.
         app.MapMethods("api/availedservices/document/{key:guid}/{document}", ["GET", "HEAD"], (Guid key, string document, StubData data)
-            => data.Availed.Values.FirstOrDefault(a => a.FileKey == key) is { } availed && Documents.ContainsKey(document)
+            => data.AvailedByKey(key) is { } availed && Documents.ContainsKey(document)
                 ? Page(DocumentLines(availed, document)) : Results.NotFound());
 
         app.MapGet("api/availedservices/document/{key:guid}/{document}/pdf", (Guid key, string document, StubData data)
-            => data.Availed.Values.FirstOrDefault(a => a.FileKey == key) is { Paid: true } availed && Documents.ContainsKey(document)
+            => data.AvailedByKey(key) is { Paid: true } availed && Documents.ContainsKey(document)
                 ? Results.File(Pdf(DocumentLines(availed, document)), "application/pdf", $"{document}.pdf")
                 : Results.NotFound());
 
@@ -369,6 +369,9 @@ public partial class StubData
         Availed[availed.Id] = availed;
         return 1;
     }
+
+    /// <summary>The availed service whose output's URLs carry that key.</summary>
+    public StoredAvailed? AvailedByKey(Guid key) => Availed.Values.FirstOrDefault(a => a.FileKey == key);
 
     public StoredAvailed? LatestAvailed(int bizId, string serviceName)
         => Availed.Values.Where(a => a.BizId == bizId && a.Service.Name.Equals(serviceName, StringComparison.OrdinalIgnoreCase))
