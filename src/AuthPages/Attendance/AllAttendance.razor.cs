@@ -256,7 +256,9 @@ public class AllAttendance : ComponentBase
         Paginated.Take = state.PageSize;
 
 
-        PaginatedTableResponse<GetAttendanceDTO> result = await ClientAttendanceService.GetAllAttendancePaginated(Paginated);
+        PaginatedTableResponse<GetAttendanceDTO> result = string.IsNullOrWhiteSpace(TextValue)
+            ? await ClientAttendanceService.GetAllAttendancePaginated(Paginated)
+            : await ClientAttendanceService.SearchAllAttendance(Paginated);
         TotalItems = result.Count;
         Attendances = result.ResponseData;
 
@@ -264,11 +266,12 @@ public class AllAttendance : ComponentBase
         StateHasChanged();
     }
     /// <summary>
-    /// Every non-blank search text goes to the search endpoint using the current Skip and Take.
-    /// These are not reset, so the results start at whatever page was open.
+    /// Every non-blank search text goes to the search endpoint using the current Take.
+    /// Skip is reset to zero, so the results start at the first page.
     /// </summary>
     private async void HandleSearchTextValue(string textValue)
     {
+        TextValue = textValue;
 
         // Blank or whitespace text counts as clearing the search. It reloads from the first page,
         // while SearchValue keeps its previous text.
@@ -276,6 +279,7 @@ public class AllAttendance : ComponentBase
         {
             tableLoading = true;
             Paginated.SearchValue = textValue;
+            Paginated.Skip = 0;
 
             PaginatedTableResponse<GetAttendanceDTO> result = await ClientAttendanceService.SearchAllAttendance(Paginated);
             TotalItems = result.Count;
@@ -308,7 +312,9 @@ public class AllAttendance : ComponentBase
 
         Paginated.Skip = state.Page * state.PageSize;
         Paginated.Take = state.PageSize;
-        PaginatedTableResponse<GetAttendanceDTO> result = await ClientAttendanceService.GetAllAttendancePaginated(Paginated);
+        PaginatedTableResponse<GetAttendanceDTO> result = string.IsNullOrWhiteSpace(TextValue)
+            ? await ClientAttendanceService.GetAllAttendancePaginated(Paginated)
+            : await ClientAttendanceService.SearchAllAttendance(Paginated);
         TotalItems = result.Count;
         Attendances = result.ResponseData;
 
