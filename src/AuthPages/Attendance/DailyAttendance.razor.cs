@@ -253,7 +253,9 @@ namespace RaldaTor.AuthPages.Attendance
             // Skip 20 and Take 10. This assumes TableStates.Page is zero-based.
             Paginated.Skip = state.Page * state.PageSize;
             Paginated.Take = state.PageSize;
-            PaginatedTableResponse<GetAttendanceDTO> getAttendance = await ClientAttendanceService.GetAllDailyAttendancePaginated(Paginated);
+            PaginatedTableResponse<GetAttendanceDTO> getAttendance = string.IsNullOrWhiteSpace(TextValue)
+                ? await ClientAttendanceService.GetAllDailyAttendancePaginated(Paginated)
+                : await ClientAttendanceService.SearchDailyAttendance(Paginated);
             TotalItems = getAttendance.Count;
             Attendances = getAttendance.ResponseData;
 
@@ -265,13 +267,15 @@ namespace RaldaTor.AuthPages.Attendance
 
         private async void HandleSearchTextValue(string textValue)
         {
+            TextValue = textValue;
             // Whitespace-only input counts as a cleared search and reloads the unfiltered list.
             if (!string.IsNullOrWhiteSpace(textValue))
             {
                 tableLoading = true;
                 Paginated.SearchValue = textValue;
-                // The search sends the same Paginated object, so the current Skip and Take travel
-                // with the search text.
+                Paginated.Skip = 0;
+                // The search sends the same Paginated object, so it starts from the first row and
+                // the current Take travels with the search text.
                 PaginatedTableResponse<GetAttendanceDTO> getAttendance = await ClientAttendanceService.SearchDailyAttendance(Paginated);
                 TotalItems = getAttendance.Count;
                 Attendances = getAttendance.ResponseData;
@@ -301,7 +305,9 @@ namespace RaldaTor.AuthPages.Attendance
             tableLoading = true;
             Paginated.Skip = state.Page * state.PageSize;
             Paginated.Take = state.PageSize;
-            PaginatedTableResponse<GetAttendanceDTO> getAttendance = await ClientAttendanceService.GetAllDailyAttendancePaginated(Paginated);
+            PaginatedTableResponse<GetAttendanceDTO> getAttendance = string.IsNullOrWhiteSpace(TextValue)
+                ? await ClientAttendanceService.GetAllDailyAttendancePaginated(Paginated)
+                : await ClientAttendanceService.SearchDailyAttendance(Paginated);
             TotalItems = getAttendance.Count;
             Attendances = getAttendance.ResponseData;
             tableLoading = false;
