@@ -268,7 +268,9 @@ namespace RaldaTor.AuthPages.Attendance
             Paginated.Take = state.PageSize;
 
             // Fetch paginated data based on the new page and page size
-            var PaginatedResult = await ClientAttendanceService.GetAllMonthlyAttendancePaginated(Paginated);
+            var PaginatedResult = string.IsNullOrWhiteSpace(TextValue)
+                ? await ClientAttendanceService.GetAllMonthlyAttendancePaginated(Paginated)
+                : await ClientAttendanceService.SearchMonthlyAttendance(Paginated);
             TotalItems = PaginatedResult.Count;
             Attendances = PaginatedResult.ResponseData!;
 
@@ -278,13 +280,16 @@ namespace RaldaTor.AuthPages.Attendance
 
         private async void HandleSearchTextValue(string textValue)
         {
+            TextValue = textValue;
           
             if (!string.IsNullOrWhiteSpace(textValue))
             {
                 tableLoading = true;
 
-                // Searching keeps the current Skip and Take, so a search entered on a later page
-                // is sent with that page's offset.
+                // Searching starts from the first page at the current rows-per-page size, so a
+                // search entered on a later page is not sent with that page's offset.
+                Paginated.Skip = 0;
+                Paginated.Take = RowsPerPage;
                 Paginated.SearchValue = textValue;
 
                 // Fetch paginated data based on the new page and page size
@@ -320,7 +325,9 @@ namespace RaldaTor.AuthPages.Attendance
             Paginated.Take = state.PageSize;
 
             // Fetch paginated data based on the new page and page size
-            var PaginatedResult = await ClientAttendanceService.GetAllMonthlyAttendancePaginated(Paginated);
+            var PaginatedResult = string.IsNullOrWhiteSpace(TextValue)
+                ? await ClientAttendanceService.GetAllMonthlyAttendancePaginated(Paginated)
+                : await ClientAttendanceService.SearchMonthlyAttendance(Paginated);
             TotalItems = PaginatedResult.Count;
             Attendances = PaginatedResult.ResponseData!;
 
