@@ -246,7 +246,9 @@ namespace RaldaTor.AuthPages.Attendance
             Paginated.Skip = state.Page * state.PageSize;
             Paginated.Take = state.PageSize;
 
-            var attendance = await ClientAttendanceService.GetAllWeeklyAttendancePaginated(Paginated);
+            var attendance = string.IsNullOrWhiteSpace(TextValue)
+                ? await ClientAttendanceService.GetAllWeeklyAttendancePaginated(Paginated)
+                : await ClientAttendanceService.SearchWeeklyAttendance(Paginated);
             TotalItems = attendance.Count;
             Attendances = attendance.ResponseData;
 
@@ -256,12 +258,14 @@ namespace RaldaTor.AuthPages.Attendance
 
         private async void HandleSearchTextValue(string textValue)
         {
+            TextValue = textValue;
             if (!string.IsNullOrWhiteSpace(textValue))
             {
                 tableLoading = true;
 
-                // Search sends the current Skip and Take along with the text, so results start
-                // from whatever page was showing.
+                // Search sends the current Take along with the text, and results start from the
+                // first page.
+                Paginated.Skip = 0;
                 Paginated.SearchValue = textValue;
                 var attendance = await ClientAttendanceService.SearchWeeklyAttendance(Paginated);
 
@@ -298,7 +302,9 @@ namespace RaldaTor.AuthPages.Attendance
             Paginated.Skip = state.Page * state.PageSize;
             Paginated.Take = state.PageSize;
 
-            var attendance = await ClientAttendanceService.GetAllWeeklyAttendancePaginated(Paginated);
+            var attendance = string.IsNullOrWhiteSpace(TextValue)
+                ? await ClientAttendanceService.GetAllWeeklyAttendancePaginated(Paginated)
+                : await ClientAttendanceService.SearchWeeklyAttendance(Paginated);
             TotalItems = attendance.Count;
             Attendances = attendance.ResponseData;
 
