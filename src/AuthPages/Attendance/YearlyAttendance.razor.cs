@@ -77,7 +77,9 @@ public partial class YearlyAttendance : ComponentBase
         // Skip assumes a zero-based page index, so page 2 at 5 rows per page gives Skip 10.
         Paginated.Skip = state.Page * state.PageSize;
         Paginated.Take = state.PageSize;
-        var response = await ClientAttendanceService.GetAllYearlyAttendancePaginated(Paginated);
+        var response = string.IsNullOrWhiteSpace(TextValue)
+            ? await ClientAttendanceService.GetAllYearlyAttendancePaginated(Paginated)
+            : await ClientAttendanceService.SearchYearlyAttendance(Paginated);
         TotalItems = response.Count;
         Attendances = response.ResponseData;
         tableLoading = false;
@@ -90,11 +92,12 @@ public partial class YearlyAttendance : ComponentBase
     /// </summary>
     private async void HandleSearchTextValue(string textValue)
     {
+        TextValue = textValue;
         if (!string.IsNullOrWhiteSpace(textValue))
         {
             tableLoading = true;
-            // The search reuses the current Skip and Take, so a search started on a later page is
-            // sent with that page's offset.
+            // The search starts from the first page and keeps the current Take.
+            Paginated.Skip = 0;
             Paginated.SearchValue = textValue;
             var response = await ClientAttendanceService.SearchYearlyAttendance(Paginated);
             TotalItems = response.Count;
@@ -121,7 +124,9 @@ public partial class YearlyAttendance : ComponentBase
         tableLoading = true;
         Paginated.Skip = state.Page * state.PageSize;
         Paginated.Take = state.PageSize;
-        var response = await ClientAttendanceService.GetAllYearlyAttendancePaginated(Paginated);
+        var response = string.IsNullOrWhiteSpace(TextValue)
+            ? await ClientAttendanceService.GetAllYearlyAttendancePaginated(Paginated)
+            : await ClientAttendanceService.SearchYearlyAttendance(Paginated);
         TotalItems = response.Count;
         Attendances = response.ResponseData;
         tableLoading = false;
