@@ -168,7 +168,9 @@ namespace RaldaTor.AuthPages.Clients
             Paginated.Skip = state.Page * state.PageSize;
             Paginated.Take = state.PageSize;
             Paginated.UserRole = UserRole.CLIENT;
-            var data = await ClientUserManagementService.GetAllUsersPaginated(Paginated);
+            var data = string.IsNullOrWhiteSpace(TextValue)
+                ? await ClientUserManagementService.GetAllUsersPaginated(Paginated)
+                : await ClientUserManagementService.SearchUser(Paginated);
             TotalItems = data.Count;
             GetUsersDTO = data.ResponseData;
             tableLoading = false;
@@ -177,11 +179,13 @@ namespace RaldaTor.AuthPages.Clients
 
         private async void HandleSearchTextValue(string textValue)
         {
-            // Non-blank text runs a search with whatever Skip and Take were last set; blank or
+            TextValue = textValue;
+            // Non-blank text runs a search from the first page with whatever Take was last set; blank or
             // whitespace text returns to the first page of the full list.
             if (!String.IsNullOrWhiteSpace(textValue))
             {
                 tableLoading = true;
+                Paginated.Skip = 0;
                 Paginated.SearchValue = textValue;
                 Paginated.UserRole = UserRole.CLIENT;
                 var data = await ClientUserManagementService.SearchUser(Paginated);
@@ -215,7 +219,9 @@ namespace RaldaTor.AuthPages.Clients
             Paginated.Skip = state.Page * state.PageSize;
             Paginated.Take = state.PageSize;
             Paginated.UserRole = UserRole.CLIENT;
-            var data = await ClientUserManagementService.GetAllUsersPaginated(Paginated);
+            var data = string.IsNullOrWhiteSpace(TextValue)
+                ? await ClientUserManagementService.GetAllUsersPaginated(Paginated)
+                : await ClientUserManagementService.SearchUser(Paginated);
             TotalItems = data.Count;
             GetUsersDTO = data.ResponseData;
             tableLoading = false;
