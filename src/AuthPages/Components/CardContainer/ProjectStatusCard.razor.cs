@@ -77,8 +77,8 @@ namespace RaldaTor.AuthPages.Components.CardContainer
         {
             builder.OpenElement(8, "div");
             builder.AddAttribute(9, "class", "status-container d-flex flex-column gap-2");
-            // The commitment line is skipped when there is no commitment; CommitmentDate is then
-            // read with .Value, so a commitment without a date throws here.
+            // The commitment line is skipped when there is no commitment; a commitment without a
+            // date shows its message with no date.
             if (Commitment != null)
             {
                 builder.OpenElement(10, "div");
@@ -88,7 +88,7 @@ namespace RaldaTor.AuthPages.Components.CardContainer
                     text.AddContent(13, Commitment.CommitmentMessage);
                     text.AddContent(14, " ");
                     text.OpenElement(15, "strong");
-                    text.AddContent(16, Commitment.CommitmentDate.Value.Date.ToString("MMMM dd, yyyy"));
+                    text.AddContent(16, Commitment.CommitmentDate?.Date.ToString("MMMM dd, yyyy"));
                     text.CloseElement();
                 }));
                 builder.CloseComponent();
