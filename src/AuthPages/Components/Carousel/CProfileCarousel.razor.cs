@@ -52,13 +52,12 @@ namespace RaldaTor.AuthPages.Components.Carousel
                 builder.OpenComponent<MudCarousel<GetCProfileDTO>>(1);
                 AddCarouselParameters(builder);
                 // The profile branch passes the same AvailedService for both the lock check and
-                // the unlock dialog, and it reads the link from cprofileDTO.CPLink rather than
-                // DocSrc.
+                // the unlock dialog, and it reads the link from DocSrc.
                 builder.AddAttribute(11, "ChildContent", (RenderFragment)(items => BuildCarouselItems(
                     items,
                     cprofileDTO.AvailedService,
                     cprofileDTO.AvailedService,
-                    cprofileDTO.CPLink,
+                    DocSrc,
                     cprofileDTO.AvailedService.AvailedService + " preview",
                     "\n                <div class=\"frame-blocker\"></div>")));
                 builder.CloseComponent();
@@ -245,8 +244,15 @@ namespace RaldaTor.AuthPages.Components.Carousel
                 }
 
                 // Check if the URL is reachable
-                var response = await httpClient.SendAsync(new HttpRequestMessage(HttpMethod.Head, DocSrc));
-                if (!response.IsSuccessStatusCode)
+                try
+                {
+                    var response = await httpClient.SendAsync(new HttpRequestMessage(HttpMethod.Head, DocSrc));
+                    if (!response.IsSuccessStatusCode)
+                    {
+                        DocSrc = DefaultLink;
+                    }
+                }
+                catch (HttpRequestException)
                 {
                     DocSrc = DefaultLink;
                 }
