@@ -23,7 +23,7 @@ public class SalesBreakdown : ComponentBase
 
     protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
-        builder.AddMarkupContent(0, "[5:14 PM] Sample User\n");
+        builder.AddMarkupContent(0, "\n");
         // A null parameter leaves only the leading markup in the tree, with no dialog and no close
         // button.
         if (sessionDTO == null)
