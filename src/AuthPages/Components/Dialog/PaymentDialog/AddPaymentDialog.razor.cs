@@ -167,6 +167,10 @@ namespace RaldaTor.AuthPages.Components.Dialog.PaymentDialog
             PaymentCarousel = new List<string>();
             foreach (var selectedFile in selectedFiles)
             {
+                if (!isImageValid(selectedFile))
+                {
+                    continue;
+                }
                 files.Add(selectedFile);
                 var imageFormat = $"img/png";
                 // The buffer is sized to the whole file, and ReadExactlyAsync fills it completely
