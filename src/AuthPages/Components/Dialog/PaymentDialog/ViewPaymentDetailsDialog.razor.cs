@@ -171,18 +171,19 @@ namespace RaldaTor.AuthPages.Components.Dialog.PaymentDialog
 </style>";
 
         /// <summary>
-        /// Each call appends the payment's single service or appointment to the list that the
-        /// matching summary table renders as its rows. A service is checked first, and an
-        /// appointment is added only when no service is set.
+        /// Each call refills the lists from the payment's service and appointment, which the
+        /// matching summary table renders as its rows. Each one is added whenever it is set.
         /// </summary>
         protected override Task OnParametersSetAsync()
         {
+            userAvailedServices.Clear();
+            appointmentsDTO.Clear();
             if (payment.UserAvailedService != null)
             {
                 userAvailedServices.Add(payment.UserAvailedService);
 
             }
-            else if (payment.ZALRIVOAppointment != null)
+            if (payment.ZALRIVOAppointment != null)
             {
                 appointmentsDTO.Add(payment.ZALRIVOAppointment);
             }
