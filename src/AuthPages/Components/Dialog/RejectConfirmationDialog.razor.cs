@@ -28,7 +28,7 @@ namespace RaldaTor.AuthPages.Components.Dialog
         {
             // RevisionLeft starts at 2 and drops by the revisions already used. For example,
             // Revisions = 1 leaves 1, and Revisions = 2 or more leaves 0 or less.
-            RevisionLeft -= Revisions;
+            RevisionLeft = 2 - Revisions;
 
             // The markup disables Confirm with the same RevisionLeft <= 0 test, so the prompt and
             // the button stay in step.
