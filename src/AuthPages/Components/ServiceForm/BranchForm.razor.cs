@@ -53,7 +53,7 @@ public class BranchForm : ComponentBase
         builder.CloseElement();
 
         // When Branches is null no rows render, but the Add Branch button still renders and
-        // AddNewField would then throw.
+        // AddNewField then creates the list.
         if (DTO.Branches != null)
         {
             // Sequence numbers repeat on each pass of this loop, so the diff matches rows by
@@ -214,6 +214,7 @@ public class BranchForm : ComponentBase
 
     private void AddNewField()
     {
+        DTO.Branches ??= new();
         DTO.Branches.Add(new CreateCompanyBranchDTO()); // Add a new BusinessBranch
     }
 
