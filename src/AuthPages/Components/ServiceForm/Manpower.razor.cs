@@ -184,11 +184,13 @@ namespace RaldaTor.AuthPages.Components.ServiceForm
             }
         }
         /// <summary>
-        /// The new row is blank; its fields fill in through the bound callbacks. This assumes
-        /// BizOperationDTO and its list exist, which the render guard does not ensure.
+        /// The new row is blank; its fields fill in through the bound callbacks. BizOperationDTO
+        /// and its list are created here when they are still missing.
         /// </summary>
         private void AddNewField()
         {
+            DTO.BizOperationDTO ??= new();
+            DTO.BizOperationDTO.Manpowers ??= new List<CreateManpowerDTO>();
             DTO.BizOperationDTO.Manpowers.Add(new CreateManpowerDTO
             {
             });
