@@ -223,11 +223,14 @@ namespace RaldaTor.AuthPages.Dashboard.ServicesPage
                     responseStatus = result;
                     StateHasChanged();
 
-                    DialogParameters dialogParameters1 = new DialogParameters();
-                    dialogParameters1.Add("Message", "Company Profile completed. Would you like to explore our other available services?");
-                    dialogParameters1.Add("Navigate", "services");
-                    dialog.Show<SuccessDialog>("", dialogParameters1);
-                    await TriggerConfetti();
+                    if (responseStatus > 0)
+                    {
+                        DialogParameters dialogParameters1 = new DialogParameters();
+                        dialogParameters1.Add("Message", "Company Profile completed. Would you like to explore our other available services?");
+                        dialogParameters1.Add("Navigate", "services");
+                        dialog.Show<SuccessDialog>("", dialogParameters1);
+                        await TriggerConfetti();
+                    }
 
                 }
             }
