@@ -478,12 +478,14 @@ namespace RaldaTor.AuthPages.Dashboard.ServicesPage
             }
 
             // Training and Support
-            if (ZALRIVOCore!.TrainingSupport != null && ZALRIVOCore.TrainingSupport < DateTime.Today)
+            if (ZALRIVOCore!.ProjectStatus != ProjectStatus.SystemDeployment && ZALRIVOCore.ProjectStatus != ProjectStatus.Completed
+                && ZALRIVOCore.TrainingSupport != null && ZALRIVOCore.TrainingSupport < DateTime.Today)
             {
                 ZALRIVOCore!.StatusDetails.Add(trainingSupport);
             }
 
-            if (ZALRIVOCore!.DateOfCompletion != null && ZALRIVOCore.DateOfCompletion < DateTime.Today)
+            if (ZALRIVOCore!.ProjectStatus != ProjectStatus.SystemDeployment && ZALRIVOCore.ProjectStatus != ProjectStatus.Completed
+                && ZALRIVOCore.DateOfCompletion != null && ZALRIVOCore.DateOfCompletion < DateTime.Today)
             {
                 ZALRIVOCore!.StatusDetails.Add(completed);
             }
