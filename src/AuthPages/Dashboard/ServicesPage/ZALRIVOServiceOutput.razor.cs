@@ -721,6 +721,10 @@ namespace RaldaTor.AuthPages.Dashboard.ServicesPage
                 if (checkResult.Data is bool && (bool)checkResult.Data)
                 {
                     result = await companyProfile.UpdateStatus(updateStatusDTO);
+                    if (result <= 0)
+                    {
+                        return;
+                    }
 
                     StateHasChanged();
                     DialogParameters dialogParam = new();
