@@ -286,7 +286,7 @@ namespace RaldaTor.AuthPages.Dashboard.ZALRIVOTable
         }
         /// <summary>
         /// Opens the invoice dialog in download mode behind a non-dismissable "Downloading..."
-        /// overlay. The overlay is closed only when the dialog's result is not canceled.
+        /// overlay. The overlay is closed once the dialog returns a result.
         /// </summary>
         private async Task DownloadInvoicePDF(GetAppointmentDTO appointment)
         {
@@ -297,8 +297,7 @@ namespace RaldaTor.AuthPages.Dashboard.ZALRIVOTable
             var dialog = DialogService.Show<InvoicePDFDialog>("", parameters);
             var result = await dialog.Result;
 
-            if (!result.Canceled)
-                CloseLoading();
+            CloseLoading();
         }
         private void ShowLoading()
         {
@@ -318,15 +317,17 @@ namespace RaldaTor.AuthPages.Dashboard.ZALRIVOTable
             loadingDialog?.Close();
         }
         /// <summary>
-        /// Fills the shared singlePayment instance that the payment dialog edits. With an existing
+        /// Fills a new singlePayment instance for the payment dialog to edit. With an existing
         /// payment, its fields and receipts are copied so a resubmission starts from them.
         /// Otherwise only the appointment is linked.
         /// </summary>
         private void GetPaymentDetails(GetAppointmentDTO appointment)
         {
+            singlePayment = new CreatePaymentDTO();
             if (appointment.Payment != null)
             {
                 var getPayment = appointment.Payment;
+                singlePayment.AppointmentId = appointment.Id;
                 singlePayment.Id = getPayment.Id;
                 singlePayment.BankType = getPayment.BankType;
                 singlePayment.Amount = getPayment.Amount;
@@ -477,7 +478,9 @@ namespace RaldaTor.AuthPages.Dashboard.ZALRIVOTable
             Paginated.Skip = state.Page * state.PageSize;
             Paginated.Take = state.PageSize;
 
-            var serviceRequests = await appointmentService.GetAllAppointments(Paginated);
+            var serviceRequests = string.IsNullOrWhiteSpace(TextValue)
+                ? await appointmentService.GetAllAppointments(Paginated)
+                : await appointmentService.SearchAppointments(Paginated);
             TotalItems = serviceRequests.Count;
             currentAppointments = serviceRequests.ResponseData;
 
@@ -486,15 +489,16 @@ namespace RaldaTor.AuthPages.Dashboard.ZALRIVOTable
         }
         private async void HandleSearchTextValue(string textValue)
         {
+            TextValue = textValue;
             // Whitespace-only text is treated like an empty search and reloads the unfiltered
             // list.
             if (!string.IsNullOrWhiteSpace(textValue))
             {
                 tableLoading = true;
                 Paginated.SearchValue = textValue;
+                Paginated.Skip = 0;
 
-                // Search reuses the current Skip and Take, so results are paged from wherever the
-                // table currently is.
+                // Search starts from the first row and keeps the current Take.
                 var res = await appointmentService.SearchAppointments(Paginated);
 
                 TotalItems = res.Count;
@@ -529,7 +533,9 @@ namespace RaldaTor.AuthPages.Dashboard.ZALRIVOTable
             Paginated.Skip = state.Page * state.PageSize;
             Paginated.Take = state.PageSize;
 
-            var serviceRequests = await appointmentService.GetAllAppointments(Paginated);
+            var serviceRequests = string.IsNullOrWhiteSpace(TextValue)
+                ? await appointmentService.GetAllAppointments(Paginated)
+                : await appointmentService.SearchAppointments(Paginated);
             TotalItems = serviceRequests.Count;
             currentAppointments = serviceRequests.ResponseData;
 
