@@ -108,8 +108,8 @@ public partial class AvailedServices
     
     private async Task DownloadInvoicePDF(GetAvailedServicesDTO availed)
     {
-        // The loading dialog opens before the invoice dialog and is closed only when that dialog
-        // returns without being canceled.
+        // The loading dialog opens before the invoice dialog and is closed once that dialog
+        // returns, whether or not it was canceled.
         ShowLoading();
         DialogParameters parameters = new DialogParameters();
         parameters.Add("getInvoice", availed.Invoice);
@@ -118,10 +118,7 @@ public partial class AvailedServices
         var dialog = DialogService.Show<InvoicePDFDialog>("", parameters);
         var result = await dialog.Result;
 
-        if (!result.Canceled)
-        {
-                CloseLoading();
-        }
+        CloseLoading();
        
     }
 
@@ -153,7 +150,9 @@ public partial class AvailedServices
         Paginated.Skip = state.Page * state.PageSize;
         Paginated.Take = state.PageSize;
         
-        var av = await availedServicesService.GetAllASPaginated(Paginated);
+        var av = string.IsNullOrWhiteSpace(TextValue)
+            ? await availedServicesService.GetAllASPaginated(Paginated)
+            : await availedServicesService.SearchAvailedService(Paginated);
         TotalItems = av.Count;
         availedServices = av.ResponseData;
         
@@ -165,11 +164,13 @@ public partial class AvailedServices
     
     private async void HandleSearchTextValue(string textValue)
     {
+        TextValue = textValue;
         if (!string.IsNullOrWhiteSpace(textValue))
         {
             tableLoading = true;
             
-            // The search reuses the current Skip, Take and BizId held in Paginated.
+            // The search starts from the first page and reuses the current Take and BizId held in Paginated.
+            Paginated.Skip = 0;
             Paginated.SearchValue = textValue;
             var response = await availedServicesService.SearchAvailedService(Paginated);
             TotalItems = response.Count;
@@ -202,7 +203,9 @@ public partial class AvailedServices
         Paginated.Skip = state.Page * state.PageSize;
         Paginated.Take = state.PageSize;
         
-        var response = await availedServicesService.GetAllASPaginated(Paginated);
+        var response = string.IsNullOrWhiteSpace(TextValue)
+            ? await availedServicesService.GetAllASPaginated(Paginated)
+            : await availedServicesService.SearchAvailedService(Paginated);
         TotalItems = response.Count;
         availedServices = response.ResponseData;
         
