@@ -195,7 +195,9 @@ public class InvoiceTable : ComponentBase
         // 10 gives Skip 20 and Take 10, which is rows 21 to 30.
         Paginated.Skip = state.Page * state.PageSize;
         Paginated.Take = state.PageSize;
-        PaginatedTableResponse<GetAllZALRIVOInvoiceDTO> res = await invoiceService.GetAllZALRIVOInvoice(Paginated);
+        PaginatedTableResponse<GetAllZALRIVOInvoiceDTO> res = string.IsNullOrWhiteSpace(TextValue)
+            ? await invoiceService.GetAllZALRIVOInvoice(Paginated)
+            : await invoiceService.SearchInvoice(Paginated);
         TotalItems = res.Count;
         currentInvoices = res.ResponseData;
         tableLoading = false;
@@ -204,11 +206,13 @@ public class InvoiceTable : ComponentBase
 
     private async void HandleSearchTextValue(string textValue)
     {
+        TextValue = textValue;
         if (!string.IsNullOrWhiteSpace(textValue))
         {
             tableLoading = true;
-            // Only SearchValue changes here. Skip and Take keep whatever the last paging event
-            // set, so the search request goes out with that page window.
+            // A new search starts from the first page. Take keeps whatever the last paging event
+            // set, so the search request goes out with that page size.
+            Paginated.Skip = 0;
             Paginated.SearchValue = textValue;
             PaginatedTableResponse<GetAllZALRIVOInvoiceDTO> premises = await invoiceService.SearchInvoice(Paginated);
             TotalItems = premises.Count;
@@ -236,7 +240,9 @@ public class InvoiceTable : ComponentBase
         tableLoading = true;
         Paginated.Skip = state.Page * state.PageSize;
         Paginated.Take = state.PageSize;
-        PaginatedTableResponse<GetAllZALRIVOInvoiceDTO> premises = await invoiceService.GetAllZALRIVOInvoice(Paginated);
+        PaginatedTableResponse<GetAllZALRIVOInvoiceDTO> premises = string.IsNullOrWhiteSpace(TextValue)
+            ? await invoiceService.GetAllZALRIVOInvoice(Paginated)
+            : await invoiceService.SearchInvoice(Paginated);
         TotalItems = premises.Count;
         currentInvoices = premises.ResponseData;
         tableLoading = false;
