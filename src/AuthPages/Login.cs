@@ -15,7 +15,7 @@ namespace RaldaTor.AuthPages
         [Inject] NavigationManager NavigationManager { get; set; }
 		[Inject] AuthenticationStateProvider AuthStateProvider { get; set; }
 
-		protected override async void OnInitialized()
+		protected override async Task OnInitializedAsync()
         {
 			string LocalBizId = await LocalStorageService.GetItemAsStringAsync("BizId");
 			// A failed parse leaves BizId at zero, and the redirect below checks only whether the
