@@ -210,7 +210,9 @@ public class AllMasterExpenseApproval : ComponentBase
         Paginated.Skip = state.Page * state.PageSize;
         Paginated.Take = state.PageSize;
         
-        var result = await ClientMasterExpenseService.GetAllPendingExpensesPaginated(Paginated);
+        var result = string.IsNullOrWhiteSpace(TextValue)
+            ? await ClientMasterExpenseService.GetAllPendingExpensesPaginated(Paginated)
+            : await ClientMasterExpenseService.SearchPendingExpenses(Paginated);
         TotalItems = result.Count;
         MasterExpenses = result.ResponseData;
         
@@ -226,11 +228,12 @@ public class AllMasterExpenseApproval : ComponentBase
     /// </summary>
     private async void HandleSearchTextValue(string textValue)
     {
+        TextValue = textValue;
         if (!string.IsNullOrWhiteSpace(textValue))
         {
             tableLoading = true;
-            // The search reuses the current Skip and Take, so a search started from a later page
-            // is sent with that page's offset.
+            // The search starts from the first page, keeping the current Take.
+            Paginated.Skip = 0;
             Paginated.SearchValue = textValue;
             
             var result = await ClientMasterExpenseService.SearchPendingExpenses(Paginated);
@@ -268,7 +271,9 @@ public class AllMasterExpenseApproval : ComponentBase
         Paginated.Skip = state.Page * state.PageSize;
         Paginated.Take = state.PageSize;
         
-        var result = await ClientMasterExpenseService.GetAllPendingExpensesPaginated(Paginated);
+        var result = string.IsNullOrWhiteSpace(TextValue)
+            ? await ClientMasterExpenseService.GetAllPendingExpensesPaginated(Paginated)
+            : await ClientMasterExpenseService.SearchPendingExpenses(Paginated);
         TotalItems = result.Count;
         MasterExpenses = result.ResponseData;
         
