@@ -260,7 +260,9 @@ namespace RaldaTor.AuthPages.MasterProduct
             // Zero-based page: page 3 at 25 rows gives Skip 75, Take 25.
             Paginated.Skip = state.Page * state.PageSize;
             Paginated.Take = state.PageSize;
-            var result = await ClientMasterProductService.GetAllProductPaginated(Paginated);
+            var result = string.IsNullOrWhiteSpace(TextValue)
+                ? await ClientMasterProductService.GetAllProductPaginated(Paginated)
+                : await ClientMasterProductService.SearchProduct(Paginated);
             TotalItems = result.Count;
             GetMasterProducts = result.ResponseData;
             tableLoading = false;
@@ -273,12 +275,14 @@ namespace RaldaTor.AuthPages.MasterProduct
 
         private async void HandleSearchTextValue(string textValue)
         {
+            TextValue = textValue;
             // Whitespace counts as empty and resets to the first unfiltered page using the last
             // chosen page size.
             if (!string.IsNullOrWhiteSpace(textValue))
             {
                 tableLoading = true;
                 Paginated.SearchValue = textValue;
+                Paginated.Skip = 0;
                 // Search results replace the list and the total count, so paging is based on the
                 // search count.
                 var result = await ClientMasterProductService.SearchProduct(Paginated);
@@ -309,7 +313,9 @@ namespace RaldaTor.AuthPages.MasterProduct
             tableLoading = true;
             Paginated.Skip = (state.Page * state.PageSize);
             Paginated.Take = state.PageSize;
-            var result = await ClientMasterProductService.GetAllProductPaginated(Paginated);
+            var result = string.IsNullOrWhiteSpace(TextValue)
+                ? await ClientMasterProductService.GetAllProductPaginated(Paginated)
+                : await ClientMasterProductService.SearchProduct(Paginated);
             TotalItems = result.Count;
             GetMasterProducts = result.ResponseData;
             tableLoading = false;
