@@ -148,7 +148,9 @@ namespace RaldaTor.AuthPages.MasterProduct
             // Page index is zero-based: page 2 at 10 rows skips 20 items.
             Paginated.Skip = state.Page * state.PageSize;
             Paginated.Take = state.PageSize;
-            var result = await ClientMasterProductService.GetAllProductPaginated(Paginated);
+            var result = string.IsNullOrWhiteSpace(TextValue)
+                ? await ClientMasterProductService.GetAllProductPaginated(Paginated)
+                : await ClientMasterProductService.SearchProduct(Paginated);
             TotalItems = result.Count;
             GetMasterProducts = result.ResponseData;
             tableLoading = false;
@@ -161,12 +163,14 @@ namespace RaldaTor.AuthPages.MasterProduct
 
         private async void HandleSearchTextValue(string textValue)
         {
+            TextValue = textValue;
             // A blank or whitespace-only text reloads the unfiltered list from the first page;
             // SearchValue keeps its old text.
             if (!string.IsNullOrWhiteSpace(textValue))
             {
                 tableLoading = true;
                 Paginated.SearchValue = textValue;
+                Paginated.Skip = 0;
                 var result = await ClientMasterProductService.SearchProduct(Paginated);
                 TotalItems = result.Count;
                 GetMasterProducts = result.ResponseData;
@@ -195,7 +199,9 @@ namespace RaldaTor.AuthPages.MasterProduct
             tableLoading = true;
             Paginated.Skip = (state.Page * state.PageSize);
             Paginated.Take = state.PageSize;
-            var result = await ClientMasterProductService.GetAllProductPaginated(Paginated);
+            var result = string.IsNullOrWhiteSpace(TextValue)
+                ? await ClientMasterProductService.GetAllProductPaginated(Paginated)
+                : await ClientMasterProductService.SearchProduct(Paginated);
             TotalItems = result.Count;
             GetMasterProducts = result.ResponseData;
             tableLoading = false;
