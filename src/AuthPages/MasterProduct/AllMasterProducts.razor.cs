@@ -404,7 +404,9 @@ namespace RaldaTor.AuthPages.MasterProduct
         Paginated.Skip = state.Page * state.PageSize;
         Paginated.Take = state.PageSize;
 
-        RaldaTor.Shared.Response.PaginatedTableResponse<RaldaTor.Shared.DTOs.MasterProductDTO.GetMasterProduct> listOfProducts = await ClientMasterProductService.GetAllProductPaginated(Paginated!);
+        RaldaTor.Shared.Response.PaginatedTableResponse<RaldaTor.Shared.DTOs.MasterProductDTO.GetMasterProduct> listOfProducts = string.IsNullOrWhiteSpace(TextValue)
+            ? await ClientMasterProductService.GetAllProductPaginated(Paginated!)
+            : await ClientMasterProductService.SearchProduct(Paginated!);
 
 
         TotalItems = listOfProducts.Count;
@@ -425,6 +427,7 @@ namespace RaldaTor.AuthPages.MasterProduct
 
     private async void HandleSearchTextValue(string textValue)
     {
+        TextValue = textValue;
 
         // Null, empty and whitespace-only text all count as no search and bring back the plain
         // paged listing.
@@ -432,8 +435,9 @@ namespace RaldaTor.AuthPages.MasterProduct
         {
             tableLoading = true;
 
-            // The search uses the same Paginated object, so the current Skip and Take go with the
-            // search request.
+            // The search uses the same Paginated object, starting from the first match with the
+            // current Take.
+            Paginated.Skip = 0;
             Paginated.SearchValue = textValue;
 
             RaldaTor.Shared.Response.PaginatedTableResponse<RaldaTor.Shared.DTOs.MasterProductDTO.GetMasterProduct> listOfProducts = await ClientMasterProductService.SearchProduct(Paginated!);
@@ -476,7 +480,9 @@ namespace RaldaTor.AuthPages.MasterProduct
         Paginated.Take = state.PageSize;
 
 
-        RaldaTor.Shared.Response.PaginatedTableResponse<RaldaTor.Shared.DTOs.MasterProductDTO.GetMasterProduct> products = await ClientMasterProductService.GetAllProductPaginated(Paginated!);
+        RaldaTor.Shared.Response.PaginatedTableResponse<RaldaTor.Shared.DTOs.MasterProductDTO.GetMasterProduct> products = string.IsNullOrWhiteSpace(TextValue)
+            ? await ClientMasterProductService.GetAllProductPaginated(Paginated!)
+            : await ClientMasterProductService.SearchProduct(Paginated!);
 
         TotalItems = products.Count;
         GetMasterProducts = products.ResponseData;
