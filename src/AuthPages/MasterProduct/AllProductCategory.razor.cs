@@ -240,7 +240,9 @@ namespace RaldaTor.AuthPages.MasterProduct
             RowsPerPage = state.PageSize;
             Paginated.Skip = state.Page * state.PageSize;
             Paginated.Take = state.PageSize;
-            PaginatedTableResponse<ProductCategory> res = await ClientProductCategoryService.GetAllProductCategoryPaginated(Paginated);
+            PaginatedTableResponse<ProductCategory> res = string.IsNullOrWhiteSpace(TextValue)
+                ? await ClientProductCategoryService.GetAllProductCategoryPaginated(Paginated)
+                : await ClientProductCategoryService.SearchProductCategory(Paginated);
             TotalItems = res.Count;
             ProductCategories = res.ResponseData;
             tableLoading = false;
@@ -250,15 +252,17 @@ namespace RaldaTor.AuthPages.MasterProduct
         }
 
         /// <summary>
-        /// Non-blank text runs a search with the current paging fields. Blank or whitespace-only
+        /// Non-blank text runs a search from the first page at the current size. Blank or whitespace-only
         /// text returns to the first page at RowsPerPage.
         /// </summary>
         private async void HandleSearchTextValue(string textValue)
         {
+            TextValue = textValue;
             if (!string.IsNullOrWhiteSpace(textValue))
             {
                 tableLoading = true;
                 Paginated.SearchValue = textValue;
+                Paginated.Skip = 0;
                 PaginatedTableResponse<ProductCategory> res = await ClientProductCategoryService.SearchProductCategory(Paginated);
                 TotalItems = res.Count;
                 ProductCategories = res.ResponseData;
@@ -289,7 +293,9 @@ namespace RaldaTor.AuthPages.MasterProduct
             tableLoading = true;
             Paginated.Skip = state.Page * state.PageSize;
             Paginated.Take = state.PageSize;
-            PaginatedTableResponse<ProductCategory> res = await ClientProductCategoryService.GetAllProductCategoryPaginated(Paginated);
+            PaginatedTableResponse<ProductCategory> res = string.IsNullOrWhiteSpace(TextValue)
+                ? await ClientProductCategoryService.GetAllProductCategoryPaginated(Paginated)
+                : await ClientProductCategoryService.SearchProductCategory(Paginated);
             TotalItems = res.Count;
             ProductCategories = res.ResponseData;
             tableLoading = false;
