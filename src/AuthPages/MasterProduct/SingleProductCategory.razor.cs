@@ -78,9 +78,9 @@ namespace RaldaTor.AuthPages.MasterProduct
                     paperBuilder.OpenElement(13, "div");
                     paperBuilder.AddAttribute(14, "class", "mt-3");
                     paperBuilder.OpenComponent<EditForm>(15);
-                    // The EditForm model is singleCategory, while the text field below reads and
-                    // writes createProductCategoryDTO.Title.
-                    paperBuilder.AddAttribute(16, "Model", singleCategory);
+                    // The EditForm model is createProductCategoryDTO, whose Title the text field
+                    // below reads and writes.
+                    paperBuilder.AddAttribute(16, "Model", createProductCategoryDTO);
                     paperBuilder.AddAttribute(17, "OnValidSubmit", EventCallback.Factory.Create<EditContext>(this, HandleSubmit));
                     paperBuilder.AddAttribute(18, "ChildContent", (RenderFragment<EditContext>)(context => formBuilder =>
                     {
