@@ -114,7 +114,9 @@ namespace RaldaTor.AuthPages.POPayment
             Paginated.Skip = state.Page * state.PageSize;
             Paginated.Take = state.PageSize;
 
-            var paginatedResult = await ClientPOPaymentService.GetAllPendingPaymentPaginated(Paginated);
+            var paginatedResult = string.IsNullOrWhiteSpace(TextValue)
+                ? await ClientPOPaymentService.GetAllPendingPaymentPaginated(Paginated)
+                : await ClientPOPaymentService.SearchPendingPayment(Paginated);
             TotalItems = paginatedResult.Count;
             GetPaymentDTOs = paginatedResult.ResponseData;
 
@@ -124,15 +126,16 @@ namespace RaldaTor.AuthPages.POPayment
 
         private async void HandleSearchTextValue(string textValue)
         {
-            // A non-blank search goes to the search endpoint with the current Skip and Take;
+            TextValue = textValue;
+            // A non-blank search goes to the search endpoint from the first page with the current Take;
             // clearing the box resets to the first page at the remembered RowsPerPage.
             if (string.IsNullOrWhiteSpace(textValue) == false)
             {
                 tableLoading = true;
 
-                // SearchValue stays on Paginated, so later paging and refresh calls send it along
-                // too.
+                // SearchValue stays on Paginated, so later paging calls search with it too.
                 Paginated.SearchValue = textValue;
+                Paginated.Skip = 0;
                 var paginatedResult = await ClientPOPaymentService.SearchPendingPayment(Paginated);
                 TotalItems = paginatedResult.Count;
                 GetPaymentDTOs = paginatedResult.ResponseData;
@@ -165,7 +168,9 @@ namespace RaldaTor.AuthPages.POPayment
             Paginated.Skip = state.Page * state.PageSize;
             Paginated.Take = state.PageSize;
 
-            var paginatedResult = await ClientPOPaymentService.GetAllPendingPaymentPaginated(Paginated);
+            var paginatedResult = string.IsNullOrWhiteSpace(TextValue)
+                ? await ClientPOPaymentService.GetAllPendingPaymentPaginated(Paginated)
+                : await ClientPOPaymentService.SearchPendingPayment(Paginated);
             TotalItems = paginatedResult.Count;
             GetPaymentDTOs = paginatedResult.ResponseData;
 
