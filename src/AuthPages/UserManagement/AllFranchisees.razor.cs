@@ -98,7 +98,9 @@ public partial class AllFranchisees
         // The role is set again on every request because Paginated is shared.
         Paginated.UserRole = UserRole.Admin;
 
-        var Response = await ClientUserManagementService.GetAllUsersPaginated(Paginated);
+        var Response = string.IsNullOrWhiteSpace(TextValue)
+            ? await ClientUserManagementService.GetAllUsersPaginated(Paginated)
+            : await ClientUserManagementService.SearchUser(Paginated);
         TotalItems = Response.Count;
         GetUsersDTO = Response.ResponseData;
         tableLoading = false;
@@ -107,10 +109,12 @@ public partial class AllFranchisees
 
     private async void HandleSearchTextValue(string textValue)
     {
+        TextValue = textValue;
         if(string.IsNullOrWhiteSpace(textValue) is false)
         {
             tableLoading = true;
-            // The search sends whatever Skip and Take the last page change left in Paginated.
+            // The search starts at the first result and sends whatever Take the last page change left in Paginated.
+            Paginated.Skip = 0;
             Paginated.SearchValue = textValue;
             Paginated.UserRole = UserRole.Admin;
             var response = await ClientUserManagementService.SearchUser(Paginated);
@@ -144,7 +148,9 @@ public partial class AllFranchisees
         Paginated.Take = state.PageSize;
         Paginated.UserRole = UserRole.Admin;
 
-        var Response = await ClientUserManagementService.GetAllUsersPaginated(Paginated);
+        var Response = string.IsNullOrWhiteSpace(TextValue)
+            ? await ClientUserManagementService.GetAllUsersPaginated(Paginated)
+            : await ClientUserManagementService.SearchUser(Paginated);
         TotalItems = Response.Count;
         GetUsersDTO = Response.ResponseData;
         tableLoading = false;
