@@ -225,7 +225,9 @@ namespace RaldaTor.AuthPages.UserManagement
             // 5 rows gives Skip 10 and Take 5, which is rows 11 to 15.
             Paginated.Skip = state.Page * state.PageSize;
             Paginated.Take = state.PageSize;
-            var response = await ClientUserManagementService.GetAllUsersPaginated(Paginated);
+            var response = string.IsNullOrWhiteSpace(TextValue)
+                ? await ClientUserManagementService.GetAllUsersPaginated(Paginated)
+                : await ClientUserManagementService.SearchUser(Paginated);
             TotalItems = response.Count;
             GetUsersDTO = response.ResponseData;
             tableLoading = false;
@@ -238,12 +240,14 @@ namespace RaldaTor.AuthPages.UserManagement
         /// </summary>
         private async void HandleSearchTextValue(string textValue)
         {
+            TextValue = textValue;
             if (!string.IsNullOrWhiteSpace(textValue))
             {
                 tableLoading = true;
                 Paginated.SearchValue = textValue;
-                // The search request sends the whole Paginated object, so the current Skip and
-                // Take go along with SearchValue.
+                Paginated.Skip = 0;
+                // The search request sends the whole Paginated object, so Skip, reset to the first
+                // page, and the current Take go along with SearchValue.
                 var response = await ClientUserManagementService.SearchUser(Paginated);
                 TotalItems = response.Count;
                 GetUsersDTO = response.ResponseData;
@@ -275,7 +279,9 @@ namespace RaldaTor.AuthPages.UserManagement
             tableLoading = true;
             Paginated.Skip = state.Page * state.PageSize;
             Paginated.Take = state.PageSize;
-            var response = await ClientUserManagementService.GetAllUsersPaginated(Paginated);
+            var response = string.IsNullOrWhiteSpace(TextValue)
+                ? await ClientUserManagementService.GetAllUsersPaginated(Paginated)
+                : await ClientUserManagementService.SearchUser(Paginated);
             TotalItems = response.Count;
             GetUsersDTO = response.ResponseData;
             tableLoading = false;
