@@ -168,7 +168,9 @@ public class AllWarehouse : ComponentBase
 
         // The role is set again before this request, as in every other load on this page.
         Paginated.UserRole = UserRole.WareHouseSupervisor;
-        var response = await ClientUserManagementService.GetAllUsersPaginated(Paginated);
+        var response = string.IsNullOrWhiteSpace(TextValue)
+            ? await ClientUserManagementService.GetAllUsersPaginated(Paginated)
+            : await ClientUserManagementService.SearchUser(Paginated);
         TotalItems = response.Count;
         GetUsersDTO = response.ResponseData;
 
@@ -181,15 +183,17 @@ public class AllWarehouse : ComponentBase
     //Search
     private async void HandleSearchTextValue(string textValue)
     {
+        TextValue = textValue;
         // Null, empty and whitespace-only text all count as no search and fall through to the
         // plain listing.
         if (!string.IsNullOrWhiteSpace(textValue)){   
             tableLoading = true;
             Paginated.SearchValue = textValue;
+            Paginated.Skip = 0;
 
             Paginated.UserRole = UserRole.WareHouseSupervisor;
-            // Search reuses the Skip and Take left by the last paging or page-size change, so
-            // results start at that offset rather than at the first row.
+            // Search starts at the first row and reuses the Take left by the last paging or
+            // page-size change.
             var response = await ClientUserManagementService.SearchUser(Paginated);
             TotalItems = response.Count;
             GetUsersDTO = response.ResponseData;
@@ -221,7 +225,9 @@ public class AllWarehouse : ComponentBase
         Paginated.Take = state.PageSize;
 
         Paginated.UserRole = UserRole.WareHouseSupervisor;
-        var response = await ClientUserManagementService.GetAllUsersPaginated(Paginated);
+        var response = string.IsNullOrWhiteSpace(TextValue)
+            ? await ClientUserManagementService.GetAllUsersPaginated(Paginated)
+            : await ClientUserManagementService.SearchUser(Paginated);
         TotalItems = response.Count;
         GetUsersDTO = response.ResponseData;
 
