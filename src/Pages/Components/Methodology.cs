@@ -6,7 +6,7 @@ namespace RaldaTor.Pages.Components
     /// <summary>
     /// Renders the four-step method as a ring of cards on a MudGrid with 12 columns. There are
     /// three visual rows: Learn and Plan on top, then a row holding only the vertical arrows, then
-    /// Implement and Improve. Arrows sit between the cards in each row.
+    /// Improve and Implement. Arrows sit between the cards in each row.
     /// </summary>
     public class Methodology : ComponentBase
     {
@@ -162,7 +162,7 @@ namespace RaldaTor.Pages.Components
                     __builder3.OpenComponent<MudBlazor.MudImage>(91);
                     __builder3.AddComponentParameter(92, "Width", (object)80);
                     __builder3.AddComponentParameter(93, "Class", "method-img");
-                    __builder3.AddComponentParameter(94, "Src", "./images/landing-page-asset/implementation.png");
+                    __builder3.AddComponentParameter(94, "Src", "./images/landing-page-asset/efficacy.png");
                     __builder3.CloseComponent();
                     __builder3.AddMarkupContent(95, "\n        ");
                     __builder3.OpenComponent<MudBlazor.MudText>(96);
@@ -170,7 +170,7 @@ namespace RaldaTor.Pages.Components
                     __builder3.AddComponentParameter(98, "Class", "fw-bold text-white");
                     __builder3.AddAttribute(99, "ChildContent", (RenderFragment)((__builder4) =>
                     {
-                        __builder4.AddContent(100, "Implement");
+                        __builder4.AddContent(100, "Improve");
                     }));
                     __builder3.CloseComponent();
                 }));
@@ -207,7 +207,7 @@ namespace RaldaTor.Pages.Components
                     __builder3.OpenComponent<MudBlazor.MudImage>(123);
                     __builder3.AddComponentParameter(124, "Width", (object)80);
                     __builder3.AddComponentParameter(125, "Class", "method-img");
-                    __builder3.AddComponentParameter(126, "Src", "./images/landing-page-asset/efficacy.png");
+                    __builder3.AddComponentParameter(126, "Src", "./images/landing-page-asset/implementation.png");
                     __builder3.CloseComponent();
                     __builder3.AddMarkupContent(127, "\n        ");
                     __builder3.OpenComponent<MudBlazor.MudText>(128);
@@ -215,7 +215,7 @@ namespace RaldaTor.Pages.Components
                     __builder3.AddComponentParameter(130, "Class", "fw-bold text-white");
                     __builder3.AddAttribute(131, "ChildContent", (RenderFragment)((__builder4) =>
                     {
-                        __builder4.AddContent(132, "Improve");
+                        __builder4.AddContent(132, "Implement");
                     }));
                     __builder3.CloseComponent();
                 }));
