@@ -2,6 +2,7 @@ using RaldaTor.Services.ClientNest.ClientAttendanceService;
 using RaldaTor.Shared.DTOs.AttendanceDTO;
 using RaldaTor.Shared.Response;
 using RaldaTor.Utilities;
+using System.Globalization;
 using System.Net;
 using System.Net.Http.Headers;
 using System.Net.Http.Json;
@@ -109,9 +110,7 @@ namespace RaldaTor.Services.ClientNest.ClientAttendanceService
 
         public async Task<PaginatedTableResponse<GetAttendanceDTO>> SearchDailyAttendance(GetPaginatedDTO payload)
         {
-            // SearchValue is inserted without escaping, unlike the credential values. A search
-            // text containing '&', '#' or '=' changes the query that is sent.
-            var result = await _http.GetFromJsonAsync<PaginatedTableResponse<GetAttendanceDTO>>($"api/attendance/search-daily-attendance?SearchValue={payload.SearchValue}&Take={payload.Take}&Skip={payload.Skip}");
+            var result = await _http.GetFromJsonAsync<PaginatedTableResponse<GetAttendanceDTO>>($"api/attendance/search-daily-attendance?SearchValue={Uri.EscapeDataString(payload.SearchValue ?? string.Empty)}&Take={payload.Take}&Skip={payload.Skip}");
             if (result is not null) return result;
             return new PaginatedTableResponse<GetAttendanceDTO>();
         }
@@ -125,7 +124,7 @@ namespace RaldaTor.Services.ClientNest.ClientAttendanceService
 
         public async Task<PaginatedTableResponse<GetAttendanceDTO>> SearchWeeklyAttendance(GetPaginatedDTO payload)
         {
-            var result = await _http.GetFromJsonAsync<PaginatedTableResponse<GetAttendanceDTO>>($"api/attendance/search-weekly-attendance?SearchValue={payload.SearchValue}&Take={payload.Take}&Skip={payload.Skip}");
+            var result = await _http.GetFromJsonAsync<PaginatedTableResponse<GetAttendanceDTO>>($"api/attendance/search-weekly-attendance?SearchValue={Uri.EscapeDataString(payload.SearchValue ?? string.Empty)}&Take={payload.Take}&Skip={payload.Skip}");
             if (result is not null) return result;
             return new PaginatedTableResponse<GetAttendanceDTO>();
         }
@@ -139,7 +138,7 @@ namespace RaldaTor.Services.ClientNest.ClientAttendanceService
 
         public async Task<PaginatedTableResponse<GetAttendanceDTO>> SearchMonthlyAttendance(GetPaginatedDTO payload)
         {
-            var result = await _http.GetFromJsonAsync<PaginatedTableResponse<GetAttendanceDTO>>($"api/attendance/search-monthly-attendance?SearchValue={payload.SearchValue}&Take={payload.Take}&Skip={payload.Skip}");
+            var result = await _http.GetFromJsonAsync<PaginatedTableResponse<GetAttendanceDTO>>($"api/attendance/search-monthly-attendance?SearchValue={Uri.EscapeDataString(payload.SearchValue ?? string.Empty)}&Take={payload.Take}&Skip={payload.Skip}");
             if (result is not null) return result;
             return new PaginatedTableResponse<GetAttendanceDTO>();
         }
@@ -153,23 +152,23 @@ namespace RaldaTor.Services.ClientNest.ClientAttendanceService
 
         public async Task<PaginatedTableResponse<GetAttendanceDTO>> SearchYearlyAttendance(GetPaginatedDTO payload)
         {
-            var result = await _http.GetFromJsonAsync<PaginatedTableResponse<GetAttendanceDTO>>($"api/attendance/search-yearly-attendance?SearchValue={payload.SearchValue}&Take={payload.Take}&Skip={payload.Skip}");
+            var result = await _http.GetFromJsonAsync<PaginatedTableResponse<GetAttendanceDTO>>($"api/attendance/search-yearly-attendance?SearchValue={Uri.EscapeDataString(payload.SearchValue ?? string.Empty)}&Take={payload.Take}&Skip={payload.Skip}");
             if (result is not null) return result;
             return new PaginatedTableResponse<GetAttendanceDTO>();
         }
 
         public async Task<PaginatedTableResponse<GetAttendanceDTO>> GetAllAttendancePaginated(GetPaginatedDTO payload)
         {
-            // The dates are formatted with the current culture's ToString and are not escaped. The
-            // server has to parse that format for the date filter to apply.
-            var result = await _http.GetFromJsonAsync<PaginatedTableResponse<GetAttendanceDTO>>($"api/attendance/all-attendance?Take={payload.Take}&Skip={payload.Skip}&AttendanceDateStart={payload.AttendanceDateStart}&AttendanceDateEnd={payload.AttendanceDateEnd}&EmployeeName={payload.EmployeeName}");
+            // The dates are formatted with the invariant culture, and the filter values are escaped.
+            // The server has to parse that format for the date filter to apply.
+            var result = await _http.GetFromJsonAsync<PaginatedTableResponse<GetAttendanceDTO>>($"api/attendance/all-attendance?Take={payload.Take}&Skip={payload.Skip}&AttendanceDateStart={Uri.EscapeDataString(Convert.ToString(payload.AttendanceDateStart, CultureInfo.InvariantCulture) ?? string.Empty)}&AttendanceDateEnd={Uri.EscapeDataString(Convert.ToString(payload.AttendanceDateEnd, CultureInfo.InvariantCulture) ?? string.Empty)}&EmployeeName={Uri.EscapeDataString(payload.EmployeeName ?? string.Empty)}");
             if (result is not null) return result;
             return new PaginatedTableResponse<GetAttendanceDTO>();
         }
 
         public async Task<PaginatedTableResponse<GetAttendanceDTO>> SearchAllAttendance(GetPaginatedDTO payload)
         {
-            var result = await _http.GetFromJsonAsync<PaginatedTableResponse<GetAttendanceDTO>>($"api/attendance/search-all-attendance?SearchValue={payload.SearchValue}&Take={payload.Take}&Skip={payload.Skip}");
+            var result = await _http.GetFromJsonAsync<PaginatedTableResponse<GetAttendanceDTO>>($"api/attendance/search-all-attendance?SearchValue={Uri.EscapeDataString(payload.SearchValue ?? string.Empty)}&Take={payload.Take}&Skip={payload.Skip}");
             if (result is not null) return result;
             return new PaginatedTableResponse<GetAttendanceDTO>();
         }
