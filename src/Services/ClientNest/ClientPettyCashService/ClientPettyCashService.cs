@@ -2,6 +2,7 @@ using Microsoft.AspNetCore.Components;
 using RaldaTor.Shared.DTOs.PettyCashDTO;
 using RaldaTor.Shared.Response;
 using RaldaTor.Utilities;
+using System.Globalization;
 using System.Net.Http.Json;
 
 namespace RaldaTor.Services.ClientNest.ClientPettyCashService
@@ -53,10 +54,10 @@ namespace RaldaTor.Services.ClientNest.ClientPettyCashService
         public async Task<decimal> PettyCashTotal()
         {
             // The total is read as raw text rather than JSON; anything that does not parse as a
-            // decimal under the current culture yields 0.
+            // decimal under the invariant culture yields 0.
             var result = await _http.GetStringAsync("api/pettycash/petty-cash-total");
 
-            if (decimal.TryParse(result, out decimal total))
+            if (decimal.TryParse(result, NumberStyles.Number, CultureInfo.InvariantCulture, out decimal total))
             {
                 return total;
             }
