@@ -6,6 +6,7 @@ using RaldaTor.Shared.DTOs.AppoinmentDTO;
 using RaldaTor.Shared.DTOs.BizDTO;
 using RaldaTor.Shared.DTOs.ZALRIVOServiceDTO;
 using RaldaTor.Shared.Response;
+using System.Globalization;
 using System.Net.Http.Json;
 
 namespace RaldaTor.Services.ClientRaldaTor.ClientZALRIVOAppointmentSevices;
@@ -32,9 +33,9 @@ public class ClientAppointmentService : IClientAppointmentService
 
     public async Task<List<GetSlotsDTO>> GetAvailableSlots(DateTime requestDate)
     {
-        // requestDate goes through DateTime's default ToString, so its text follows the current
+        // requestDate is formatted with the invariant culture, so its text does not follow the current
         // culture.
-        var result = await _httpClient.GetAsync($"api/appointment/get-slots?Date={requestDate}");
+        var result = await _httpClient.GetAsync($"api/appointment/get-slots?Date={requestDate.ToString(CultureInfo.InvariantCulture)}");
 
         if (!result.IsSuccessStatusCode)
         {
@@ -79,7 +80,7 @@ public class ClientAppointmentService : IClientAppointmentService
     }
     public async Task<PaginatedTableResponse<GetAppointmentDTO>> SearchAppointments(GetZALRIVOPaginatedDTO payload)
     {
-        var output = await _httpClient.GetFromJsonAsync<PaginatedTableResponse<GetAppointmentDTO>>($"api/appointment/search-appointment?BizId={payload.BizId}&Take={payload.Take}&Skip={payload.Skip}&SearchValue={payload.SearchValue}");
+        var output = await _httpClient.GetFromJsonAsync<PaginatedTableResponse<GetAppointmentDTO>>($"api/appointment/search-appointment?BizId={payload.BizId}&Take={payload.Take}&Skip={payload.Skip}&SearchValue={Uri.EscapeDataString(payload.SearchValue ?? string.Empty)}");
         if (output != default)
         {
             return output;
