@@ -41,7 +41,7 @@ public class ClientZALRIVOInvoiceService : IClientZALRIVOInvoiceService
         // This reads the stored value as a raw string, where the other two methods deserialise it
         // as JSON.
         int.TryParse(await _localStorageService.GetItemAsStringAsync("BizId"), out int bizId);
-        var result = await _httpClient.GetFromJsonAsync<PaginatedTableResponse<GetAllZALRIVOInvoiceDTO>>($"api/sbcinvoice/search-invoice?BizId={bizId}&Skip={request.Skip}&Take={request.Take}&SearchValue={request.SearchValue}");
+        var result = await _httpClient.GetFromJsonAsync<PaginatedTableResponse<GetAllZALRIVOInvoiceDTO>>($"api/sbcinvoice/search-invoice?BizId={bizId}&Skip={request.Skip}&Take={request.Take}&SearchValue={Uri.EscapeDataString(request.SearchValue ?? string.Empty)}");
         return result;
     }
 }
