@@ -71,7 +71,7 @@ public class ClientZALRIVOPaymentService : IClientZALRIVOPaymentService
         int.TryParse(bizIdStr, out int bizId);
         payload.BizId = bizId;
 
-        var output = await _httpClient.GetFromJsonAsync<PaginatedTableResponse<GetAllPaymentsDTO>>($"api/sbcpayment/search-payment?BizId={payload.BizId}&Take={payload.Take}&Skip={payload.Skip}&SearchValue={payload.SearchValue}");
+        var output = await _httpClient.GetFromJsonAsync<PaginatedTableResponse<GetAllPaymentsDTO>>($"api/sbcpayment/search-payment?BizId={payload.BizId}&Take={payload.Take}&Skip={payload.Skip}&SearchValue={Uri.EscapeDataString(payload.SearchValue ?? string.Empty)}");
         if (output != default)
         {
             return output;
