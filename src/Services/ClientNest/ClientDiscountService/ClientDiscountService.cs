@@ -93,7 +93,7 @@ namespace RaldaTor.Services.ClientNest.ClientDiscountService
         {
 
             // Search sends only the search value, with no Take or Skip.
-            var result = await _http.GetFromJsonAsync<PaginatedTableResponse<GetDiscountDTO>>($"api/discount/search-discount?SearchValue={payload.SearchValue}");
+            var result = await _http.GetFromJsonAsync<PaginatedTableResponse<GetDiscountDTO>>($"api/discount/search-discount?SearchValue={Uri.EscapeDataString(payload.SearchValue ?? string.Empty)}");
             return result != null ? result : new PaginatedTableResponse<GetDiscountDTO>();
         }
         public async Task<int> EnableDiscount(int id)

@@ -226,7 +226,7 @@ namespace RaldaTor.Services.ClientNest.ClientMasterExpenseService
         {
 
             // The approval status goes out under the Status query key. Take and Skip are not sent.
-            var result = await _http.GetFromJsonAsync<PaginatedTableResponse<GetMasterExpenseDTO>>($"api/masterexpense/search-expense?SearchValue={payload.SearchValue}&Status={payload.ApprovalStatus}");
+            var result = await _http.GetFromJsonAsync<PaginatedTableResponse<GetMasterExpenseDTO>>($"api/masterexpense/search-expense?SearchValue={Uri.EscapeDataString(payload.SearchValue ?? string.Empty)}&Status={payload.ApprovalStatus}");
             return result != null ? result : new PaginatedTableResponse<GetMasterExpenseDTO>();
         }
 
@@ -234,7 +234,7 @@ namespace RaldaTor.Services.ClientNest.ClientMasterExpenseService
         {
 
             // Only the search value is sent, with no paging or status.
-            var result = await _http.GetFromJsonAsync<PaginatedTableResponse<GetMasterExpenseDTO>>($"api/masterexpense/search-pending-expense?SearchValue={payload.SearchValue}");
+            var result = await _http.GetFromJsonAsync<PaginatedTableResponse<GetMasterExpenseDTO>>($"api/masterexpense/search-pending-expense?SearchValue={Uri.EscapeDataString(payload.SearchValue ?? string.Empty)}");
             return result != null ? result : new PaginatedTableResponse<GetMasterExpenseDTO>();
         }
     }

@@ -32,7 +32,7 @@ public class ClientAvailedServicesService : IClientAvailedServicesService
     }
     public async Task<PaginatedTableResponse<GetAvailedServicesDTO>> SearchAvailedService(GetZALRIVOPaginatedDTO payload)
     {
-        var output = await _http.GetFromJsonAsync<PaginatedTableResponse<GetAvailedServicesDTO>>($"api/availedservices/search-availed-service?BizId={payload.BizId}&Take={payload.Take}&Skip={payload.Skip}&SearchValue={payload.SearchValue}");
+        var output = await _http.GetFromJsonAsync<PaginatedTableResponse<GetAvailedServicesDTO>>($"api/availedservices/search-availed-service?BizId={payload.BizId}&Take={payload.Take}&Skip={payload.Skip}&SearchValue={Uri.EscapeDataString(payload.SearchValue ?? string.Empty)}");
 
         if (output != default)
         {
