@@ -426,14 +426,15 @@ namespace RaldaTor.AuthPages.MasterProduct
         #region HandleSelectedFiles
         private List<string> imgs = new List<string>();
         /// <summary>
-        /// Files are appended, so choosing files several times adds to the earlier selection. No
-        /// type or size check happens here.
+        /// Files are appended, so choosing files several times adds to the earlier selection. Files
+        /// that fail the type or size check are left out.
         /// </summary>
         private void HandleFilesSelected(IReadOnlyList<IBrowserFile> selectedFiles)
         {
             foreach (var file in selectedFiles)
             {
-                files.Add(file);
+                if (isImageValid(file))
+                    files.Add(file);
             }
         }
         #endregion

@@ -347,7 +347,8 @@ namespace RaldaTor.AuthPages.PODelivery
         {
             foreach (var file in selectedFiles)
             {
-                files.Add(file);
+                if (isImageValid(file))
+                    files.Add(file);
             }
         }
     }
