@@ -68,7 +68,9 @@ namespace RaldaTor.AuthPages.Branch
             Paginated.Skip = state.Page * state.PageSize;
             Paginated.Take = state.PageSize;
 
-            var response = await ClientBranchService.GetAllBranchesPaginated(Paginated);
+            var response = string.IsNullOrWhiteSpace(TextValue)
+                ? await ClientBranchService.GetAllBranchesPaginated(Paginated)
+                : await ClientBranchService.SearchBranch(Paginated);
             TotalItems = response.Count;
             GetBranchDTO = response.ResponseData;
 
@@ -80,17 +82,19 @@ namespace RaldaTor.AuthPages.Branch
         }
 
         /// <summary>
-        /// Non-blank text runs a search with the current Skip and Take; blank text returns to the
+        /// Non-blank text searches from Skip 0 with the current Take; blank text returns to the
         /// first page of the unfiltered list.
         /// </summary>
         private async void HandleSearchTextValue(string textValue)
         {
+            TextValue = textValue;
             if (!string.IsNullOrWhiteSpace(textValue))
             {
                 tableLoading = true;
-                // SearchValue stays on Paginated afterwards, so later paging requests carry the
-                // last non-blank search text.
+                // SearchValue stays on Paginated afterwards, so later paging keeps this search
+                // until the box is cleared.
                 Paginated.SearchValue = textValue;
+                Paginated.Skip = 0;
 
                 var response = await ClientBranchService.SearchBranch(Paginated);
                 TotalItems = response.Count;
@@ -126,7 +130,9 @@ namespace RaldaTor.AuthPages.Branch
             Paginated.Skip = state.Page * state.PageSize;
             Paginated.Take = state.PageSize;
 
-            var response = await ClientBranchService.GetAllBranchesPaginated(Paginated);
+            var response = string.IsNullOrWhiteSpace(TextValue)
+                ? await ClientBranchService.GetAllBranchesPaginated(Paginated)
+                : await ClientBranchService.SearchBranch(Paginated);
             TotalItems = response.Count;
             GetBranchDTO = response.ResponseData;
 

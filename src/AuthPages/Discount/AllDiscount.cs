@@ -367,7 +367,9 @@ namespace RaldaTor.AuthPages.Discount
             Paginated.Skip = state.Page * state.PageSize;
             Paginated.Take = state.PageSize;
 
-            var paginatedDiscountDetails = await ClientDiscountService.GetAllDiscountPaginated(Paginated);
+            var paginatedDiscountDetails = string.IsNullOrWhiteSpace(TextValue)
+                ? await ClientDiscountService.GetAllDiscountPaginated(Paginated)
+                : await ClientDiscountService.SearchDiscount(Paginated);
             TotalItems = paginatedDiscountDetails.Count;
             GetDiscountDTO = paginatedDiscountDetails.ResponseData;
 
@@ -382,12 +384,13 @@ namespace RaldaTor.AuthPages.Discount
         /// </summary>
         async void HandleSearchTextValue(string textValue)
         {
+            TextValue = textValue;
             if (!string.IsNullOrWhiteSpace(textValue))
             {
                 tableLoading = true;
 
-                // SearchValue is left in Paginated afterwards and is sent along with later paging
-                // and reload requests.
+                // SearchValue is left in Paginated afterwards, so later paging keeps this search
+                // until the box is cleared.
                 Paginated.SearchValue = textValue;
                 var paginatedSearchResult = await ClientDiscountService.SearchDiscount(Paginated);
                 TotalItems = paginatedSearchResult.Count;
@@ -426,7 +429,9 @@ namespace RaldaTor.AuthPages.Discount
             Paginated.Skip = state.Page * state.PageSize;
             Paginated.Take = state.PageSize;
 
-            var changePageStates = await ClientDiscountService.GetAllDiscountPaginated(Paginated);
+            var changePageStates = string.IsNullOrWhiteSpace(TextValue)
+                ? await ClientDiscountService.GetAllDiscountPaginated(Paginated)
+                : await ClientDiscountService.SearchDiscount(Paginated);
             TotalItems = changePageStates.Count;
             GetDiscountDTO = changePageStates.ResponseData;
 

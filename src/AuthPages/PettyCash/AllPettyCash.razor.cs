@@ -98,7 +98,9 @@ namespace RaldaTor.AuthPages.PettyCash
             // Page is zero-based: page 2 with 5 rows gives Skip 10, Take 5.
             Paginated.Skip = state.Page * state.PageSize;
             Paginated.Take = state.PageSize;
-            var response = await ClientPettyCashService.GetAllPettyCashPaginated(Paginated);
+            var response = string.IsNullOrWhiteSpace(TextValue)
+                ? await ClientPettyCashService.GetAllPettyCashPaginated(Paginated)
+                : await ClientPettyCashService.SearchPettyCash(Paginated);
             TotalItems = response.Count;
             GetPettyCash = response.ResponseData;
             tableLoading = false;
@@ -107,11 +109,12 @@ namespace RaldaTor.AuthPages.PettyCash
 
         private async void HandleSearchTextValue(string textValue)
         {
+            TextValue = textValue;
             if (!String.IsNullOrWhiteSpace(textValue))
             {
                 tableLoading = true;
-                // SearchValue stays set after a search; clearing the box does not reset it, so
-                // later paged loads send the old value.
+                // SearchValue stays set after a search; clearing the box does not reset it, but
+                // later paged loads then ignore it.
                 Paginated.SearchValue = textValue;
                 var response = await ClientPettyCashService.SearchPettyCash(Paginated);
                 TotalItems = response.Count;
@@ -138,7 +141,9 @@ namespace RaldaTor.AuthPages.PettyCash
             tableLoading = true;
             Paginated.Skip = state.Page * state.PageSize;
             Paginated.Take = state.PageSize;
-            var response = await ClientPettyCashService.GetAllPettyCashPaginated(Paginated);
+            var response = string.IsNullOrWhiteSpace(TextValue)
+                ? await ClientPettyCashService.GetAllPettyCashPaginated(Paginated)
+                : await ClientPettyCashService.SearchPettyCash(Paginated);
             TotalItems = response.Count;
             GetPettyCash = response.ResponseData;
             tableLoading = false;

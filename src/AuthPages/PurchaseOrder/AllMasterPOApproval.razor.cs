@@ -42,7 +42,7 @@ namespace RaldaTor.AuthPages.PurchaseOrder
 
         /// <summary>
         /// Paging, search text and status filter all live in this one object, so every reload
-        /// (paging, search, approve, reject, cancel) keeps the current page, search and filter.
+        /// (paging, approve, reject, cancel) keeps the current page, search and filter.
         /// </summary>
         private GetPaginatedDTO Paginated = new GetPaginatedDTO();
         private List<GetOrderDTO> GetOrderDTOs = new List<GetOrderDTO>();
@@ -104,7 +104,9 @@ namespace RaldaTor.AuthPages.PurchaseOrder
             Paginated.Skip = state.Page * state.PageSize;
             Paginated.Take = state.PageSize;
 
-            var paginatedResults = await ClientPurchaseOrderService.GetAllPendingPOPaginated(Paginated);
+            var paginatedResults = string.IsNullOrWhiteSpace(TextValue)
+                ? await ClientPurchaseOrderService.GetAllPendingPOPaginated(Paginated)
+                : await ClientPurchaseOrderService.SearchPendingPO(Paginated);
             TotalItems = paginatedResults.Count;
             GetOrderDTOs = paginatedResults.ResponseData;
 
@@ -117,11 +119,13 @@ namespace RaldaTor.AuthPages.PurchaseOrder
         // Handle search text value
         private async void HandleSearchTextValue(string textValue)
         {
+            TextValue = textValue;
             // Whitespace-only input counts as a cleared search, not as a search term.
             if (!string.IsNullOrWhiteSpace(textValue))
             {
                 tableLoading = true;
                 Paginated.SearchValue = textValue;
+                Paginated.Skip = 0;
 
                 var restPOs = await ClientPurchaseOrderService.SearchPendingPO(Paginated);
                 TotalItems = restPOs.Count;
@@ -157,7 +161,9 @@ namespace RaldaTor.AuthPages.PurchaseOrder
             Paginated.Skip = state.Page * state.PageSize;
             Paginated.Take = state.PageSize;
 
-            var paginatedResults = await ClientPurchaseOrderService.GetAllPendingPOPaginated(Paginated);
+            var paginatedResults = string.IsNullOrWhiteSpace(TextValue)
+                ? await ClientPurchaseOrderService.GetAllPendingPOPaginated(Paginated)
+                : await ClientPurchaseOrderService.SearchPendingPO(Paginated);
             TotalItems = paginatedResults.Count;
             GetOrderDTOs = paginatedResults.ResponseData;
 
