@@ -90,6 +90,15 @@ public class BackOfficePeopleTests
         page.Find("button[aria-label='Page 2']").Click();
         page.WaitForAssertion(() => Assert.Equal(2, Rows(page).Count));
         Assert.Contains(DateTime.Today.AddDays(-12).ToString("yyyy-MM-dd"), page.Markup);
+
+        // A search typed on page 2 starts from its first match, and the pager then pages the matches only.
+        data.AttendanceRecords[13] = new StubAttendance { Id = 13, UserId = data.FindUser(Admin)!.Id, AttendanceDate = DateTime.Today, TimeIn = DateTime.Today.AddHours(8) };
+        Search(page, "wes");
+        page.WaitForAssertion(() => Assert.Equal(10, Rows(page).Count));
+        page.Find("button[aria-label='Page 1']").Click();
+        page.WaitForAssertion(() => Assert.Equal(10, Rows(page).Count(r => r.TextContent.Contains("Wes"))));
+        page.Find("button[aria-label='Page 2']").Click();
+        page.WaitForAssertion(() => Assert.Equal(2, Rows(page).Count));
     }
 
     [Fact]
