@@ -235,6 +235,12 @@ public class BillingTests
         app.WaitForAssertion(() => Assert.Contains("Cash flow", app.Find("#content-to-pdf").TextContent));
         Button(app, "Download").Click();
         Assert.Contains(ctx.JSInterop.Invocations, i => i.Identifier == "html2pdfInterop.generatePdf" && (string?)i.Arguments[0] == "content-to-pdf");
+
+        // Closing the row's download dialog before it is done also takes its "Downloading..." overlay away.
+        app.FindAll("tbody tr").First(r => r.QuerySelector("td")!.TextContent.Trim() == cashFlow.Id.ToString()).QuerySelectorAll("button")[1].Click();
+        app.WaitForAssertion(() => Assert.Contains("Downloading...", app.Markup));
+        await app.InvokeAsync(() => app.FindComponents<MudBlazor.MudDialogInstance>().Last().Instance.Cancel());
+        app.WaitForAssertion(() => Assert.DoesNotContain("Downloading...", app.Markup));
     }
 
     [Fact]
