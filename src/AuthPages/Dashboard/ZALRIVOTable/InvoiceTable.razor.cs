@@ -214,9 +214,9 @@ public class InvoiceTable : ComponentBase
             // set, so the search request goes out with that page size.
             Paginated.Skip = 0;
             Paginated.SearchValue = textValue;
-            PaginatedTableResponse<GetAllZALRIVOInvoiceDTO> premises = await invoiceService.SearchInvoice(Paginated);
-            TotalItems = premises.Count;
-            currentInvoices = premises.ResponseData;
+            PaginatedTableResponse<GetAllZALRIVOInvoiceDTO> invoices = await invoiceService.SearchInvoice(Paginated);
+            TotalItems = invoices.Count;
+            currentInvoices = invoices.ResponseData;
             tableLoading = false;
             StateHasChanged();
         }
@@ -227,9 +227,9 @@ public class InvoiceTable : ComponentBase
             // page, using the remembered RowsPerPage.
             Paginated.Skip = 0;
             Paginated.Take = RowsPerPage;
-            PaginatedTableResponse<GetAllZALRIVOInvoiceDTO> premises = await invoiceService.GetAllZALRIVOInvoice(Paginated);
-            TotalItems = premises.Count;
-            currentInvoices = premises.ResponseData;
+            PaginatedTableResponse<GetAllZALRIVOInvoiceDTO> invoices = await invoiceService.GetAllZALRIVOInvoice(Paginated);
+            TotalItems = invoices.Count;
+            currentInvoices = invoices.ResponseData;
             tableLoading = false;
             StateHasChanged();
         }
@@ -240,11 +240,11 @@ public class InvoiceTable : ComponentBase
         tableLoading = true;
         Paginated.Skip = state.Page * state.PageSize;
         Paginated.Take = state.PageSize;
-        PaginatedTableResponse<GetAllZALRIVOInvoiceDTO> premises = string.IsNullOrWhiteSpace(TextValue)
+        PaginatedTableResponse<GetAllZALRIVOInvoiceDTO> invoices = string.IsNullOrWhiteSpace(TextValue)
             ? await invoiceService.GetAllZALRIVOInvoice(Paginated)
             : await invoiceService.SearchInvoice(Paginated);
-        TotalItems = premises.Count;
-        currentInvoices = premises.ResponseData;
+        TotalItems = invoices.Count;
+        currentInvoices = invoices.ResponseData;
         tableLoading = false;
         StateHasChanged();
     }
@@ -255,9 +255,9 @@ public class InvoiceTable : ComponentBase
     /// </summary>
     private async Task ChangeSelectedStatus(ApprovalStatus? status)
     {
-        var premises = await invoiceService.GetAllZALRIVOInvoice(Paginated);
-        TotalItems = premises.Count;
-        currentInvoices = premises.ResponseData;
+        var invoices = await invoiceService.GetAllZALRIVOInvoice(Paginated);
+        TotalItems = invoices.Count;
+        currentInvoices = invoices.ResponseData;
         StateHasChanged();
     }
 }
