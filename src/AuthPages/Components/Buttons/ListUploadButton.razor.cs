@@ -74,13 +74,6 @@ public partial class ListUploadButton : ComponentBase
         if (e != null && e.FileCount == 1)
         {
             var file = e.File;
-            // The page is notified of the chosen file before the size and type checks, so it can
-            // receive a file that is then rejected here.
-            FileData = e.File;
-            if (FileData != null)
-            {
-                await OnFileDataChanged.InvokeAsync(FileData);
-            }
 
             if (file.Size > maxFileSize)
             {
@@ -93,6 +86,12 @@ public partial class ListUploadButton : ComponentBase
             {
                 ModifiedSnackBar.ShowMessage("Please upload a valid image.", Severity.Error, null);
                 return;
+            }
+            // The page is notified only of a file that passed the size and type checks.
+            FileData = e.File;
+            if (FileData != null)
+            {
+                await OnFileDataChanged.InvokeAsync(FileData);
             }
             ImgString = await ConvertImgToString(file);
             if (!string.IsNullOrEmpty(ImgString))

@@ -63,12 +63,11 @@ public partial class SingleUploadButton : ComponentBase
         if (e != null && e.File != null)
         {
             var file = e.File;
-            // The parent receives the file via OnFileDataChanged even if the checks below reject
-            // it.
-            FileData = e.File;
-            if (FileData != null)
+            // The browser can no longer read this button's earlier pick once another is made, so
+            // the parent lets go of that file; its preview, and the URL SetImageUrl gave, stay.
+            if (!string.IsNullOrEmpty(ImageData))
             {
-                await OnFileDataChanged.InvokeAsync(FileData);
+                await OnFileDataChanged.InvokeAsync(null);
             }
 
             if (file.Size > maxFileSize)
@@ -82,6 +81,12 @@ public partial class SingleUploadButton : ComponentBase
             {
                 ModifiedSnackBar.ShowMessage("Please upload a valid image.", Severity.Error, null);
                 return;
+            }
+            // The parent receives the file via OnFileDataChanged only once it passed the checks.
+            FileData = e.File;
+            if (FileData != null)
+            {
+                await OnFileDataChanged.InvokeAsync(FileData);
             }
             ImgString = await ConvertImgToString(file);
             if (!string.IsNullOrEmpty(ImgString))
