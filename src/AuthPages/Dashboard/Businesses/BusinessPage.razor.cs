@@ -101,6 +101,9 @@ namespace RaldaTor.AuthPages.Dashboard.Businesses
             {
                 var file = e.File;
                 BizFileData = e.File;
+                // The browser can no longer read an earlier pick once another is made, so only a
+                // pick that passes the checks below sets the flag again.
+                newBizImg = false;
 
                 if (file.Size > maxFileSize)
                 {
