@@ -108,6 +108,20 @@ public class BusinessTests
         Assert.Equal(Png, await ctx.Service<HttpClient>().GetByteArrayAsync(stored.CompanyImage));
         var listed = Assert.Single(await ctx.Service<RaldaTor.Services.ClientBusinessService.IClientBusinessServices>().GetAllBiz());
         Assert.Equal(stored.CompanyImage, listed.CompanyImage);
+
+        // A picked file that is not an image is refused, and is not uploaded as the next business's logo.
+        await ctx.DisposeComponentsAsync();
+        app = Open(ctx, "/business-selection");
+        Pick(app, "Add new business");
+        ClickButton(app, "SELECT");
+        app.WaitForAssertion(() => app.Find(".mud-dialog"), Patience);
+        app.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromText("notes", "notes.txt", contentType: "text/plain"));
+        app.WaitForAssertion(() => Assert.Contains("Please upload a valid image.", app.Markup), Patience);
+        app.FindAll(".mud-dialog input.mud-input-root")[0].Change("Cleo Prints");
+        app.FindAll(".mud-dialog input.mud-input-root")[1].Change("Printing");
+        ClickButton(app, "Submit");
+        app.WaitForAssertion(() => Assert.Equal(2, data.BusinessesOf(user.Id).Count()), Patience);
+        Assert.True(string.IsNullOrEmpty(data.BusinessesOf(user.Id).Select(b => b.As<GetBizDTO>()).Single(b => b.BusinessName == "Cleo Prints").CompanyImage));
     }
 
     [Fact]
@@ -130,6 +144,10 @@ public class BusinessTests
         Assert.Contains("Required", app.Find(".mud-dialog").TextContent);
         Assert.Empty(ctx.Stub.Data<StubData>().BusinessesOf(user.Id));
         Assert.EndsWith("/business-selection", ctx.Service<NavigationManager>().Uri);
+
+        // Once signed out, the server's refusal has no business in its body: no business, and no exception.
+        Assert.Equal("success", await ctx.Service<RaldaTor.Services.ClientAuthService.IClientAuthService>().Logout());
+        Assert.Null(await ctx.Service<RaldaTor.Services.ClientBusinessService.IClientBusinessServices>().CreateBiz(new RegisterBizDTO { BusinessName = "Cleo Crafts", NatureOfBusiness = "Handicrafts" }));
     }
 
     [Fact]
@@ -192,6 +210,15 @@ public class BusinessTests
         reloaded.WaitForAssertion(() => Assert.Contains("Cleo Bakeshop", reloaded.Find(".business-title").TextContent), Patience);
         Assert.Contains("Makati", reloaded.Markup);
         Assert.Contains(reloaded.FindAll("img"), img => img.GetAttribute("src") == saved.CompanyImage);
+
+        // A file picked after the logo that is not an image is refused, and is not what is saved.
+        EditAndSave(reloaded, () =>
+        {
+            reloaded.FindComponents<InputFile>()[0].UploadFiles(InputFileContent.CreateFromBinary(Png, "logo2.png", contentType: "image/png"));
+            reloaded.FindComponents<InputFile>()[0].UploadFiles(InputFileContent.CreateFromText("notes", "notes.txt", contentType: "text/plain"));
+            reloaded.WaitForAssertion(() => Assert.Contains("Please upload a valid image.", reloaded.Markup), Patience);
+        });
+        Assert.StartsWith("data:image/png;base64,", biz.As<GetBizDTO>().CompanyImage);
     }
 
     [Fact]

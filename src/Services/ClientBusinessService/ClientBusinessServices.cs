@@ -58,11 +58,11 @@ namespace RaldaTor.Services.ClientBusinessService
         public async Task<GetBizDTO> CreateBiz(RegisterBizDTO bizDTO)
         {
             var response = await _httpClient.PostAsJsonAsync("api/business/add-business", bizDTO);
-            // The body is read before the status is checked, so an error response whose body is
-            // not a GetBizDTO throws here instead of returning null.
-            var business = await response.Content.ReadFromJsonAsync<GetBizDTO>();
+            // The body is read only after a success status, so an error response whose body is
+            // not a GetBizDTO returns null instead of throwing.
             if (response.IsSuccessStatusCode)
             {
+                var business = await response.Content.ReadFromJsonAsync<GetBizDTO>();
                 return business;
             }else
             {
