@@ -154,6 +154,8 @@ public class ServicesTests
     public async Task BusinessPlanAndCoreWizardsStoreWhatWasEntered()
     {
         await using var ctx = await ClientWithBusiness();
+        // The business already has a permit, a product menu and an organizational chart.
+        (await Business(ctx)).Merge(new { BizOperationDTO = new CreateBizOperationDTO { BizPermit = ["/permit.png"], ProductMenu = ["/menu.png"], OrganizationalChart = ["/chart.png"] } });
         var plan = Open<BizPlanDialog>(ctx, 2);
         plan.WaitForAssertion(() => Assert.Contains("Harborline Foods", plan.Markup), Wait);
         Click(plan, "Next");
@@ -170,6 +172,9 @@ public class ServicesTests
         Assert.Equal(["Business Plan", "ZALRIVO Core"], stored.Select(a => a.Service.Name));
         Assert.Equal("Open two branches.", stored[0].Details.Objectives);
         Assert.Equal("Every town fed.", stored[1].Details.Vision);
+        // No new file was picked for them, so both keep the business's own.
+        Assert.All(stored, availed => Assert.Equal(["/permit.png", "/menu.png", "/chart.png"],
+            availed.Details.BizOperationDTO.BizPermit.Concat(availed.Details.BizOperationDTO.ProductMenu).Concat(availed.Details.BizOperationDTO.OrganizationalChart)));
     }
 
     [Fact]

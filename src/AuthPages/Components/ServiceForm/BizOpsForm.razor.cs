@@ -95,7 +95,7 @@ public partial class BizOpsForm
         {
             // Makes one upload per existing entry, each using the same selected file. For example,
             // three entries with one file picked give three URLs of that file. If no file is
-            // picked, the list is replaced with an empty one.
+            // picked, the entries are kept as they are.
             List<string> imgList = new();
             foreach (var item in DTO.BizOperationDTO.BizPermit)
             {
@@ -103,6 +103,10 @@ public partial class BizOpsForm
                 {
                     var imageUrl = await ClientBlobStorageService.UploadPermitImage(PermitLocalFileData);
                     imgList.Add(imageUrl);
+                }
+                else
+                {
+                    imgList.Add(item);
                 }
             }
             if (imgList != null)
@@ -124,6 +128,10 @@ public partial class BizOpsForm
                     var imageUrl = await ClientBlobStorageService.UploadProductMenuImage(MenuLocalFileData);
                     imgList.Add(imageUrl);
                 }
+                else
+                {
+                    imgList.Add(item);
+                }
             }
             if (imgList != null)
             {
@@ -143,6 +151,10 @@ public partial class BizOpsForm
                 {
                     var imageUrl = await ClientBlobStorageService.UploadOrgChartImage(ChartLocalFileData);
                     imgList.Add(imageUrl);
+                }
+                else
+                {
+                    imgList.Add(item);
                 }
             }
             if (imgList != null)
