@@ -273,6 +273,13 @@ public class BillingTests
         app.WaitForAssertion(() => Assert.Contains("Hiring", app.Find("#content-to-pdf").TextContent));
         Button(app, "Download").Click();
         Assert.Contains(ctx.JSInterop.Invocations, i => i.Identifier == "html2pdfInterop.generatePdf");
+
+        // Closing the page's download dialog before it is done also takes its "Downloading..." overlay away.
+        await app.InvokeAsync(() => app.FindComponents<MudBlazor.MudDialogInstance>().Last().Instance.Cancel());
+        app.FindAll("button.mud-icon-button.rounded-lg").Last().Click();
+        app.WaitForAssertion(() => Assert.Contains("Downloading...", app.Markup));
+        await app.InvokeAsync(() => app.FindComponents<MudBlazor.MudDialogInstance>().Last().Instance.Cancel());
+        app.WaitForAssertion(() => Assert.DoesNotContain("Downloading...", app.Markup));
     }
 
     [Fact]

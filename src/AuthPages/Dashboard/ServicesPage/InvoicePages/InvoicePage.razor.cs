@@ -354,22 +354,22 @@ public class InvoicePage : ComponentBase
                 // && binds tighter than ||, so this reads as "rejected, or no payment yet". Either
                 // case leaves the invoice unpaid, so the Payment button is enabled for a first
                 // submission or a resubmission.
-                if (selectedInvoice.InvoiceItems.Any(item => item.AvailedServicesDTO.Payment != null && item.AvailedServicesDTO.Payment.PaymentStatus == ApprovalStatus.Rejected || item.AvailedServicesDTO.Payment == null))
+                if (selectedInvoice.InvoiceItems.Where(item => item.AvailedServicesDTO != null).Any(item => item.AvailedServicesDTO.Payment != null && item.AvailedServicesDTO.Payment.PaymentStatus == ApprovalStatus.Rejected || item.AvailedServicesDTO.Payment == null))
                 {
                     isPaid = false;
                 }
-                else if(selectedInvoice.InvoiceItems.Any(item => item.AvailedServicesDTO.Payment != null && item.AvailedServicesDTO.Payment.PaymentStatus == ApprovalStatus.Approved))
+                else if(selectedInvoice.InvoiceItems.Where(item => item.AvailedServicesDTO != null).Any(item => item.AvailedServicesDTO.Payment != null && item.AvailedServicesDTO.Payment.PaymentStatus == ApprovalStatus.Approved))
                 {
                     isPaymentAccepted = true;
                 }
             }
             else if(selectedInvoice.InvoiceItems.Any(item => item.AppointmentDTO != null))
             {
-                if(selectedInvoice.InvoiceItems.Any(item => item.AppointmentDTO.Payment != null && item.AppointmentDTO.Payment.PaymentStatus == ApprovalStatus.Rejected || item.AppointmentDTO.Payment == null))
+                if(selectedInvoice.InvoiceItems.Where(item => item.AppointmentDTO != null).Any(item => item.AppointmentDTO.Payment != null && item.AppointmentDTO.Payment.PaymentStatus == ApprovalStatus.Rejected || item.AppointmentDTO.Payment == null))
                 {
                     isPaid = false;
                 }
-                else if(selectedInvoice.InvoiceItems.Any(item => item.AppointmentDTO.Payment != null && item.AppointmentDTO.Payment.PaymentStatus == ApprovalStatus.Approved))
+                else if(selectedInvoice.InvoiceItems.Where(item => item.AppointmentDTO != null).Any(item => item.AppointmentDTO.Payment != null && item.AppointmentDTO.Payment.PaymentStatus == ApprovalStatus.Approved))
                 {
                     isPaymentAccepted = true;
                 }
@@ -414,9 +414,8 @@ public class InvoicePage : ComponentBase
     {
         if(selectedInvoice.InvoiceItems.Any(item => item.AvailedServicesDTO != null && item.AvailedServicesDTO.Payment != null ))
         {
-            // Takes the payment of the first item in the list, which is not necessarily the item
-            // that matched the check above.
-            var paymentDetails = selectedInvoice.InvoiceItems.Select(item => item.AvailedServicesDTO.Payment).FirstOrDefault();
+            // Takes the payment of the first item that has one, the item that matched the check above.
+            var paymentDetails = selectedInvoice.InvoiceItems.Select(item => item.AvailedServicesDTO?.Payment).FirstOrDefault(payment => payment != null);
             singlePayment.Id = paymentDetails.Id;
             singlePayment.BankType = paymentDetails.BankType;
             singlePayment.Amount = paymentDetails.Amount;
@@ -427,7 +426,7 @@ public class InvoicePage : ComponentBase
         }
         else if (selectedInvoice.InvoiceItems.Any(item => item.AppointmentDTO != null && item.AppointmentDTO.Payment != null))
         {
-            var paymentDetails = selectedInvoice.InvoiceItems.Select(item => item.AppointmentDTO.Payment).FirstOrDefault();
+            var paymentDetails = selectedInvoice.InvoiceItems.Select(item => item.AppointmentDTO?.Payment).FirstOrDefault(payment => payment != null);
             singlePayment.Id = paymentDetails.Id;
             singlePayment.BankType = paymentDetails.BankType;
             singlePayment.Amount = paymentDetails.Amount;
@@ -452,11 +451,11 @@ public class InvoicePage : ComponentBase
             // new payment can be attached to them. InvoiceId is set only on this path.
             if(selectedInvoice.InvoiceItems.Any(item => item.AppointmentDTO != null))
             {
-                singlePayment.AppointmentId = selectedInvoice.InvoiceItems.Select(item => item.AppointmentDTO.Id).FirstOrDefault();
+                singlePayment.AppointmentId = selectedInvoice.InvoiceItems.Where(item => item.AppointmentDTO != null).Select(item => item.AppointmentDTO.Id).FirstOrDefault();
             }
             if(selectedInvoice.InvoiceItems.Any(item => item.AvailedServicesDTO != null))
             {
-                singlePayment.AvailedServiceId = selectedInvoice.InvoiceItems.Select(item => item.AvailedServicesDTO.Id).FirstOrDefault();
+                singlePayment.AvailedServiceId = selectedInvoice.InvoiceItems.Where(item => item.AvailedServicesDTO != null).Select(item => item.AvailedServicesDTO.Id).FirstOrDefault();
             }
             singlePayment.InvoiceId = selectedInvoice.Id;
         }
@@ -560,8 +559,8 @@ public class InvoicePage : ComponentBase
         
     }
     /// <summary>
-    /// The loading overlay goes up before the PDF dialog runs, and it is closed only when that
-    /// dialog finishes without being cancelled.
+    /// The loading overlay goes up before the PDF dialog runs, and it is closed once that dialog
+    /// returns, whether or not it was cancelled.
     /// </summary>
     private async Task DownloadInvoicePDF()
     {
@@ -572,10 +571,7 @@ public class InvoicePage : ComponentBase
             { "isDownload", true }
         };
         var pdfGeneratedSuccessfully = await dialogService.Show<InvoicePDFDialog>("", parameters).Result;
-        if (!pdfGeneratedSuccessfully.Canceled)
-        {
-            CloseLoading();
-        }
+        CloseLoading();
     }
     private void ShowLoading()
     {
