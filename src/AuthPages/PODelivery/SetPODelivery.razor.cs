@@ -250,10 +250,11 @@ namespace RaldaTor.AuthPages.PODelivery
                     };
 
                     // image
+                    // The list is cleared first, so a second pass through this method does not
+                    // show the same images again.
+                    imgs.Clear();
                     foreach (var carouselImage in singleDelivery.DeliveryCarousels)
                     {
-                        // Images are appended without clearing the list first, so the count
-                        // reflects every pass through this method since the component was created.
                         imgs.Add(carouselImage.ImageURL);
                     }
 
